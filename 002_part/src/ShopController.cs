@@ -1,0 +1,7 @@
+[System.Serializable] public class ShopController : UnityEngine.MonoBehaviour {
+public ShopController() {}
+/// <summary>
+/// Empty per-frame hook with no effect.
+/// </summary>
+public virtual void Update() {}
+}

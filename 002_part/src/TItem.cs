@@ -1,0 +1,13 @@
+using System;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// Serializable so a name and price pair can be set in the inspector.
+/// </summary>
+[Serializable]
+public class TItem
+{
+    public string itemName;
+
+    public int itemPrice;
+}

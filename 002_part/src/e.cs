@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class e : MonoBehaviour
+{
+	public e()
+	{
+	}
+	
+	public virtual void AndroidShare()
+	{
+		// On other platforms the Java class can't be reached, so the call only logs and returns.
+		if (Application.platform != RuntimePlatform.Android) {
+			Debug.Log("AndroidShare Called, but we're not on android, so returning");
+			return;
+		}
+		AndroidJavaClass jc = new AndroidJavaClass("com.coconutislandstudio.UnityIntents.OpenShareDialog");
+		jc.CallStatic("openShare");
+	}
+	
+	public virtual void Main()
+	{
+	}
+}
