@@ -1,0 +1,440 @@
+// Stand-in for the game engine's player loop: keeps the scene's objects, runs Awake/OnEnable/Start,
+// Update, coroutines, LateUpdate and OnGUI on a fixed 1/60 s frame, delivers messages by name,
+// clones and destroys objects, and loads scenes that the host registers by name.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static class Engine
+	{
+		public const float FrameTime = 1f / 60f;
+		/// <summary>Scene builders by scene name; Application.LoadLevel(Async) runs them.</summary>
+		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+
+		static List<GameObject> objects = new List<GameObject>();
+		static List<Component> pendingStart = new List<Component>();
+		static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+		static List<Invocation> invokes = new List<Invocation>();
+		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static int building;
+		static string sceneToLoad;
+		static AsyncOperation loading;
+
+		class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
+
+		/// <summary>Forgets every object and all timing: a fresh engine, as at the program's start.</summary>
+		public static void Reset()
+		{
+			objects = new List<GameObject>(); pendingStart = new List<Component>();
+			pendingDestroy = new List<KeyValuePair<Object, float>>(); invokes = new List<Invocation>();
+			building = 0; sceneToLoad = null; loading = null;
+			Time.Reset(); Input.Reset(); GUI.Reset(); Application.Reset(); Debug.Reset(); PlayerPrefs.Reload();
+		}
+
+		/// <summary>Objects made between BeginScene and EndScene wake only at EndScene, in creation order.</summary>
+		public static void BeginScene() { building++; }
+		public static void EndScene()
+		{
+			if (--building > 0) return;
+			foreach (GameObject g in objects.ToArray()) if (g.activeInHierarchy) Wake(g);
+		}
+
+		internal static void Register(GameObject g) { objects.Add(g); }
+
+		/// <summary>Makes an object a prefab: an inactive template whose clones start active.</summary>
+		public static GameObject Prefab(GameObject g) { g.prefab = true; g.SetActive(false); return g; }
+		internal static IEnumerable<GameObject> Objects() { return objects.ToArray(); }
+		/// <summary>The live objects that have no parent, in creation order.</summary>
+		public static GameObject[] Roots() { return objects.FindAll(g => g.transform.parent == null).ToArray(); }
+
+		internal static List<GameObject> Tree(GameObject root)
+		{
+			List<GameObject> list = new List<GameObject> { root };
+			for (int i = 0; i < list.Count; i++) foreach (Transform c in list[i].transform.children) list.Add(c.gameObject);
+			return list;
+		}
+		internal static List<GameObject> ActiveTree(GameObject root) { return Tree(root).FindAll(g => g.activeInHierarchy); }
+
+		internal static void ActivationChanged(GameObject root, List<GameObject> before)
+		{
+			if (building > 0) return;
+			List<GameObject> after = ActiveTree(root);
+			foreach (GameObject g in before)
+				if (!after.Contains(g))
+					foreach (Component c in g.components.ToArray())
+					{
+						if (c.awake && Enabled(c)) Deliver(c, "OnDisable", null, false);
+						if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
+					}
+			foreach (GameObject g in after) if (!before.Contains(g)) Wake(g);
+		}
+
+		static bool Enabled(Component c) { return !(c is Behaviour) || ((Behaviour)c).enabled; }
+
+		static void Wake(GameObject g)
+		{
+			foreach (Component c in g.components.ToArray())
+			{
+				if (c.destroyed || !g.activeInHierarchy) continue;
+				if (!c.awake) { c.awake = true; Deliver(c, "Awake", null, false); if (c is MonoBehaviour) pendingStart.Add(c); }
+				if (Enabled(c) && !c.destroyed && g.activeInHierarchy) Deliver(c, "OnEnable", null, false);
+			}
+		}
+
+		internal static void ComponentAdded(Component c)
+		{
+			if (building == 0 && !(c is Transform) && c.gameObject.activeInHierarchy && c.gameObject.transform.awake)
+			{
+				c.awake = true;
+				Deliver(c, "Awake", null, false);
+				if (c is MonoBehaviour) pendingStart.Add(c);
+				if (Enabled(c) && !c.destroyed) Deliver(c, "OnEnable", null, false);
+			}
+			else if (c is Transform && building == 0 && c.gameObject.activeInHierarchy) c.awake = true;
+		}
+
+		internal static Type FindType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				Type t = a.GetType(name);
+				if (t != null) return t;
+			}
+			throw new ArgumentException("No component class " + name);
+		}
+
+		internal static MethodInfo FindMethod(Type type, string name, bool withValue)
+		{
+			string key = type.FullName + "." + name + withValue;
+			MethodInfo found;
+			if (methods.TryGetValue(key, out found)) return found;
+			for (Type t = type; t != null && found == null; t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name != name || m.GetParameters().Length > 1 || m.IsGenericMethodDefinition) continue;
+					if (found == null || (m.GetParameters().Length == 1) == withValue) found = m;
+				}
+			methods[key] = found;
+			return found;
+		}
+
+		/// <summary>Calls the named method on a component, as the engine's messages do; an IEnumerator result runs as a coroutine.</summary>
+		internal static bool Deliver(Component c, string name, object value, bool anyComponent)
+		{
+			MethodInfo m = FindMethod(c.GetType(), name, value != null);
+			if (m == null) return false;
+			object[] args = null;
+			if (m.GetParameters().Length == 1)
+			{
+				Type p = m.GetParameters()[0].ParameterType;
+				if (value != null && !p.IsInstanceOfType(value) && value is IConvertible) value = Convert.ChangeType(value, p);
+				args = new object[] { value ?? (p.IsValueType ? Activator.CreateInstance(p) : null) };
+			}
+			try
+			{
+				object result = m.Invoke(c, args);
+				if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result, name);
+			}
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+			return true;
+		}
+
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		{
+			Coroutine co = new Coroutine { owner = owner, methodName = name };
+			co.stack.Push(routine);
+			owner.coroutines.Add(co);
+			Advance(co);
+			return co;
+		}
+
+		// Runs a coroutine up to its next yield and records what it waits for.
+		static void Advance(Coroutine co)
+		{
+			while (!co.done)
+			{
+				IEnumerator top = co.stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); co.done = true; break; }
+				if (!more)
+				{
+					co.stack.Pop();
+					if (co.stack.Count == 0) co.done = true;
+					continue;
+				}
+				object y = top.Current;
+				if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
+				co.waitFor = y;
+				if (y is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)y).seconds;
+				return;
+			}
+			co.owner.coroutines.Remove(co);
+		}
+
+		static void RunCoroutines(bool endOfFrame)
+		{
+			foreach (GameObject g in objects.ToArray())
+			{
+				if (!g.activeInHierarchy) continue;
+				foreach (Component c in g.components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb == null || mb.destroyed) continue;
+					foreach (Coroutine co in mb.coroutines.ToArray())
+					{
+						if (co.done) { mb.coroutines.Remove(co); continue; }
+						object w = co.waitFor;
+						bool ready = endOfFrame ? w is WaitForEndOfFrame
+							: w is WaitForSeconds ? Time.time >= co.resumeAt - 1e-5f
+							: w is Coroutine ? ((Coroutine)w).done
+							: w is AsyncOperation ? ((AsyncOperation)w).isDone
+							: !(w is WaitForEndOfFrame);
+						if (ready && g.activeInHierarchy && !mb.destroyed) Advance(co);
+					}
+				}
+			}
+		}
+
+		internal static void Invoke(MonoBehaviour target, string method, float time, float repeat)
+		{
+			invokes.Add(new Invocation { target = target, method = method, at = Time.time + time, repeat = repeat });
+		}
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
+		}
+
+		static void Broadcast(string message)
+		{
+			foreach (GameObject g in objects.ToArray())
+			{
+				if (!g.activeInHierarchy) continue;
+				foreach (Component c in g.components.ToArray())
+					if (c is MonoBehaviour && c.awake && !c.destroyed && ((MonoBehaviour)c).started && ((Behaviour)c).enabled && g.activeInHierarchy)
+						Deliver(c, message, null, false);
+			}
+		}
+
+		/// <summary>Sends a message with one argument to every live script, as the engine does for OnApplicationPause.</summary>
+		public static void SendToAll(string message, object value)
+		{
+			foreach (GameObject g in objects.ToArray())
+				if (g.activeInHierarchy)
+					foreach (Component c in g.components.ToArray())
+						if (c is MonoBehaviour && c.awake && !c.destroyed) Deliver(c, message, value, false);
+		}
+
+		/// <summary>Runs one frame of the player loop.</summary>
+		public static void Step()
+		{
+			Time.Advance(FrameTime);
+			foreach (Invocation i in invokes.ToArray())
+			{
+				if (i.target == null) { invokes.Remove(i); continue; }
+				if (Time.time + 1e-5f < i.at || !i.target.gameObject.activeInHierarchy) continue;
+				if (i.repeat >= 0) i.at += Math.Max(i.repeat, FrameTime); else invokes.Remove(i);
+				Deliver(i.target, i.method, null, false);
+			}
+			while (pendingStart.Count > 0)
+			{
+				List<Component> now = pendingStart;
+				pendingStart = new List<Component>();
+				foreach (Component c in now)
+				{
+					MonoBehaviour mb = (MonoBehaviour)c;
+					if (mb.destroyed) continue;
+					if (!mb.enabled || !mb.gameObject.activeInHierarchy) { pendingStart.Add(c); continue; }
+					mb.started = true;
+					Deliver(mb, "Start", null, false);
+				}
+				if (pendingStart.TrueForAll(c => !((MonoBehaviour)c).enabled || !c.gameObject.activeInHierarchy)) break;
+			}
+			Broadcast("Update");
+			RunCoroutines(false);
+			foreach (GameObject g in objects.ToArray())
+				if (g.activeInHierarchy)
+					foreach (Component c in g.components.ToArray()) if (!c.destroyed && Enabled(c)) c.Tick();
+			Broadcast("LateUpdate");
+			GUI.BeginFrame();
+			Broadcast("OnGUI");
+			GUI.EndFrame();
+			RunCoroutines(true);
+			foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
+				if (d.Value <= Time.time + 1e-5f) { pendingDestroy.Remove(d); DestroyNow(d.Key); }
+			Input.EndFrame();
+			if (loading != null) LoadStep();
+			PlayerPrefs.Flush();
+		}
+
+		/// <summary>Runs frames for the given seconds of unscaled time.</summary>
+		public static void Run(float seconds)
+		{
+			int frames = (int)Math.Round(seconds / FrameTime);
+			for (int i = 0; i < frames && !Application.quitRequested; i++) Step();
+		}
+
+		internal static void ScheduleDestroy(Object obj, float delay) { pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (obj.destroyed) return;
+			GameObject go = obj as GameObject;
+			if (go == null)
+			{
+				Component c = (Component)obj;
+				if (c is Transform) { DestroyNow(c.gameObject); return; }
+				if (c.awake && c.gameObject.activeInHierarchy && Enabled(c)) Deliver(c, "OnDisable", null, false);
+				if (c.awake) Deliver(c, "OnDestroy", null, false);
+				c.destroyed = true;
+				c.gameObject.components.Remove(c);
+				return;
+			}
+			List<GameObject> tree = Tree(go);
+			foreach (GameObject g in tree)
+				foreach (Component c in g.components.ToArray())
+					if (c.awake && g.activeInHierarchy && Enabled(c)) Deliver(c, "OnDisable", null, false);
+			foreach (GameObject g in tree)
+			{
+				foreach (Component c in g.components.ToArray())
+				{
+					if (c.awake && !(c is Transform)) Deliver(c, "OnDestroy", null, false);
+					c.destroyed = true;
+					if (c is MonoBehaviour) ((MonoBehaviour)c).coroutines.Clear();
+				}
+				g.destroyed = true;
+				objects.Remove(g);
+			}
+			go.transform.parent = null;
+		}
+
+		internal static AsyncOperation LoadLevel(string name, bool async)
+		{
+			if (!Scenes.ContainsKey(name)) throw new ArgumentException("Level '" + name + "' is not in the build");
+			sceneToLoad = name;
+			loading = new AsyncOperation();
+			loading.framesLeft = async ? 20 : 0;
+			return loading;
+		}
+
+		static void LoadStep()
+		{
+			if (loading.framesLeft-- > 0) { loading.progress = Math.Min(0.9f, loading.progress + 0.05f); return; }
+			foreach (GameObject g in objects.ToArray())
+				if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad) DestroyNow(g);
+			AsyncOperation op = loading;
+			loading = null;
+			BeginScene();
+			Scenes[sceneToLoad]();
+			EndScene();
+			op.progress = 1; op.isDone = true;
+		}
+
+		// ---- Instantiate ----
+
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
+			GameObject root = original as GameObject ?? ((Component)original).gameObject;
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			building++;
+			List<GameObject> tree = Tree(root);
+			foreach (GameObject g in tree)
+			{
+				GameObject n = new GameObject(g.name);
+				n.tag = g.tag; n.layer = g.layer; n.activeSelf = g.activeSelf;
+				map[g] = n; map[g.transform] = n.transform;
+				foreach (Component c in g.components)
+				{
+					if (c is Transform || c.destroyed) continue;
+					Component nc = (Component)Activator.CreateInstance(c.GetType());
+					nc.owner = n; n.components.Add(nc);
+					map[c] = nc;
+				}
+			}
+			foreach (GameObject g in tree)
+			{
+				GameObject n = (GameObject)map[g];
+				Transform t = g.transform, nt = n.transform;
+				if (g != root) nt.parent = (Transform)map[t.parent];
+				nt.localPosition = t.localPosition; nt.localRotation = t.localRotation; nt.localScale = t.localScale;
+				foreach (Component c in g.components)
+					if (!(c is Transform) && !c.destroyed) CopyFields(c, map[c], map);
+			}
+			GameObject clone = (GameObject)map[root];
+			clone.name = root.name + "(Clone)";
+			if (root.prefab) clone.activeSelf = true;
+			if (position.HasValue) clone.transform.position = position.Value;
+			if (rotation.HasValue) clone.transform.rotation = rotation.Value;
+			building--;
+			if (building == 0) foreach (GameObject g in Tree(clone)) if (g.activeInHierarchy) Wake(g);
+			return map[original];
+		}
+
+		static readonly object Skip = new object();
+
+		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
+		{
+			bool engineType = from.GetType().Assembly == typeof(Engine).Assembly;
+			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					object v = CopyValue(f.GetValue(from), map, engineType);
+					if (v != Skip) f.SetValue(to, v);
+				}
+		}
+
+		static object CopyValue(object v, Dictionary<Object, Object> map, bool engineType)
+		{
+			if (v == null) return null;
+			Object o = v as Object;
+			if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : v; }
+			Type t = v.GetType();
+			if (t.IsValueType || v is string) return v;
+			if (t.IsArray)
+			{
+				System.Array a = (System.Array)v, n = System.Array.CreateInstance(t.GetElementType(), a.Length);
+				for (int i = 0; i < a.Length; i++) { object e = CopyValue(a.GetValue(i), map, engineType); n.SetValue(e == Skip ? null : e, i); }
+				return n;
+			}
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList l = (IList)Activator.CreateInstance(t);
+				foreach (object e in (IList)v) { object c = CopyValue(e, map, engineType); l.Add(c == Skip ? null : c); }
+				return l;
+			}
+			if (engineType && v is IDictionary)
+			{
+				IDictionary d = (IDictionary)Activator.CreateInstance(t);
+				foreach (DictionaryEntry e in (IDictionary)v) d[e.Key] = CopyValue(e.Value, map, engineType);
+				return d;
+			}
+			if ((t.Attributes & TypeAttributes.Serializable) != 0 && !(v is Delegate) && !(v is IEnumerable) || engineType && t.Assembly == typeof(Engine).Assembly && !(v is Delegate))
+			{
+				object n = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+				CopyFields(v, n, map);
+				return n;
+			}
+			return Skip;
+		}
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal int framesLeft;
+		public bool isDone;
+		public float progress;
+	}
+}
