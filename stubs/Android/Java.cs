@@ -1,0 +1,23 @@
+// Stand-ins for the Java side that the Android bridge reaches: the player's current activity and the two
+// share-dialog helpers, which record what they were asked to share instead of opening a system dialog.
+using System.Collections.Generic;
+
+namespace Java
+{
+	public class Activity { }
+
+	public static class UnityPlayer
+	{
+		public static Activity currentActivity = new Activity();
+	}
+
+	public static class ShareDialog
+	{
+		/// <summary>Each share asked for: subject and text (null when the call gave none).</summary>
+		public static readonly List<string[]> Shared = new List<string[]>();
+
+		public static void openShare() { Shared.Add(new string[] { null, null }); }
+		public static float openShare(Activity activity) { Shared.Add(new string[] { null, null }); return 1; }
+		public static float openShareMessage(Activity activity, string subject, string text) { Shared.Add(new[] { subject, text }); return 1; }
+	}
+}
