@@ -1817,7 +1817,7 @@ public class GameControl : MonoBehaviour {
 		GameObject[] twinkles = GameObject.FindGameObjectsWithTag("Twinkle");
 		
 		foreach(GameObject go in twinkles) {
-			Twinkle script = (Twinkle)go.GetComponent(typeof(Twinkle));
+			Twinkle_01 script = (Twinkle_01)go.GetComponent(typeof(Twinkle_01));
 			script.SetActive(true);
 		}
 	}
