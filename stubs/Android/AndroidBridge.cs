@@ -21,6 +21,20 @@ namespace UnityEngine
 			{ "android.app.Activity", typeof(Java.Activity) },
 			{ "com.coconutislandstudio.UnityIntents.OpenShareDialog", typeof(Java.ShareDialog) },
 			{ "com.peltaro.mrfrog.OpenShareDialog", typeof(Java.ShareDialog) },
+			{ "net.jalsato.asdk.unity.PlatformPlugin", typeof(Java.Jalsato.PlatformPlugin) },
+			{ "net.jalsato.asdk.unity.AuthorizerPlugin", typeof(Java.Jalsato.AuthorizerPlugin) },
+			{ "net.jalsato.asdk.unity.WidgetPlugin", typeof(Java.Jalsato.WidgetPlugin) },
+			{ "net.jalsato.asdk.unity.NotificationBoardPlugin", typeof(Java.Jalsato.NotificationBoardPlugin) },
+			{ "net.jalsato.asdk.unity.DashboardPlugin", typeof(Java.Jalsato.DashboardPlugin) },
+			{ "net.jalsato.asdk.unity.LocalNotificationPlugin", typeof(Java.Jalsato.LocalNotificationPlugin) },
+			{ "net.jalsato.asdk.unity.WalletPlugin", typeof(Java.Jalsato.WalletPlugin) },
+			{ "net.jalsato.asdk.unity.ShareDialogPlugin", typeof(Java.Jalsato.ShareDialogPlugin) },
+			{ "net.jalsato.asdk.unity.RequestDialogPlugin", typeof(Java.Jalsato.RequestDialogPlugin) },
+			{ "net.jalsato.asdk.unity.InviteDialogPlugin", typeof(Java.Jalsato.InviteDialogPlugin) },
+			{ "net.jalsato.asdk.unity.LeaderboardPlugin", typeof(Java.Jalsato.LeaderboardPlugin) },
+			{ "net.jalsato.asdk.unity.UserPlugin", typeof(Java.Jalsato.UserPlugin) },
+			{ "net.jalsato.asdk.unity.AchievementPlugin", typeof(Java.Jalsato.AchievementPlugin) },
+			{ "net.jalsato.asdk.unity.FriendCodePlugin", typeof(Java.Jalsato.FriendCodePlugin) },
 		};
 
 		protected readonly Type javaClass;

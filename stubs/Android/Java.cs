@@ -1,5 +1,6 @@
-// Stand-ins for the Java side that the Android bridge reaches: the player's current activity and the two
-// share-dialog helpers, which record what they were asked to share instead of opening a system dialog.
+// Stand-ins for the Java side that the Android bridge reaches: the player (its current activity, and
+// UnitySendMessage back into the game) and the two share-dialog helpers, which record what they were asked
+// to share instead of opening a system dialog.
 using System.Collections.Generic;
 
 namespace Java
@@ -9,6 +10,13 @@ namespace Java
 	public static class UnityPlayer
 	{
 		public static Activity currentActivity = new Activity();
+
+		/// <summary>Sends a message with one string to a named object of the running game, as the Java side does.</summary>
+		public static void UnitySendMessage(string objectName, string methodName, string message)
+		{
+			UnityEngine.GameObject target = UnityEngine.GameObject.Find(objectName);
+			if (target != null) target.SendMessage(methodName, message, UnityEngine.SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	public static class ShareDialog

@@ -28,6 +28,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object and all timing: a fresh engine, as at the program's start.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects = new List<GameObject>(); pendingStart = new List<Component>();
 			pendingDestroy = new List<KeyValuePair<Object, float>>(); invokes = new List<Invocation>();
 			building = 0; sceneToLoad = null; loading = null;

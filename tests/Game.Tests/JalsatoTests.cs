@@ -1,0 +1,97 @@
+using System.Collections;
+using System.Collections.Generic;
+using Jalsato;
+using Java.Jalsato;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class JalsatoTests
+	{
+		readonly SocialPlatform platform = new SocialPlatform();
+
+		public JalsatoTests()
+		{
+			Engine.Reset();
+			JalsatoService.Reset();
+			platform.Initialize();
+			platform.Login(null);
+		}
+
+		[Fact]
+		public void L1_AchievementUnlockedIsLoadedAsCompleted()
+		{
+			JalsatoService.Achievements["first-catch"] = new AchievementData { title = "First catch", points = 10 };
+			Jalsato.Achievement achievement = null;
+			platform.LoadAchievements(list => achievement = (Jalsato.Achievement)list[0]);
+			Assert.False(achievement.completed);
+			achievement.percentCompleted = 100;
+			bool? reported = null;
+			achievement.ReportProgress(ok => reported = ok);
+			Assert.True(reported);
+			IAchievement[] loaded = null;
+			platform.LoadAchievements(list => loaded = list);
+			Assert.Equal("first-catch", loaded[0].id);
+			Assert.True(loaded[0].completed);
+		}
+
+		[Fact]
+		public void L2_DescriptionsAndIconLoad()
+		{
+			JalsatoService.Achievements["first-catch"] = new AchievementData { title = "First catch", achievedDescription = "Caught one", points = 10 };
+			IAchievementDescription[] descriptions = null;
+			platform.LoadAchievementDescriptions(list => descriptions = list);
+			Assert.Equal("First catch", descriptions[0].title);
+			Assert.Equal(10, descriptions[0].points);
+			bool? icon = null;
+			((AchievementDescription)descriptions[0]).LoadIcon(ok => icon = ok);
+			Assert.True(icon);
+			Assert.NotNull(descriptions[0].image);
+		}
+
+		[Fact]
+		public void L3_FriendCodeRequestedThenVerifiedAndDeleted()
+		{
+			Code code = null;
+			platform.RequestCode("2027-01-01", c => code = c, null);
+			Assert.Equal("2027-01-01", code.expireTime);
+			bool verified = false;
+			platform.VerifyCode(code.code, ok => verified = ok, null);
+			Assert.True(verified);
+			platform.DeleteCode(null, null);
+			string failure = null;
+			platform.VerifyCode(code.code, null, message => failure = message);
+			Assert.Equal("invalid code", failure);
+		}
+
+		[Fact]
+		public void L4_DashboardLaunchCarriesModeAndJson()
+		{
+			Hashtable parameters = new Hashtable { { Dashboard.KeyMode, Dashboard.ModeRankingList }, { Dashboard.KeyUserId, "1" } };
+			platform.LaunchDashboard(parameters);
+			Assert.Equal(2, JalsatoService.LastLaunchMode);
+			Assert.Equal("{\"user_id\":\"1\"}", JalsatoService.LastLaunchJson);
+		}
+
+		[Fact]
+		public void L5_ScoreReportedIsLoadedBackAndPaymentIsUnpaid()
+		{
+			JalsatoService.Leaderboards["1620"] = "High scores";
+			bool reported = false;
+			new Score("1620", 4200).ReportScore(ok => reported = ok);
+			Assert.True(reported);
+			IScore[] scores = null;
+			platform.LoadScores("1620", list => scores = list);
+			Assert.Equal(4200, scores[0].value);
+			Assert.Equal(1, scores[0].rank);
+			Assert.Equal("1", scores[0].userID);
+
+			string paid = null, failure = null;
+			platform.RequestPayment(new List<PaymentItem> { new PaymentItem { itemId = "coins", unitPrice = 100, quantity = 1 } }, "Coins", "cb", id => paid = id, message => failure = message);
+			Assert.Null(paid);
+			Assert.Equal("unpaid", failure);
+		}
+	}
+}
