@@ -10,6 +10,8 @@ namespace GameHost
 		public static void Start()
 		{
 			Engine.Reset();
+			System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+			Java.Jalsato.JalsatoService.Reset();
 			Engine.Scenes["_Loader"] = BuildLoader;
 			Engine.Scenes["_Game"] = BuildGame;
 			Engine.BeginScene();
@@ -45,7 +47,7 @@ namespace GameHost
 		/// <summary>The game scene.</summary>
 		public static void BuildGame()
 		{
-			Camera(3.2f);
+			GameScene.Build();
 		}
 	}
 }

@@ -353,6 +353,7 @@ namespace UnityEngine
 					if (c is Transform || c.destroyed) continue;
 					Component nc = (Component)Activator.CreateInstance(c.GetType());
 					nc.owner = n; n.components.Add(nc);
+					InitSerialized(nc);
 					map[c] = nc;
 				}
 			}
@@ -373,6 +374,37 @@ namespace UnityEngine
 			building--;
 			if (building == 0) foreach (GameObject g in Tree(clone)) if (g.activeInHierarchy) Wake(g);
 			return map[original];
+		}
+
+		/// <summary>
+		/// As the engine's serializer does, gives a new component's null serialized fields empty arrays and
+		/// lists and fresh instances of serializable classes (nested up to seven levels).
+		/// </summary>
+		internal static void InitSerialized(object target, int depth = 0)
+		{
+			if (depth > 7) return;
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			{
+				if (t.Assembly == typeof(Engine).Assembly) return;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(target) != null) continue;
+					Type ft = f.FieldType;
+					if (ft.IsArray && ft.GetArrayRank() == 1 && Serializable(ft.GetElementType())) f.SetValue(target, System.Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && (ft.Attributes & TypeAttributes.Serializable) != 0 && ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(IEnumerable).IsAssignableFrom(ft))
+					{
+						object v = Activator.CreateInstance(ft);
+						f.SetValue(target, v);
+						InitSerialized(v, depth + 1);
+					}
+				}
+			}
+		}
+
+		static bool Serializable(Type t)
+		{
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType && t.Namespace == "UnityEngine" || (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(IEnumerable).IsAssignableFrom(t);
 		}
 
 		static readonly object Skip = new object();

@@ -5,12 +5,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	[System.Serializable]
 	public class GUIStyleState
 	{
 		public Color textColor = Color.white;
 		public Texture2D background;
 	}
 
+	[System.Serializable]
 	public class GUIStyle
 	{
 		public GUIStyleState normal = new GUIStyleState(), active = new GUIStyleState(), hover = new GUIStyleState();

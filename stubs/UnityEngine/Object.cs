@@ -86,6 +86,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type);
 			c.owner = this;
+			Engine.InitSerialized(c);
 			components.Add(c);
 			Engine.ComponentAdded(c);
 			return c;

@@ -1,0 +1,528 @@
+// The game scene ("_Game"), built in code as the scene file would hold it: every object that the
+// scripts find by name, their components and inspector fields, and the prefabs they instantiate.
+// Art is blank; sounds and animation clips only have lengths.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Xml.Serialization;
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+	public static class GameScene
+	{
+		/// <summary>The folder of the shipped data files (the level file, the objective catalogue).</summary>
+		public static string DataFolder = AppContext.BaseDirectory;
+
+		static readonly string[] Statistics = { "Points", "TimeBugBad", "TimeBugGood", "FreezeClock", "TotalBugsEaten", "NormalFly", "NormalFlyTwo", "NormalFlyThree", "FastFly", "StrongFly", "Spider", "SpiderCombo", "SameFlyCombos", "Combos" };
+
+		static AudioClip Clip(string name) { return Sound(name, 1); }
+
+		public static void Build()
+		{
+			GameObject camera = Obj("Main Camera", null, new Vector3(0, 0, -10), typeof(Camera), typeof(CameraSizeAdjust));
+			camera.tag = "MainCamera";
+			camera.GetComponent<CameraSizeAdjust>().normalScreenWidth = 90;
+
+			// Managers found by name. Their order gives the Awake/Start order the scripts rely on:
+			// GameSaveLoad and BattleList before GameControl.
+			UIManager uiManager = Add<UIManager>("UIManager");
+			AudioManager audioMan = AudioManagerObject();
+			ProfileManager pm = Add<ProfileManager>("ProfileManager");
+			StatsManager sm = Add<StatsManager>("_StatsManager");
+			sm.statistics = Array.ConvertAll(Statistics, n => new Statistic { name = n, description = n });
+			sm.guiStatDisplay = Prefab("StatDisplay", typeof(Renderer), typeof(exSpriteFont));
+			GameSaveLoad gameSaveLoad = Add<GameSaveLoad>("GameSaveLoad");
+			BattleList battleList = Add<BattleList>("_BattleList");
+			AchievementManager am = Add<AchievementManager>("_AchievementManager");
+			am.Achievements = Array.ConvertAll(new[] { 250, 500, 1000, 2000, 3000 }, n => new AchievementManager.Entry { Name = "Score" + n, TargetProgress = n });
+			am.displayAchievement = Prefab("AchievementEarned", typeof(Renderer), typeof(AchievementEarned));
+			GameObject objectivesContainer = Obj("_Objectives_Container", null);
+			ObjectivesMenuControl omc = objectivesContainer.AddComponent<ObjectivesMenuControl>();
+			ObjectivesManager om = ObjectivesManagerObject();
+			PlayerLevelManager plm = Add<PlayerLevelManager>("_PlayerLevelManager");
+			plm.bl = battleList;
+			plm.playerLevels = new PlayerLevel[10];
+			for (int i = 0; i < plm.playerLevels.Length; i++)
+				plm.playerLevels[i] = new PlayerLevel { levelName = "Level" + (i + 1), starsRequiredToComplete = 5 + 5 * i, maxMultiplierLevelEarned = Math.Min(3 + i, 10) };
+			NextRankBoard rankBoard = Add<NextRankBoard>("_NextRankBoard");
+			rankBoard.levelUpEffect = Prefab("LevelUpEffect", typeof(Renderer));
+			rankBoard.multipliers = new GameObject[11];
+			for (int i = 0; i < rankBoard.multipliers.Length; i++) rankBoard.multipliers[i] = Prefab("Multiplier x" + (i + 1), typeof(Renderer), typeof(exSprite));
+			omc.nextRankBoard = rankBoard.gameObject;
+			omc.flowerPrefab = Prefab("Flower", typeof(Renderer), typeof(Flower));
+			Particles("Particles", omc.flowerPrefab.transform);
+			omc.flowerPrefab.GetComponent<Flower>().showFlowerEffectPrefab = omc.showFlowerEffectPrefab = Prefab("FlowerEffect", typeof(Renderer));
+			omc.flowers = new GameObject[3];
+			omc.flowerPositions = new Vector3[5];
+			for (int i = 0; i < 5; i++) omc.flowerPositions[i] = new Vector3(-4 + 2 * i, 0, 0);
+			omc.objectivesPanels = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject panel = Obj("_ObjectiveBackground_" + (i + 1), objectivesContainer.transform, typeof(Renderer), typeof(ObjectivePanel));
+				Text("Progress", Text("Description", panel.transform).transform);
+				omc.objectivesPanels[i] = panel;
+			}
+			GameObject scrollList = Obj("EZGUI_ObjectivesScrollList", null, typeof(UIScrollList));
+			for (int i = 0; i < 3; i++)
+			{
+				UIAchieveDisplay row = Add<UIAchieveDisplay>("Objective Row " + (i + 1), scrollList.transform);
+				row.Name = Text("Name", row.transform); row.Description = Text("Description", row.transform);
+				row.Points = Text("Points", row.transform); row.Progress = Text("Progress", row.transform);
+				row.IconComplete = Obj("Complete", row.transform); row.IconInComplete = Obj("Incomplete", row.transform);
+			}
+
+			GUITimeControl timer = Add<GUITimeControl>("__GUITimeControl");
+			timer.display = Text("Time", timer.transform);
+			timer.levelDuration = 60;
+			SpeedClock speedClock = SpeedClockObject(audioMan, om);
+
+			GameObject gameControlObject = Obj("GameControl", null);
+			GameControl gc = gameControlObject.AddComponent<GameControl>();
+			TongueControl tongue = TongueObject(gc, audioMan, speedClock, timer);
+			FrogControl frog = FrogObject(gc, tongue);
+			speedClock.frogControl = frog; speedClock.playerMan = plm; tongue.frogControl = frog;
+			AIDirector ai = AIDirectorObject(gc, frog, tongue);
+			tongue.ai = ai;
+			LevelEditor editor = EditorObject(gc, battleList, gameSaveLoad);
+
+			gameSaveLoad.battleList = battleList;
+			gameSaveLoad.levelEdit = editor;
+			BattleListFields(battleList, gc, timer, om, am, audioMan, speedClock, tongue);
+
+			gc.ai = ai; gc.frogControl = frog; gc.tongueControl = tongue; gc.levelEditor = editor; gc.gameSaveLoad = gameSaveLoad;
+			gc.levelFile = new TextAsset(File.ReadAllText(Path.Combine(DataFolder, "Level.xml")));
+			gc.levelTimer = timer; gc.speedClock = speedClock; gc.audioMan = audioMan; gc.pm = pm; gc.sm = sm; gc.am = am; gc.om = om;
+			gc.cameraPosMainMenu = gc.camGamePosition = gc.cameraPosGameOver = camera.transform.position;
+			gc.ambience = Source(gameControlObject, Clip("Ambience"));
+			gc.whipLoopSound = gc.whipEndSoundOne = gc.whipEndSoundTwo = gc.titleMusic = gc.ambience;
+			gc.fingerTrail = Particles("FingerTrail", null);
+			gc.frogAnim = frog.GetComponentInChildren<FrogAnimation>();
+			gc.freezeImage = Sprite("FreezeImage", null).gameObject.AddComponent<FreezeImage>();
+			gc.flash = Sprite("WhiteFlash", null).gameObject.AddComponent<WhiteFlash>();
+			gc.frogBlack = Sprite("FrogBlack", frog.transform).gameObject.AddComponent<FrogBlack>();
+			gc.frogBlack.eyes = Sprite("Eyes", gc.frogBlack.transform); gc.frogBlack.body = gc.frogBlack.GetComponent<exSprite>();
+			gc.frogBlack.smoke = Particles("Smoke", gc.frogBlack.transform);
+			gc.freezeMessage = Sprite("FreezeMessage", null).gameObject;
+			gc.diamondEffect = Prefab("DiamondFlash", typeof(Renderer), typeof(exSprite), typeof(DiamondFlash));
+			gc.SFXPrefabs = new GameObject[7];
+			for (int i = 0; i < 7; i++)
+			{
+				gc.SFXPrefabs[i] = Prefab("BugCatchFX " + (SFX)i, typeof(SfxBugCatch));
+				Sprite("StarBurst", gc.SFXPrefabs[i].transform);
+				SfxBugCatch sfx = gc.SFXPrefabs[i].GetComponent<SfxBugCatch>();
+				sfx.numFragments = 6;
+				sfx.starBurstFragment = Prefab("Fragment", typeof(Renderer), typeof(exSprite));
+			}
+			gc.thisGameScore = ScoreDigits("ThisGameScore", null);
+			gc.bestGameScore = Text("BestGameScore", null).gameObject.AddComponent<HighScoreDisplay>();
+			gc.bestGameScore.guiHighScore = ScoreDigits("BestScoreDigits", gc.bestGameScore.transform);
+			gc.newBestText = Add<NewBest>("NewBest");
+			gc.newBestText.scaleHolder = Sprite("NewBestSprite", gc.newBestText.transform).gameObject;
+			gc.adBanner = Add<MrFrogAdMob>("AdBanner");
+			gc.gc = Add<GCManager>("GCManager");
+			gc.android = Add<e>("Android");
+			gc.curtains = Clips(Obj("Curtains", null, typeof(Renderer)), "opencurtain", 1.0f, "closecurtain", 1.0f);
+			gc.introScreen = Sprite("IntroScreen", null);
+			gc.introScreenBG = Sprite("IntroScreenBG", null);
+			gc.creditsScroll = Add<CreditsScroller>("CreditsText", (gc.credits = Obj("Credits", null, new Vector3(0, 60, 0))).transform);
+			Buttons["CreditsBack"] = Button("CreditsBack", gc.credits.transform, gc, "CreditsBackButtonPressed").GetComponent<UIButton>();
+			gc.mm = MenuManagerObject(gc);
+			MenuObjects(gc);
+			Panels(gc);
+			Add<QualityControl>("QualityControl");
+			QualityFields(gc, battleList, ai, tongue);
+			Obj("AndroidShare", null, typeof(OpenShareDialogJNI));
+			Add<JalsatoManager>("__JALSATO");
+			Java.Jalsato.JalsatoService.Leaderboards[CONSTANTS.LEADER_BOARD_ID_NUMERICAL_VALUE] = "High Scores";
+			SceneryPieces(gc);
+		}
+
+		static AudioManager AudioManagerObject()
+		{
+			GameObject g = Obj("__AudioManager", null);
+			AudioManager a = g.AddComponent<AudioManager>();
+			Source(g, Clip("InGame1"));
+			a.layersSingle = new TempoLayer[3];
+			for (int i = 0; i < 3; i++)
+				a.layersSingle[i] = new TempoLayer { name = "Tempo" + (i + 1), samples = new[] { Sound("Tempo" + (i + 1) + "a", 8), Sound("Tempo" + (i + 1) + "b", 8) } };
+			a.layers = a.layersSingle;
+			a.titleMusic = Source(Obj("TitleMusic", g.transform), Sound("Title", 30));
+			a.titleMusic.loop = true;
+			a.frozenMusic = Source(Obj("FrozenMusic", g.transform), Sound("Frozen", 8));
+			a.fxArray = new FX[Enum.GetValues(typeof(AudioFX)).Length];
+			foreach (AudioFX fx in Enum.GetValues(typeof(AudioFX))) a.fxArray[(int)fx] = new FX { name = fx.ToString(), sample = Sound(fx.ToString(), 1) };
+			a.tongueOut = new[] { Sound("TongueOut", 0.3f) };
+			a.tongueBack = new[] { Sound("TongueBack", 0.3f) };
+			a.chainSound = new AudioClip[10];
+			for (int i = 0; i < 10; i++) a.chainSound[i] = Sound("Chain" + (i + 1), 1);
+			a.eatFlySound = new AudioSource[4];
+			for (int i = 0; i < 4; i++) a.eatFlySound[i] = Source(Obj("EatFly" + i, g.transform), Sound("EatFly", 0.3f));
+			a.EarnedSound = Sound("Earned", 1);
+			return a;
+		}
+
+		/// <summary>The objective catalogue (ObjectivesData.xml, an array of ObjectivesData).</summary>
+		static ObjectivesManager ObjectivesManagerObject()
+		{
+			ObjectivesManager om = Add<ObjectivesManager>("_ObjectivesManager");
+			XmlSerializer xs = new XmlSerializer(typeof(ObjectivesData[]));
+			ObjectivesData[] catalogue;
+			using (FileStream f = File.OpenRead(Path.Combine(DataFolder, "ObjectivesData.xml"))) catalogue = (ObjectivesData[])xs.Deserialize(f);
+			om.Objectives = Array.ConvertAll(catalogue, d => new Objective
+			{
+				Name = d.m_name, Description = d.m_description, Difficulty = d.m_difficulty, RewardPoints = d.m_rewardPoints,
+				StarsRewardedOnCompletion = d.m_starsRewardedOnCompletion, TargetProgress = d.m_targetProgress
+			});
+			om.EarnedSound = Clip("Earned");
+			om.displayObjective = Prefab("ObjectiveDropDown", typeof(Renderer));
+			Text("Text", om.displayObjective.transform);
+			om.ezguiList = Add<UIScrollList>("ObjectivesList");
+			return om;
+		}
+
+		static SpeedClock SpeedClockObject(AudioManager audioMan, ObjectivesManager om)
+		{
+			SpeedClock clock = Add<SpeedClock>("SpeedClock");
+			clock.am = audioMan; clock.om = om;
+			clock.levels = new LevelInfo[11];
+			for (int i = 0; i < clock.levels.Length; i++)
+				clock.levels[i] = new LevelInfo { minTimeScale = 1 + 0.08f * i, maxTimeScale = 1.08f + 0.08f * i, tempoIncreaseOne = 4, tempoIncreaseTwo = 8 };
+			clock.maxLevel = clock.levels.Length - 1;
+			clock.lights = new GameObject[10];
+			for (int i = 0; i < clock.lights.Length; i++) clock.lights[i] = Sprite("Light" + (i + 1), clock.transform).gameObject;
+			clock.multipliers = new GameObject[11];
+			for (int i = 0; i < clock.multipliers.Length; i++) clock.multipliers[i] = Sprite("x" + (i + 1), clock.transform).gameObject;
+			foreach (GameObject m in clock.multipliers) m.AddComponent<ScoreMultiplierControl>();
+			Source(clock.gameObject, Sound("LevelUp", 1));
+			clock.timesTwo = clock.multipliers[1]; clock.timesFour = clock.multipliers[3];
+			clock.levelUp = Clip("LevelUp"); clock.levelDown = Clip("LevelDown");
+			clock.levelEffect = Prefab("LevelEffect", typeof(Renderer));
+			clock.guiMultiplierIncrease = Sprite("MultiplierUp", clock.transform).gameObject;
+			clock.guiMultiplierDecrease = Sprite("MultiplierDown", clock.transform).gameObject;
+			clock.levelUpDisplay = LevelDisplay("LevelUpDisplay", clock.transform);
+			clock.levelDownDisplay = LevelDisplay("LevelDownDisplay", clock.transform);
+			return clock;
+		}
+
+		static LevelUp LevelDisplay(string name, Transform parent)
+		{
+			LevelUp l = Add<LevelUp>(name, parent);
+			l.levelAtlas = new exAtlas();
+			l.scaleHolder = Obj("Scale", l.transform);
+			l.LevelNumber = Sprite("Number", l.scaleHolder.transform);
+			return l;
+		}
+
+		static GuiNewScore ScoreDigits(string name, Transform parent)
+		{
+			GuiNewScore s = Add<GuiNewScore>(name, parent);
+			s.comboAtlas = new exAtlas();
+			s.scaleHolder = Obj("Scale", s.transform);
+			s.Ones = Sprite("Ones", s.scaleHolder.transform); s.Tens = Sprite("Tens", s.scaleHolder.transform);
+			s.Hundreds = Sprite("Hundreds", s.scaleHolder.transform); s.Thousands = Sprite("Thousands", s.scaleHolder.transform);
+			s.TenThousands = Sprite("TenThousands", s.scaleHolder.transform);
+			return s;
+		}
+
+		static TongueControl TongueObject(GameControl gc, AudioManager audioMan, SpeedClock speedClock, GUITimeControl timer)
+		{
+			GameObject g = Obj("Tongue", null, new Vector3(0, -20, 0));
+			Source(g, Clip("Whip"));
+			TongueControl t = g.AddComponent<TongueControl>();
+			t.tongueFixedStartPos = new Vector3(0, -20, 0);
+			t.gameControl = gc; t.audioMan = audioMan; t.speedClock = speedClock; t.clock = timer;
+			t.bezier = Obj("TongueLine", g.transform, typeof(Renderer)).AddComponent<Main>();
+			t.bezier.normalTexture = new Texture2D(1, 1) { name = "Tongue" };
+			t.bezier.spiderTexture = new Texture2D(1, 1) { name = "SpiderTongue" };
+			t.chainText = Text("ChainText", g.transform).gameObject.AddComponent<ChainText>();
+			t.chainAwardText = Text("ChainAwardText", g.transform).gameObject.AddComponent<ChainText>();
+			t.comboExplosion = Explosion("ComboExplosion"); t.comboExplosion2 = Explosion("ComboExplosion2");
+			t.colorComboExplosion = Explosion("ColorComboExplosion");
+			t.eatbugEffect = Prefab("EatBugEffect", typeof(Renderer));
+			t.comboDisplay = new Blitz[10];
+			for (int i = 0; i < 10; i++) t.comboDisplay[i] = Sprite("Chain Blitz " + (i + 1), g.transform).gameObject.AddComponent<Blitz>();
+			t.comboReward = new Combo[5];
+			for (int i = 0; i < t.comboReward.Length; i++)
+			{
+				Combo c = t.comboReward[i] = Add<Combo>("ComboReward" + (i + 1));
+				c.comboAtlas = new exAtlas();
+				c.scaleHolder = Obj("Scale", c.transform);
+				c.Ones = Sprite("Ones", c.scaleHolder.transform); c.Tens = Sprite("Tens", c.scaleHolder.transform);
+				c.Hundreds = Sprite("Hundreds", c.scaleHolder.transform); c.Thousands = Sprite("Thousands", c.scaleHolder.transform);
+			}
+			t.spiderComboText = Reward("SpiderComboText");
+			t.spiderReward = new SpiderReward[10];
+			for (int i = 0; i < t.spiderReward.Length; i++) t.spiderReward[i] = Reward("SpiderReward" + (i + 1));
+			t.flash = gc.flash;
+			return t;
+		}
+
+		static FrogComboExplosion Explosion(string name)
+		{
+			return Sprite(name, null).gameObject.AddComponent<FrogComboExplosion>();
+		}
+
+		static SpiderReward Reward(string name)
+		{
+			SpiderReward r = Add<SpiderReward>(name);
+			r.scaleHolder = Sprite("Scale", r.transform).gameObject;
+			return r;
+		}
+
+		static FrogControl FrogObject(GameControl gc, TongueControl tongue)
+		{
+			GameObject g = Obj("FrogOne", null, new Vector3(0, -25, 0), typeof(SphereCollider));
+			g.layer = 8;
+			g.GetComponent<SphereCollider>().radius = 4;
+			FrogControl f = g.AddComponent<FrogControl>();
+			f.gameControl = gc; f.tc = tongue;
+			f.guiScore = Add<GUIScoreControl>("Score");
+			f.guiScore.display = Text("ScoreText", f.guiScore.transform);
+			f.guiScore.guiNewScore = ScoreDigits("ScoreDigits", f.guiScore.transform);
+			GameObject body = Obj("Frog", g.transform, typeof(Renderer), typeof(exSprite));
+			Clips(body, "Ready", 0.3f, "Up", 0.5f, "Back", 0.3f, "Welcome", 1.5f);
+			body.AddComponent<FrogAnimation>();
+			return f;
+		}
+
+		static AIDirector AIDirectorObject(GameControl gc, FrogControl frog, TongueControl tongue)
+		{
+			AIDirector ai = Add<AIDirector>("AIDirector");
+			ai.gameControl = gc; ai.frogControl = frog; ai.tongueControl = tongue;
+			ai.normalFly = Fly("NormalFly"); ai.normalFlyTwo = Fly("NormalFlyTwo"); ai.normalFlyThree = Fly("NormalFlyThree");
+			ai.fastFly = Fly("FastFly"); ai.freezeFly = Fly("FreezeFly"); ai.powerupFly = Fly("PowerupFly");
+			ai.splitFly = Fly("SplitFly"); ai.babySplitFly = Fly("BabySplitFly"); ai.shieldFly = Fly("ShieldFly");
+			ai.normalFish = Fly("NormalFish"); ai.underwaterFly = Fly("UnderwaterFly"); ai.badFly = TimeBug();
+			return ai;
+		}
+
+		/// <summary>A fly: sprite, sound, a trail of particles on a child.</summary>
+		static GameObject Fly(string name)
+		{
+			GameObject fly = Prefab(name, typeof(Renderer), typeof(exSprite), typeof(AudioSource), typeof(FlyControl));
+			fly.tag = "Fly";
+			fly.GetComponent<AudioSource>().playOnAwake = false;
+			Particles("Trail", fly.transform);
+			return fly;
+		}
+
+		/// <summary>The time bug: good (a clock, +5 s) or bad (a bomb that freezes the frog).</summary>
+		static GameObject TimeBug()
+		{
+			GameObject bug = Fly("BadFly");
+			bug.tag = "Bug";
+			FlyControl fc = bug.GetComponent<FlyControl>();
+			fc.GetComponent<AudioSource>().clip = Sound("Fuse", 2);
+			TimeBugVisual visual = Add<TimeBugVisual>("TimeBugVisual", bug.transform);
+			visual.clock = Sprite("Clock", visual.transform).gameObject;
+			visual.clockAnimation = Clips(visual.clock, "Take 001", 1.0f);
+			visual.bomb = Sprite("Bomb", visual.transform).gameObject;
+			visual.explode_particle = Particles("Explode", visual.transform);
+			visual.bomb_sparks = Particles("Sparks", visual.transform);
+			visual.smoke_trail = Particles("Smoke", visual.transform);
+			fc.timeBugVisual = visual;
+			fc.redXPreFab = Prefab("RedX", typeof(Renderer));
+			fc.timeAward = Prefab("TimeAward", typeof(TimeAward));
+			Sprite("Sprite", fc.timeAward.transform);
+			Particles("Trail", fc.timeAward.transform);
+			fc.timeAward.GetComponent<TimeAward>().finalExplode = Prefab("TimeAwardExplode", typeof(Renderer));
+			return bug;
+		}
+
+		static LevelEditor EditorObject(GameControl gc, BattleList battleList, GameSaveLoad gameSaveLoad)
+		{
+			LevelEditor editor = Add<LevelEditor>("LevelEditor");
+			editor.gameControl = gc; editor.battleList = battleList; editor.gameSaveLoad = gameSaveLoad;
+			editor.buttonClick = Clip("Click");
+			editor.pathVisual = Obj("PathVisual", editor.transform, typeof(Renderer)).AddComponent<Main>();
+			// Templates of the level's parts: a block holds sequences, a sequence squadrons, a
+			// squadron formations, and a formation a flight path and its flies.
+			FlightPath path = Prefab("FlightPath", typeof(FlightPath)).GetComponent<FlightPath>();
+			path.levelEdit = editor;
+			Flies flies = Prefab("Flies", typeof(Flies)).GetComponent<Flies>();
+			Formation formation = Prefab("Formation", typeof(Formation)).GetComponent<Formation>();
+			formation.tPath = path; formation.tFlies = flies;
+			Squadron squadron = Prefab("Squadron", typeof(Squadron)).GetComponent<Squadron>();
+			squadron.tFormation = formation;
+			Sequence sequence = Prefab("Sequence", typeof(Sequence)).GetComponent<Sequence>();
+			sequence.tSquadron = squadron;
+			BattleBlock block = Prefab("BattleBlock", typeof(BattleBlock)).GetComponent<BattleBlock>();
+			block.tSequence = sequence;
+			editor.tBlock = block; editor.tSeq = sequence; editor.tSquad = squadron; editor.tForm = formation;
+			battleList.tBlock = block; battleList.tSquadron = squadron;
+			gc.levelEditButton = Obj("LevelEditButton", null, typeof(EditorButtonControl));
+			return editor;
+		}
+
+		static void BattleListFields(BattleList bl, GameControl gc, GUITimeControl timer, ObjectivesManager om, AchievementManager am, AudioManager audioMan, SpeedClock clock, TongueControl tongue)
+		{
+			bl.gc = gc; bl.timer = timer; bl.om = om; bl.am = am; bl.audioMan = audioMan; bl.clock = clock; bl.tc = tongue;
+			Transform t = bl.transform;
+			bl.numFliesInWave = Text("NumFliesInWave", t); bl.waveNumberDisplay = Text("WaveNumber", t); bl.oneByOneDisplay = Text("OneByOne", t);
+			bl.whichSideDisplay = Text("WhichSide", t); bl.allSameFlyDisplay = Text("AllSameFly", t);
+			bl.numFreezeInLevelDisplay = Text("NumFreeze", t); bl.numTimeInLevelDisplay = Text("NumTime", t);
+			bl.bonusBug = Spider();
+			bl.freezeClock = Prefab("FreezeClock", typeof(Renderer), typeof(exSprite), typeof(FreezeClockControl));
+			bl.freezeClock.tag = "FreezeClock";
+			FreezeClockControl clockControl = bl.freezeClock.GetComponent<FreezeClockControl>();
+			clockControl.trailEmitter = Particles("Trail", bl.freezeClock.transform);
+			clockControl.tail = Particles("Tail", bl.freezeClock.transform);
+			bl.happyEndingBug = HappyBug("HappyEndingBug"); bl.happyEndingBugTwo = HappyBug("HappyEndingBugTwo");
+			bl.happyEndingBugThree = HappyBug("HappyEndingBugThree"); bl.happyEndingBugFour = HappyBug("HappyEndingBugFour");
+			bl.happyEndingBugFive = HappyBug("HappyEndingBugFive");
+			bl.happyEndingAnnounce = Prefab("HappyEndingAnnounce", typeof(Renderer), typeof(exSpriteFont), typeof(HappyEndingAnnounce));
+			bl.happyEnding = Add<HappyEnding>("HappyEnding");
+			bl.happyEnding.scaleHolder = Sprite("Scale", bl.happyEnding.transform).gameObject;
+			bl.fuse = Source(bl.gameObject, Sound("Fuse", 2));
+			bl.cannon = Source(Obj("Cannon", t), Sound("Cannon", 1));
+			bl.tutorialBoard = Add<TutorialBoard>("TutorialBoard");
+			bl.tutorialBoard.goodBugHolder = Obj("GoodBugs", bl.tutorialBoard.transform);
+			bl.tutorialBoard.badBugHolder = Obj("BadBugs", bl.tutorialBoard.transform);
+			bl.touchToPlay = bl.tutorialBoard.touchToPlay = Text("TouchToPlay", null).gameObject;
+			bl.tutorialHandOnePrefab = Prefab("HandOne", typeof(Renderer), typeof(Finger));
+			bl.tutorialHandTwoPrefab = Prefab("HandTwo", typeof(Renderer), typeof(Finger));
+			bl.tutorialHandThreePrefab = Prefab("HandThree", typeof(Renderer), typeof(Finger));
+			bl.tutOneflyArrow = Sprite("OneFlyArrow", t).gameObject; bl.tutNormalComboArrow = Sprite("ComboArrow", t).gameObject;
+			bl.tutColourComboArrow = Sprite("ColourComboArrow", t).gameObject; bl.tutSpiderComboArrow = Sprite("SpiderComboArrow", t).gameObject;
+			bl.tutTimeBugComboArrow = Sprite("TimeBugArrow", t).gameObject; bl.tutFreezeClockArrow = Sprite("FreezeClockArrow", t).gameObject;
+			bl.tutStateCompleted = new bool[10];
+			bl.tutorialTitle = Text("TutorialTitle", null).gameObject;
+			bl.tutorialDescription = Text("TutorialDescription", null).gameObject;
+			bl.tutorialTips = Text("TutorialTips", null).gameObject;
+		}
+
+		/// <summary>The combo spider: a pivot that swings it across, and the spider on a child.</summary>
+		static GameObject Spider()
+		{
+			GameObject pivot = Prefab("ComboSpider", typeof(Rotate));
+			pivot.GetComponent<Rotate>().trail = Particles("Trail", pivot.transform);
+			GameObject spider = Obj("Spider", pivot.transform, new Vector3(0, -30, 0), typeof(Renderer), typeof(exSprite), typeof(AudioSource), typeof(BonusBugControl));
+			spider.tag = "BonusBug";
+			spider.GetComponent<AudioSource>().playOnAwake = false;
+			BonusBugControl control = spider.GetComponent<BonusBugControl>();
+			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite));
+			control.spiderGraphic.tag = "BonusBug";
+			control.death = Prefab("SpiderDeath", typeof(Renderer));
+			return pivot;
+		}
+
+		static GameObject HappyBug(string name)
+		{
+			GameObject bug = Prefab(name, typeof(Renderer), typeof(exSprite), typeof(HappyEndingBug));
+			bug.tag = "Fly";
+			HappyEndingBug h = bug.GetComponent<HappyEndingBug>();
+			h.trailEmitter = Particles("Trail", bug.transform);
+			h.hitEffect = Particles("Hit", bug.transform);
+			return bug;
+		}
+
+		static MenuManager MenuManagerObject(GameControl gc)
+		{
+			MenuManager mm = Add<MenuManager>("MenuManager");
+			GameObject play = Button("PlayButton", null, gc, "PlayButtonPressed");
+			mm.groupTest = new[] { new MGroup { name = "PlayButton", items = new[] { new MItem { name = "PlayButton", item = play, hiddenPosition = new Vector3(0, -60, 0), visiblePosition = new Vector3(0, -10, 0), moveTime = 0.5f } } } };
+			mm.test = Panel("TestPanel", null);
+			return mm;
+		}
+
+		/// <summary>The buttons and moving parts of the menus, each button calling its GameControl handler.</summary>
+		static void MenuObjects(GameControl gc)
+		{
+			gc.logo = Sprite("Logo", null).gameObject;
+			gc.playButton = Obj("PlayButtonContainer", null);
+			gc.optionsBar = Obj("OptionsBar", null);
+			gc.openOptionsBarButtonLeft = Button("OpenOptionsBar", gc.optionsBar.transform, gc, "OpenOptionsBar");
+			Button("CloseOptionsBar", gc.optionsBar.transform, gc, "CloseOptionsBar");
+			gc.mainMenuButton = Obj("MainMenuButtonHolder", null);
+			gc.gameOverMenu = Obj("GameOverMenu", null);
+			Button("Home", gc.gameOverMenu.transform, gc, "MainMenuButtonPressed");
+			Button("Retry", gc.gameOverMenu.transform, gc, "RetryButtonPressed");
+			Button("Share", gc.gameOverMenu.transform, gc, "ShareScore");
+			Button("Leaderboards", gc.gameOverMenu.transform, gc, "ShowJalsatoLeaderboards");
+			Button("GameCenter", gc.gameOverMenu.transform, gc, "GameCenterButtonPressed");
+			gc.clock = Sprite("Clock", null).gameObject;
+			gc.objectives = Obj("ObjectivesView", null);
+			gc.objectivesBackButton = Button("ObjectivesBack", null, gc, "ObjectivesBackButtonPressed");
+			gc.pauseButton = Button("Pause", null, gc, "PauseGame");
+			gc.pauseMenu = Obj("PauseMenu", null, new Vector3(0, 60, 0));
+			gc.resumeButton = Button("Resume", gc.pauseMenu.transform, gc, "ResumeGame");
+			Button("PauseHome", gc.pauseMenu.transform, gc, "PauseMenuHomeButtonPressed");
+			Button("PauseRetry", gc.pauseMenu.transform, gc, "PauseMenuRetryButtonPressed");
+			Button("PauseQuit", gc.pauseMenu.transform, gc, "QuitButtonPressed");
+			gc.quitButton = Obj("QuitPrompt", null);
+			Button("QuitYes", gc.quitButton.transform, gc, "ConfirmQuit");
+			Button("QuitNo", gc.quitButton.transform, gc, "CancelQuit");
+			gc.tutorialButton = Sprite("OldTutorialButton", null).gameObject;
+			gc.creditsButton = Sprite("OldCreditsButton", null).gameObject;
+			gc.gapFillerOne = Sprite("GapFillerOne", null).gameObject;
+			gc.gapFillerTwo = Sprite("GapFillerTwo", null).gameObject;
+			gc.nameEntry = Text("PlayerName", null).gameObject;
+			gc.nameEntry.transform.position = new Vector3(0.5f, 0.9f, 0);
+			GUIText nameText = gc.nameEntry.AddComponent<GUIText>();
+			nameText.anchor = TextAnchor.MiddleCenter;
+			gc.nameEntry.AddComponent<PlayerNameControl>().frogTongueName = "player_name";
+		}
+
+		static void Panels(GameControl gc)
+		{
+			gc.spotLight = Panel("SpotLight", null); gc.backBoard = Panel("BackBoard", null);
+			gc.frogText = Panel("FrogText", null); gc.misterText = Panel("MisterText", null); gc.frog = Panel("FrogPanel", null);
+			gc.flowers = Panel("Flowers", null);
+			gc.flowerOne = Panel("FlowerOne", gc.flowers.transform); gc.flowerTwo = Panel("FlowerTwo", gc.flowers.transform);
+			gc.flowerThree = Panel("FlowerThree", gc.flowers.transform); gc.flowerFour = Panel("FlowerFour", gc.flowers.transform);
+			gc.playButtonNew = Panel("PlayButtonPanel", null);
+			gc.objectivesButton = Panel("ObjectivesButtonPanel", null);
+			Button("Objectives", gc.objectivesButton.transform, gc, "ObjectivesButtonPressed");
+			gc.leaderboardButton = Panel("LeaderboardButtonPanel", null);
+			Button("Leaderboard", gc.leaderboardButton.transform, gc, "ShowJalsatoLeaderboards");
+			gc.tutorialButtonNew = Panel("TutorialButtonPanel", null);
+			Button("Tutorial", gc.tutorialButtonNew.transform, gc, "TutorialButtonPressed");
+			gc.creditsButtonNew = Panel("CreditsButtonPanel", null);
+			Button("Credits", gc.creditsButtonNew.transform, gc, "CreditsButtonPressed");
+			gc.moreGames = Panel("MoreGames", null);
+			gc.bigCircle = Panel("BigCircle", null);
+			gc.optionsMenu = Panel("OptionsMenu", null);
+			Button("ShowOptionsButton", gc.optionsMenu.transform, gc, "ShowOptions");
+			gc.soundOptions = Panel("SoundOptions", null);
+			gc.optionsButton = Panel("OptionsButtons", null);
+			gc.soundOnButton = Button("SoundOn", gc.optionsButton.transform, gc, "TurnOffSound");
+			gc.soundOffButton = Button("SoundOff", gc.optionsButton.transform, gc, "TurnOnSound");
+			Button("ResetAllData", gc.optionsButton.transform, gc, "ResetAllGameData");
+			Button("Achievements", gc.optionsButton.transform, gc, "ShowAchievements");
+			gc.musicOptions = Panel("MusicOptions", null);
+			gc.musicOnButton = Button("MusicOn", gc.musicOptions.transform, gc, "TurnOffMusic");
+			gc.musicOffButton = Button("MusicOff", gc.musicOptions.transform, gc, "TurnOnMusic");
+			gc.graphicsOptions = Panel("GraphicsOptions", null);
+		}
+
+		static void QualityFields(GameControl gc, BattleList bl, AIDirector ai, TongueControl tongue)
+		{
+			QualityControl q = GameObject.Find("QualityControl").GetComponent<QualityControl>();
+			q.gc = gc; q.bl = bl; q.ai = ai;
+			q.normalCombo = tongue.comboExplosion; q.colorCombo = tongue.colorComboExplosion;
+			q.gfxOnButton = Button("GraphicsOn", gc.graphicsOptions.transform, q, "TurnOffAdvancedGraphics");
+			q.gfxOffButton = Button("GraphicsOff", gc.graphicsOptions.transform, q, "TurnOnAdvancedGraphics");
+		}
+
+		/// <summary>Pieces of the scenery that run by themselves.</summary>
+		static void SceneryPieces(GameControl gc)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				Twinkle_01 twinkle = Add<Twinkle_01>("Twinkle" + (i + 1));
+				twinkle.tag = "Twinkle";
+				twinkle.myChild = Sprite("Star", twinkle.transform).gameObject;
+				twinkle.twinklePositions = new[] { new Vector3(-20 + 20 * i, 20, 5), new Vector3(-10 + 20 * i, 25, 5) };
+			}
+			CandleSpeechControl candle = Add<CandleSpeechControl>("Candle");
+			candle.candleSpeech = new GameObject[3];
+			for (int i = 0; i < 3; i++) candle.candleSpeech[i] = Sprite("Speech" + (i + 1), candle.transform).gameObject;
+			Obj("Eyes", null, typeof(Renderer), typeof(Blink));
+			Obj("Electricity", null, typeof(Renderer), typeof(ElectirictyRotate));
+			Obj("FPS", null, typeof(GUIText), typeof(FramesPerSecond));
+		}
+	}
+}
