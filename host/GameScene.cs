@@ -101,7 +101,7 @@ namespace GameHost
 			gc.fingerTrail = Particles("FingerTrail", null);
 			gc.frogAnim = frog.GetComponentInChildren<FrogAnimation>();
 			gc.freezeImage = Sprite("FreezeImage", null).gameObject.AddComponent<FreezeImage>();
-			gc.flash = Sprite("WhiteFlash", null).gameObject.AddComponent<WhiteFlash>();
+			gc.flash = tongue.flash = Sprite("WhiteFlash", null).gameObject.AddComponent<WhiteFlash>();
 			gc.frogBlack = Sprite("FrogBlack", frog.transform).gameObject.AddComponent<FrogBlack>();
 			gc.frogBlack.eyes = Sprite("Eyes", gc.frogBlack.transform); gc.frogBlack.body = gc.frogBlack.GetComponent<exSprite>();
 			gc.frogBlack.smoke = Particles("Smoke", gc.frogBlack.transform);
@@ -121,14 +121,16 @@ namespace GameHost
 			gc.bestGameScore.guiHighScore = ScoreDigits("BestScoreDigits", gc.bestGameScore.transform);
 			gc.newBestText = Add<NewBest>("NewBest");
 			gc.newBestText.scaleHolder = Sprite("NewBestSprite", gc.newBestText.transform).gameObject;
+			Source(gc.newBestText.gameObject, Sound("NewBest", 2));
 			gc.adBanner = Add<MrFrogAdMob>("AdBanner");
 			gc.gc = Add<GCManager>("GCManager");
 			gc.android = Add<e>("Android");
 			gc.curtains = Clips(Obj("Curtains", null, typeof(Renderer)), "opencurtain", 1.0f, "closecurtain", 1.0f);
 			gc.introScreen = Sprite("IntroScreen", null);
 			gc.introScreenBG = Sprite("IntroScreenBG", null);
-			gc.creditsScroll = Add<CreditsScroller>("CreditsText", (gc.credits = Obj("Credits", null, new Vector3(0, 60, 0))).transform);
-			Buttons["CreditsBack"] = Button("CreditsBack", gc.credits.transform, gc, "CreditsBackButtonPressed").GetComponent<UIButton>();
+			gc.creditsVisiblePos = Vector3.zero; gc.creditsHiddenPos = new Vector3(0, 60, 0);
+			gc.creditsScroll = Add<CreditsScroller>("CreditsText", (gc.credits = Obj("Credits", null, gc.creditsHiddenPos)).transform);
+			Button("CreditsBack", gc.credits.transform, gc, "CreditsBackButtonPressed");
 			gc.mm = MenuManagerObject(gc);
 			MenuObjects(gc);
 			Panels(gc);
@@ -256,7 +258,6 @@ namespace GameHost
 			t.spiderComboText = Reward("SpiderComboText");
 			t.spiderReward = new SpiderReward[10];
 			for (int i = 0; i < t.spiderReward.Length; i++) t.spiderReward[i] = Reward("SpiderReward" + (i + 1));
-			t.flash = gc.flash;
 			return t;
 		}
 
@@ -337,6 +338,7 @@ namespace GameHost
 			LevelEditor editor = Add<LevelEditor>("LevelEditor");
 			editor.gameControl = gc; editor.battleList = battleList; editor.gameSaveLoad = gameSaveLoad;
 			editor.buttonClick = Clip("Click");
+			Source(editor.gameObject, editor.buttonClick);
 			editor.pathVisual = Obj("PathVisual", editor.transform, typeof(Renderer)).AddComponent<Main>();
 			// Templates of the level's parts: a block holds sequences, a sequence squadrons, a
 			// squadron formations, and a formation a flight path and its flies.
@@ -347,6 +349,7 @@ namespace GameHost
 			formation.tPath = path; formation.tFlies = flies;
 			Squadron squadron = Prefab("Squadron", typeof(Squadron)).GetComponent<Squadron>();
 			squadron.tFormation = formation;
+			squadron.maxFormations = 16;
 			Sequence sequence = Prefab("Sequence", typeof(Sequence)).GetComponent<Sequence>();
 			sequence.tSquadron = squadron;
 			BattleBlock block = Prefab("BattleBlock", typeof(BattleBlock)).GetComponent<BattleBlock>();
@@ -376,12 +379,15 @@ namespace GameHost
 			bl.happyEndingAnnounce = Prefab("HappyEndingAnnounce", typeof(Renderer), typeof(exSpriteFont), typeof(HappyEndingAnnounce));
 			bl.happyEnding = Add<HappyEnding>("HappyEnding");
 			bl.happyEnding.scaleHolder = Sprite("Scale", bl.happyEnding.transform).gameObject;
+			Source(bl.happyEnding.gameObject, Sound("HappyEnding", 2));
 			bl.fuse = Source(bl.gameObject, Sound("Fuse", 2));
 			bl.cannon = Source(Obj("Cannon", t), Sound("Cannon", 1));
 			bl.tutorialBoard = Add<TutorialBoard>("TutorialBoard");
 			bl.tutorialBoard.goodBugHolder = Obj("GoodBugs", bl.tutorialBoard.transform);
 			bl.tutorialBoard.badBugHolder = Obj("BadBugs", bl.tutorialBoard.transform);
 			bl.touchToPlay = bl.tutorialBoard.touchToPlay = Text("TouchToPlay", null).gameObject;
+			bl.touchToPlayHiddenPos = bl.touchToPlay.transform.position = new Vector3(0, -60, 0);
+			bl.touchToPlayVisiblePos = new Vector3(0, -20, 0);
 			bl.tutorialHandOnePrefab = Prefab("HandOne", typeof(Renderer), typeof(Finger));
 			bl.tutorialHandTwoPrefab = Prefab("HandTwo", typeof(Renderer), typeof(Finger));
 			bl.tutorialHandThreePrefab = Prefab("HandThree", typeof(Renderer), typeof(Finger));
@@ -423,38 +429,51 @@ namespace GameHost
 		{
 			MenuManager mm = Add<MenuManager>("MenuManager");
 			GameObject play = Button("PlayButton", null, gc, "PlayButtonPressed");
+			play.transform.position = new Vector3(0, -60, 0);
 			mm.groupTest = new[] { new MGroup { name = "PlayButton", items = new[] { new MItem { name = "PlayButton", item = play, hiddenPosition = new Vector3(0, -60, 0), visiblePosition = new Vector3(0, -10, 0), moveTime = 0.5f } } } };
 			mm.test = Panel("TestPanel", null);
 			return mm;
 		}
 
-		/// <summary>The buttons and moving parts of the menus, each button calling its GameControl handler.</summary>
+		/// <summary>
+		/// The buttons and moving parts of the menus, each button calling its GameControl handler. Parts that
+		/// slide in and out start at their hidden positions, off screen (the view is 90 x 60 units around 0,0).
+		/// </summary>
 		static void MenuObjects(GameControl gc)
 		{
 			gc.logo = Sprite("Logo", null).gameObject;
+			gc.logoVisiblePos = new Vector3(0, 20, 0); gc.logoHiddenPos = new Vector3(0, 60, 0);
 			gc.playButton = Obj("PlayButtonContainer", null);
-			gc.optionsBar = Obj("OptionsBar", null);
+			gc.playButtonVisiblePos = new Vector3(0, -5, 0); gc.playButtonHiddenPos = new Vector3(0, -60, 0);
+			gc.optionsBar = Obj("OptionsBar", null, new Vector3(53.96543f, -23.73131f, 0));
 			gc.openOptionsBarButtonLeft = Button("OpenOptionsBar", gc.optionsBar.transform, gc, "OpenOptionsBar");
-			Button("CloseOptionsBar", gc.optionsBar.transform, gc, "CloseOptionsBar");
+			Button("CloseOptionsBar", gc.optionsBar.transform, gc, "CloseOptionsBar").transform.localPosition = new Vector3(-8, 0, 0);
 			gc.mainMenuButton = Obj("MainMenuButtonHolder", null);
-			gc.gameOverMenu = Obj("GameOverMenu", null);
-			Button("Home", gc.gameOverMenu.transform, gc, "MainMenuButtonPressed");
-			Button("Retry", gc.gameOverMenu.transform, gc, "RetryButtonPressed");
-			Button("Share", gc.gameOverMenu.transform, gc, "ShareScore");
-			Button("Leaderboards", gc.gameOverMenu.transform, gc, "ShowJalsatoLeaderboards");
-			Button("GameCenter", gc.gameOverMenu.transform, gc, "GameCenterButtonPressed");
+			gc.gameOverMenu = Obj("GameOverMenu", null, gc.gameOverMenuHiddenPos);
+			string[] gameOver = { "Home", "MainMenuButtonPressed", "Retry", "RetryButtonPressed", "Share", "ShareScore", "Leaderboards", "ShowJalsatoLeaderboards", "GameCenter", "GameCenterButtonPressed" };
+			for (int i = 0; i < gameOver.Length; i += 2)
+				Button(gameOver[i], gc.gameOverMenu.transform, gc, gameOver[i + 1]).transform.localPosition = new Vector3(-20 + 5 * i, -15, 0);
 			gc.clock = Sprite("Clock", null).gameObject;
-			gc.objectives = Obj("ObjectivesView", null);
+			gc.objectives = Obj("ObjectivesView", null, new Vector3(-60, 0, 0));
+			gc.objectivesMainMenuPosVisible = new Vector3(0, 0, 0); gc.objectivesMainMenuPosHidden = new Vector3(-60, 0, 0);
+			gc.objectivesEndGamePosVisible = new Vector3(0, 10, 0); gc.objectivesEndGamePosHidden = new Vector3(-60, 10, 0);
+			gc.objectivesPauseMenuPosVisible = new Vector3(0, -10, 0);
+			GameObject.Find("_Objectives_Container").transform.parent = gc.objectives.transform;
 			gc.objectivesBackButton = Button("ObjectivesBack", null, gc, "ObjectivesBackButtonPressed");
+			gc.objectivesBackButton.transform.position = new Vector3(-31.1f, 25, 0);
+			gc.pauseButtonVisiblePos = new Vector3(40, 25, 0); gc.pauseButtonHiddenPos = new Vector3(40, 40, 0);
 			gc.pauseButton = Button("Pause", null, gc, "PauseGame");
-			gc.pauseMenu = Obj("PauseMenu", null, new Vector3(0, 60, 0));
-			gc.resumeButton = Button("Resume", gc.pauseMenu.transform, gc, "ResumeGame");
-			Button("PauseHome", gc.pauseMenu.transform, gc, "PauseMenuHomeButtonPressed");
-			Button("PauseRetry", gc.pauseMenu.transform, gc, "PauseMenuRetryButtonPressed");
-			Button("PauseQuit", gc.pauseMenu.transform, gc, "QuitButtonPressed");
-			gc.quitButton = Obj("QuitPrompt", null);
-			Button("QuitYes", gc.quitButton.transform, gc, "ConfirmQuit");
-			Button("QuitNo", gc.quitButton.transform, gc, "CancelQuit");
+			gc.pauseButton.transform.position = gc.pauseButtonHiddenPos;
+			gc.pauseMenuVisiblePos = Vector3.zero; gc.pauseMenuHiddenPos = new Vector3(0, 60, 0);
+			gc.pauseMenu = Obj("PauseMenu", null, gc.pauseMenuHiddenPos);
+			string[] pause = { "Resume", "ResumeGame", "PauseHome", "PauseMenuHomeButtonPressed", "PauseRetry", "PauseMenuRetryButtonPressed", "PauseQuit", "QuitButtonPressed" };
+			for (int i = 0; i < pause.Length; i += 2)
+				Button(pause[i], gc.pauseMenu.transform, gc, pause[i + 1]).transform.localPosition = new Vector3(0, 10 - 5 * i, 0);
+			gc.resumeButton = Buttons["Resume"].gameObject;
+			gc.quitButtonVisiblePos = Vector3.zero; gc.quitButtonHiddenPos = new Vector3(0, -60, 0);
+			gc.quitButton = Obj("QuitPrompt", null, gc.quitButtonHiddenPos);
+			Button("QuitYes", gc.quitButton.transform, gc, "ConfirmQuit").transform.localPosition = new Vector3(-10, 0, 0);
+			Button("QuitNo", gc.quitButton.transform, gc, "CancelQuit").transform.localPosition = new Vector3(10, 0, 0);
 			gc.tutorialButton = Sprite("OldTutorialButton", null).gameObject;
 			gc.creditsButton = Sprite("OldCreditsButton", null).gameObject;
 			gc.gapFillerOne = Sprite("GapFillerOne", null).gameObject;
@@ -466,6 +485,7 @@ namespace GameHost
 			gc.nameEntry.AddComponent<PlayerNameControl>().frogTongueName = "player_name";
 		}
 
+		/// <summary>The main menu's panels, shown after the intro; the options panels open with ShowOptionsButton.</summary>
 		static void Panels(GameControl gc)
 		{
 			gc.spotLight = Panel("SpotLight", null); gc.backBoard = Panel("BackBoard", null);
@@ -496,6 +516,7 @@ namespace GameHost
 			gc.musicOnButton = Button("MusicOn", gc.musicOptions.transform, gc, "TurnOffMusic");
 			gc.musicOffButton = Button("MusicOff", gc.musicOptions.transform, gc, "TurnOnMusic");
 			gc.graphicsOptions = Panel("GraphicsOptions", null);
+			foreach (UIPanel closed in new[] { gc.optionsButton, gc.musicOptions, gc.graphicsOptions }) closed.gameObject.SetActive(false);
 		}
 
 		static void QualityFields(GameControl gc, BattleList bl, AIDirector ai, TongueControl tongue)

@@ -102,24 +102,32 @@ namespace GameHost
 		public static string Status()
 		{
 			GameObject g = GameObject.Find("GameControl");
-			if (g == null) return "[loading]";
+			if (g == null)
+			{
+				GameObject dots = GameObject.Find("LoadingDots");
+				return dots == null ? "[loading]" : "[loader] dots lit: " + dots.GetComponent<LoadingDots>().currentDot;
+			}
 			GameControl gc = g.GetComponent<GameControl>();
 			StringBuilder s = new StringBuilder();
-			s.AppendFormat(CultureInfo.InvariantCulture, "[{0}] score={1} time={2:F1} speed={3} x{4} flies={5}", gc.getState(), gc.frogControl.GetScore(),
-				gc.levelTimer.levelTimer, gc.speedClock.level, gc.frogControl.GetScoreMultiplier(), gc.levelEditor.battleList.NumAllFliesOnScreen());
-			if (Environment.GetEnvironmentVariable("DEBUG_FLIES") != null)
-				foreach (string tag in new[] { "Fly", "Bug", "BonusBug", "FreezeClock" })
-					foreach (GameObject f in GameObject.FindGameObjectsWithTag(tag))
-					{
-						FlyControl fc = f.GetComponent<FlyControl>();
-						if (fc == null || fc.IsActive()) s.Append(" " + f.name + f.transform.position);
-					}
+			s.AppendFormat(CultureInfo.InvariantCulture, "[{0}] score={1} best={2} time={3:F1} speed={4} x{5} eaten={6} combos={7}", gc.getState(), gc.frogControl.GetScore(),
+				gc.pm.GetHighScore(), gc.levelTimer.levelTimer, gc.speedClock.level, gc.frogControl.GetScoreMultiplier(),
+				gc.sm.GetGameStat("TotalBugsEaten"), gc.sm.GetGameStat("Combos") + gc.sm.GetGameStat("SameFlyCombos"));
 			ObjectivesManager om = gc.om;
 			if (om.activeObjectives != null)
 				foreach (int i in om.activeObjectives)
 					if (i >= 0) s.Append(" | " + om.Objectives[i].Name + " " + om.Objectives[i].GetFormattedProgress() + (om.Objectives[i].Earned ? " done" : ""));
 			if (RateMe.Prompt != null) s.Append(" | rate prompt: " + RateMe.Prompt[1]);
 			if (GUI.Shown.Count > 0) s.Append(" | gui: " + string.Join(" ", GUI.Shown));
+			StringBuilder flies = new StringBuilder();
+			foreach (string tag in new[] { "Fly", "Bug", "BonusBug", "FreezeClock" })
+				foreach (GameObject f in GameObject.FindGameObjectsWithTag(tag))
+				{
+					FlyControl fc = f.GetComponent<FlyControl>();
+					Vector3 p = f.transform.position;
+					if ((fc == null || fc.IsActive() && !fc.isCapturedByTongue()) && Math.Abs(p.x) < 45 && Math.Abs(p.y) < 30)
+						flies.AppendFormat(CultureInfo.InvariantCulture, " {0}({1:F1},{2:F1})", f.name, p.x, p.y);
+				}
+			if (flies.Length > 0) s.Append(" | on screen:" + flies);
 			return s.ToString();
 		}
 	}

@@ -8,7 +8,7 @@ namespace GameHost
 {
 	public static class Program
 	{
-		public const string Usage = @"usage: host [--data FOLDER] [STEP...]
+		public const string Usage = @"usage: host [--data FOLDER] [--seed N] [STEP...]
 steps, run in order on a 1/60 s frame:
   wait:SECONDS              let the game run
   drag:X,Y:X,Y...[:SECONDS] touch a world point, drag through the others (0.4 s), lift
@@ -26,11 +26,22 @@ steps, run in order on a 1/60 s frame:
 		{
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			int first = 0;
-			if (args.Length > 1 && args[0] == "--data") { Application.persistentDataPath = args[1]; first = 2; }
+			for (; first + 1 < args.Length && args[first].StartsWith("--"); first += 2)
+			{
+				if (args[first] == "--data") Application.persistentDataPath = args[first + 1];
+				else if (args[first] == "--seed") UnityEngine.Random.InitState(int.Parse(args[first + 1]));
+				else { Console.Error.WriteLine(Usage); return 2; }
+			}
 			Debug.Logged = (type, text) => Console.WriteLine((type == LogType.Log ? "  " : "  " + type + ": ") + text);
 			Scenes.Start();
-			Engine.Run(8);
-			Console.WriteLine(Player.Status());
+			string shown = null;
+			for (int frame = 0; frame < 8 * 60; frame++)
+			{
+				Engine.Step();
+				string state = Player.Status().Split(']')[0];
+				if (state != shown) Console.WriteLine(Player.Status());
+				shown = state;
+			}
 			for (int i = first; i < args.Length && !Application.quitRequested; i++)
 			{
 				Console.WriteLine("> " + args[i]);

@@ -240,6 +240,7 @@ namespace UnityEngine
 				if (i.repeat >= 0) i.at += Math.Max(i.repeat, FrameTime); else invokes.Remove(i);
 				Deliver(i.target, i.method, null, false);
 			}
+			if (loading != null) LoadStep();
 			while (pendingStart.Count > 0)
 			{
 				List<Component> now = pendingStart;
@@ -267,7 +268,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
 				if (d.Value <= Time.time + 1e-5f) { pendingDestroy.Remove(d); DestroyNow(d.Key); }
 			Input.EndFrame();
-			if (loading != null) LoadStep();
 			PlayerPrefs.Flush();
 		}
 
