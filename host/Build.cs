@@ -14,7 +14,7 @@ namespace GameHost
 		public static GameObject Obj(string name, Transform parent, params Type[] components)
 		{
 			GameObject g = new GameObject(name, components);
-			if (parent != null) g.transform.parent = parent;
+			if (parent != null) { g.transform.parent = parent; g.transform.localPosition = Vector3.zero; }
 			return g;
 		}
 

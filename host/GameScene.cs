@@ -466,7 +466,7 @@ namespace GameHost
 			gc.pauseButton.transform.position = gc.pauseButtonHiddenPos;
 			gc.pauseMenuVisiblePos = Vector3.zero; gc.pauseMenuHiddenPos = new Vector3(0, 60, 0);
 			gc.pauseMenu = Obj("PauseMenu", null, gc.pauseMenuHiddenPos);
-			string[] pause = { "Resume", "ResumeGame", "PauseHome", "PauseMenuHomeButtonPressed", "PauseRetry", "PauseMenuRetryButtonPressed", "PauseQuit", "QuitButtonPressed" };
+			string[] pause = { "Resume", "ResumeGame", "PauseHome", "PauseMenuHomeButtonPressed", "PauseRetry", "PauseMenuRetryButtonPressed" };
 			for (int i = 0; i < pause.Length; i += 2)
 				Button(pause[i], gc.pauseMenu.transform, gc, pause[i + 1]).transform.localPosition = new Vector3(0, 10 - 5 * i, 0);
 			gc.resumeButton = Buttons["Resume"].gameObject;
@@ -478,11 +478,9 @@ namespace GameHost
 			gc.creditsButton = Sprite("OldCreditsButton", null).gameObject;
 			gc.gapFillerOne = Sprite("GapFillerOne", null).gameObject;
 			gc.gapFillerTwo = Sprite("GapFillerTwo", null).gameObject;
-			gc.nameEntry = Text("PlayerName", null).gameObject;
-			gc.nameEntry.transform.position = new Vector3(0.5f, 0.9f, 0);
-			GUIText nameText = gc.nameEntry.AddComponent<GUIText>();
-			nameText.anchor = TextAnchor.MiddleCenter;
-			gc.nameEntry.AddComponent<PlayerNameControl>().frogTongueName = "player_name";
+			// The player's name, a screen text at the top middle (world point 0, 22.5).
+			gc.nameEntry = Obj("PlayerName", null, new Vector3(0.5f, 0.875f, 0), typeof(GUIText), typeof(PlayerNameControl));
+			gc.nameEntry.GetComponent<GUIText>().anchor = TextAnchor.MiddleCenter;
 		}
 
 		/// <summary>The main menu's panels, shown after the intro; the options panels open with ShowOptionsButton.</summary>
@@ -524,8 +522,8 @@ namespace GameHost
 			QualityControl q = GameObject.Find("QualityControl").GetComponent<QualityControl>();
 			q.gc = gc; q.bl = bl; q.ai = ai;
 			q.normalCombo = tongue.comboExplosion; q.colorCombo = tongue.colorComboExplosion;
-			q.gfxOnButton = Button("GraphicsOn", gc.graphicsOptions.transform, q, "TurnOffAdvancedGraphics");
-			q.gfxOffButton = Button("GraphicsOff", gc.graphicsOptions.transform, q, "TurnOnAdvancedGraphics");
+			q.gfxOnButton = Button("GraphicsOn", gc.graphicsOptions.transform, q, "TurnOnAdvancedGraphics");
+			q.gfxOffButton = Button("GraphicsOff", gc.graphicsOptions.transform, q, "TurnOffAdvancedGraphics");
 		}
 
 		/// <summary>Pieces of the scenery that run by themselves.</summary>
@@ -541,7 +539,7 @@ namespace GameHost
 			CandleSpeechControl candle = Add<CandleSpeechControl>("Candle");
 			candle.candleSpeech = new GameObject[3];
 			for (int i = 0; i < 3; i++) candle.candleSpeech[i] = Sprite("Speech" + (i + 1), candle.transform).gameObject;
-			Obj("Eyes", null, typeof(Renderer), typeof(Blink));
+			Obj("BlinkingEyes", null, typeof(Renderer), typeof(Blink));
 			Obj("Electricity", null, typeof(Renderer), typeof(ElectirictyRotate));
 			Obj("FPS", null, typeof(GUIText), typeof(FramesPerSecond));
 		}

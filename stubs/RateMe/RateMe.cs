@@ -6,6 +6,9 @@ public static class RateMeListener
 {
 	public static event Action OnRateClickedEvent, OnRemindMeClickedEvent, OnCancelClickedEvent;
 
+	/// <summary>Drops the handlers: a new run of the game subscribes its own.</summary>
+	internal static void Reset() { OnRateClickedEvent = OnRemindMeClickedEvent = OnCancelClickedEvent = null; }
+
 	internal static void Raise(string answer)
 	{
 		Action handler = answer == "rate" ? OnRateClickedEvent : answer == "remind" ? OnRemindMeClickedEvent : OnCancelClickedEvent;

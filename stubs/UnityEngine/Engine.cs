@@ -33,6 +33,7 @@ namespace UnityEngine
 			pendingDestroy = new List<KeyValuePair<Object, float>>(); invokes = new List<Invocation>();
 			building = 0; sceneToLoad = null; loading = null;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Application.Reset(); Debug.Reset(); PlayerPrefs.Reload();
+			RateMeListener.Reset();
 		}
 
 		/// <summary>Objects made between BeginScene and EndScene wake only at EndScene, in creation order.</summary>

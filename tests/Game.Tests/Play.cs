@@ -38,9 +38,9 @@ namespace Game.Tests
 		public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 		/// <summary>Starts the game, presses Play and waits for the round to be under way.</summary>
-		public static GameControl Round()
+		public static GameControl Round(string folder = null)
 		{
-			Start();
+			Start(folder);
 			Assert.True(Player.Press("PlayButton"));
 			Engine.Run(4);
 			Assert.Equal("playgame", Gc.getState());
@@ -73,8 +73,12 @@ namespace Game.Tests
 		/// <summary>Runs frames until the condition holds; false when it did not within the seconds.</summary>
 		public static bool Until(Func<bool> condition, float seconds)
 		{
-			for (int i = 0; i < seconds * 60 && !condition(); i++) Engine.Step();
-			return condition();
+			for (int i = 0; i < seconds * 60; i++)
+			{
+				if (condition()) return true;
+				Engine.Step();
+			}
+			return false;
 		}
 
 		/// <summary>Plays the round out with sweeps until the game-over menu is up.</summary>
