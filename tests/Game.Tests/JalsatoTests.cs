@@ -94,4 +94,38 @@ namespace Game.Tests
 			Assert.Equal("unpaid", failure);
 		}
 	}
+
+	public class PluginExampleTests
+	{
+		[Fact]
+		public void L6_RateMeExampleAsksToRateAndHearsTheAnswer()
+		{
+			Engine.Reset();
+			new GameObject("RateMe", typeof(RateMePluginExample));
+			Engine.Step();
+			GUI.Press("Ask the user to rate");
+			Engine.Step();
+			Assert.Equal("com.example.mrfrog", RateMe.Prompt[0]);
+			Assert.Equal(System.TimeSpan.FromSeconds(1), RateMe.RemindMeDelay);
+			Assert.True(RateMe.Answer("rate"));
+			Assert.Contains(Debug.Entries, e => e.Value == "RateMePluginExample - Rate button clicked");
+		}
+
+		[Fact]
+		public void L7_ShareDialogsOpenWithSubjectAndText()
+		{
+			Engine.Reset();
+			Java.ShareDialog.Shared.Clear();
+			OpenShareDialogJNI share = new GameObject("Share").AddComponent<OpenShareDialogJNI>();
+			Engine.Step();
+			share.DoShareMessage("Subject", "Text");
+			Assert.Equal(new[] { "Subject", "Text" }, Java.ShareDialog.Shared[0]);
+			new GameObject("E").AddComponent<e>().AndroidShare();
+			Assert.Equal(2, Java.ShareDialog.Shared.Count);
+			Application.platform = RuntimePlatform.IPhonePlayer;
+			share.DoShare();
+			Application.platform = RuntimePlatform.Android;
+			Assert.Equal(2, Java.ShareDialog.Shared.Count);
+		}
+	}
 }

@@ -104,5 +104,33 @@ namespace Game.Tests
 			Assert.True(Play.Until(() => gc.getState() != "playgame", 60));
 			Assert.Empty(Play.Errors());
 		}
+	
+		[Fact]
+		public void G8_FirstPlayRunsTheTutorialThenTheRoundAndOnlyTheTutorialButtonRepeatsIt()
+		{
+			GameControl gc = Play.Start(tutorialDone: false);
+			BattleList bl = gc.levelEditor.battleList;
+			Assert.True(Player.Press("PlayButton"));
+			Assert.True(gc.playTutorial);
+			Assert.True(Play.Until(() => bl.tutPaused, 10));
+			Assert.Equal(3, Play.Sweep(3));
+			Assert.True(Play.Until(() => bl.tutorialState == TutorialState.ShowInstructions, 3));
+			Player.Tap(Vector3.zero);
+			Assert.True(Play.Until(() => bl.tutorialState == TutorialState.ShowObjectives, 2));
+			Player.Tap(Vector3.zero);
+			Assert.True(Play.Until(() => !gc.playTutorial && gc.getState() == "playgame", 10));
+			Assert.Equal(0, PlayerPrefs.GetInt("Tutorial_Mode"));
+			Assert.True(gc.levelTimer.timerRunning);
+
+			Assert.True(Play.Until(() => Player.Press("Pause"), 2));
+			Assert.True(Play.Until(() => Player.Press("PauseHome"), 2));
+			Assert.True(Play.Until(() => Player.Press("PlayButton"), 3));
+			Assert.False(gc.playTutorial);
+			Assert.True(Play.Until(() => Player.Press("Pause"), 5));
+			Assert.True(Play.Until(() => Player.Press("PauseHome"), 2));
+			Assert.True(Play.Until(() => Player.Press("Tutorial"), 3));
+			Assert.True(gc.playTutorial);
+			Assert.Empty(Play.Errors());
+		}
 	}
 }

@@ -1,0 +1,108 @@
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ObjectiveTests
+	{
+		[Fact]
+		public void G9_ObjectivesEarnedInPlayPayStarsAndAreReplaced()
+		{
+			GameControl gc = Play.Round();
+			ObjectivesManager om = gc.om;
+			int[] before = (int[])om.activeObjectives.Clone();
+			Play.PlayOut();
+			int[] earned = before.Where(i => om.Objectives[i].Earned).ToArray();
+			Assert.NotEmpty(earned);
+			PlayerLevelManager levels = Play.Get<PlayerLevelManager>("_PlayerLevelManager");
+			Assert.Equal(earned.Sum(i => om.Objectives[i].StarsRewardedOnCompletion), levels.CurrentLevel().currentStars);
+			foreach (int slot in Enumerable.Range(0, 3).Where(s => om.Objectives[before[s]].Earned))
+				Assert.False(om.Objectives[om.activeObjectives[slot]].Earned);
+			Assert.Equal(earned.Length, Play.Get<ObjectivesMenuControl>("_Objectives_Container").currentFlowerCount);
+
+			Assert.True(Play.Until(() => !gc.newBestText.IsActive() && Player.Press("Home"), 10));
+			Assert.True(Play.Until(() => Play.Buttons("Objectives").OnScreen && Player.Press("Objectives"), 5));
+			Assert.Equal("showobjectives", gc.getState());
+			Assert.True(Play.Until(() => Player.Press("ObjectivesBack"), 2));
+			Assert.Equal("mainmenu", gc.getState());
+			Assert.Empty(Play.Errors());
+		}
+
+		[Fact]
+		public void ObjectiveAddedToIsEarnedAtItsTargetAndItsProgressIsKept()
+		{
+			GameControl gc = Play.Start();
+			ObjectivesManager om = gc.om;
+			Objective active = om.Objectives[om.activeObjectives[0]];
+			Objective idle = om.Objectives.First(o => !o.isActive && o.TargetProgress > 1);
+			om.Add(idle.Name, 1);
+			Assert.Equal(0, idle.CurrentProgress);
+			om.Add(active.Name, active.TargetProgress - 1);
+			Assert.False(active.Earned);
+			om.SaveProgress();
+			om.Add(active.Name, 1);
+			Assert.True(active.Earned);
+			Assert.NotNull(GameObject.Find("ObjectiveDropDown(Clone)"));
+			om.LoadProgress();
+			Assert.False(active.Earned);
+			Assert.Equal(active.TargetProgress - 1, active.CurrentProgress);
+		}
+
+		[Fact]
+		public void AchievementProgressIsKeptAcrossSaveAndLoad()
+		{
+			GameControl gc = Play.Start();
+			AchievementManager am = gc.am;
+			am.SetProgressToAchievement("Score500", 200);
+			am.SaveProgress();
+			am.SetProgressToAchievement("Score500", 500);
+			Assert.True(am.Achievements[1].Earned);
+			Assert.NotNull(GameObject.Find("AchievementEarned(Clone)"));
+			am.LoadProgress();
+			Assert.False(am.Achievements[1].Earned);
+			Assert.Equal(200, am.Achievements[1].CurrentProgress);
+			am.SetTutorialMode(true);
+			am.SetProgressToAchievement("Score500", 500);
+			Assert.False(am.Achievements[1].Earned);
+		}
+
+		[Fact]
+		public void G17_AchievementsAreShownFromTheOptionsAndReportedEarned()
+		{
+			GameControl gc = Play.Start();
+			Assert.True(Player.Press("ShowOptionsButton"));
+			Assert.True(Player.Press("Achievements"));
+			Assert.True(gc.am.showAchievements);
+			gc.am.SetProgressToAchievement("Score250", 250);
+			Engine.Run(1);
+			AchievementEarned shown = Object.FindObjectOfType<AchievementEarned>();
+			Assert.True(shown.transform.position.y < 30);
+			Assert.True(Play.Until(() => shown == null, 5));
+			Play.Round(Application.persistentDataPath);
+			Assert.False(Play.Gc.am.showAchievements);
+		}
+
+		[Fact]
+		public void TongueLinePointsFollowTheDrag()
+		{
+			GameControl gc = Play.Round();
+			Main line = gc.tongueControl.bezier;
+			Assert.Equal(new[] { gc.tongueControl.tongueFixedStartPos }, line.points);
+			// The touch begins on the frog; the next frame checks it hit the frog.
+			Input.SetTouch(new Touch { position = Camera.main.WorldToScreenPoint(Play.Frog), phase = TouchPhase.Began });
+			Engine.Step();
+			Engine.Step();
+			foreach (Vector3 p in new[] { new Vector3(0, -10, 0), new Vector3(5, -5, 0), new Vector3(10, 5, 0) })
+			{
+				Input.SetTouch(new Touch { position = Camera.main.WorldToScreenPoint(p), phase = TouchPhase.Moved, deltaTime = Engine.FrameTime });
+				Engine.Step();
+				Assert.Equal(p, line.points.Last());
+			}
+			Assert.Equal(4, line.points.Count);
+			Input.SetTouch(new Touch { phase = TouchPhase.Ended });
+			Assert.True(Play.Until(() => line.points.Count == 1, 1));
+		}
+	}
+}
