@@ -58,12 +58,13 @@ namespace GameHost
 		}
 
 		/// <summary>A menu button that calls the method on the target when pressed.</summary>
-		public static GameObject Button(string name, Transform parent, MonoBehaviour target, string method)
+		public static GameObject Button(string name, Transform parent, MonoBehaviour target, string method, string argument = null)
 		{
 			GameObject g = Obj(name, parent, typeof(Renderer));
 			UIButton b = g.AddComponent<UIButton>();
 			b.scriptWithMethodToInvoke = target;
 			b.methodToInvoke = method;
+			b.methodArgument = argument;
 			b.text = name;
 			Buttons[name] = b;
 			return g;

@@ -356,7 +356,6 @@ namespace GameHost
 			block.tSequence = sequence;
 			editor.tBlock = block; editor.tSeq = sequence; editor.tSquad = squadron; editor.tForm = formation;
 			battleList.tBlock = block; battleList.tSquadron = squadron;
-			gc.levelEditButton = Obj("LevelEditButton", null, typeof(EditorButtonControl));
 			return editor;
 		}
 
@@ -509,6 +508,7 @@ namespace GameHost
 			gc.soundOnButton = Button("SoundOn", gc.optionsButton.transform, gc, "TurnOffSound");
 			gc.soundOffButton = Button("SoundOff", gc.optionsButton.transform, gc, "TurnOnSound");
 			Button("ResetAllData", gc.optionsButton.transform, gc, "ResetAllGameData");
+			gc.levelEditButton = Button("LevelEditButton", gc.optionsButton.transform, gc, "setState", "editor");
 			Button("Achievements", gc.optionsButton.transform, gc, "ShowAchievements");
 			gc.musicOptions = Panel("MusicOptions", null);
 			gc.musicOnButton = Button("MusicOn", gc.musicOptions.transform, gc, "TurnOffMusic");

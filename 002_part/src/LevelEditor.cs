@@ -98,6 +98,12 @@ public class LevelEditor : MonoBehaviour
 		editorMode = EditMode.Quick;
 	}
 
+	public void OnGUI()
+	{
+		ShowSwitchModeButton();
+		if (editorMode == EditMode.Quick) QuickEditModeMenu(); else NormalEditModeMenu();
+	}
+
 	public void ShowSwitchModeButton()
 	{
 		var displayType = (string)null;
@@ -1421,6 +1427,7 @@ public class LevelEditor : MonoBehaviour
 			pathVisual.UpdatePoint(dragPointIndex, pos);
 		}
 		GUI.Label(new Rect(100f, 440f, 120f, 40f), "PRESS ENTER TO FINISH");
+		if (Input.GetKeyDown(KeyCode.Return)) menuLevel = 22;
 	}
 
 	/// <summary>

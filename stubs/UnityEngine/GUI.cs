@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static bool enabled = true;
 
 		internal static void Reset() { pressLabel = null; sliderValue = null; frame = new List<string>(); Shown = new List<string>(); Pressed = false; }
-		/// <summary>The next OnGUI pass presses the first button with this label.</summary>
+		/// <summary>The next OnGUI pass presses the first button with this label, or with this first line of a label.</summary>
 		public static void Press(string label) { pressLabel = label; Pressed = false; }
 		/// <summary>The next OnGUI pass sets the first slider to this value.</summary>
 		public static void Slide(float value) { sliderValue = value; }
@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text)
 		{
 			frame.Add("[" + text + "]");
-			if (pressLabel == null || pressLabel != text || !enabled) return false;
+			if (pressLabel == null || pressLabel != text && pressLabel != text.Split('\n')[0] || !enabled) return false;
 			pressLabel = null; Pressed = true;
 			return true;
 		}
