@@ -191,7 +191,7 @@ namespace GameHost
 			clock.am = audioMan; clock.om = om;
 			clock.levels = new LevelInfo[11];
 			for (int i = 0; i < clock.levels.Length; i++)
-				clock.levels[i] = new LevelInfo { minTimeScale = 1 + 0.08f * i, maxTimeScale = 1.08f + 0.08f * i, tempoIncreaseOne = 4, tempoIncreaseTwo = 8 };
+				clock.levels[i] = new LevelInfo { minTimeScale = 1 + 0.08f * i, maxTimeScale = 1.08f + 0.08f * i, tempoIncreaseOne = 2, tempoIncreaseTwo = 3 };
 			clock.maxLevel = clock.levels.Length - 1;
 			clock.lights = new GameObject[10];
 			for (int i = 0; i < clock.lights.Length; i++) clock.lights[i] = Sprite("Light" + (i + 1), clock.transform).gameObject;

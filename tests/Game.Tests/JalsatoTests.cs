@@ -95,6 +95,62 @@ namespace Game.Tests
 		}
 	}
 
+	public class SocialPlatformTests
+	{
+		[Fact]
+		public void L5_UsersFriendsNotificationsDialogsAndBoardsGoThroughThePlugins()
+		{
+			Engine.Reset();
+			JalsatoService.Reset();
+			JalsatoService.Users["2"] = "Toad";
+			JalsatoService.Friends.Add("2");
+			SocialPlatform platform = new SocialPlatform();
+			Assert.Null(platform.GetLocalUser());
+			platform.Initialize("app", "key", "secret");
+			User me = null;
+			platform.Login(u => me = u);
+			Assert.True(platform.IsAuthorized());
+			Assert.Equal("token-1", platform.GetOAuthAccessToken());
+			Assert.Equal("Player", platform.GetLocalUser().userName);
+
+			IUserProfile toad = null;
+			platform.LoadUser("2", u => toad = u, null);
+			Assert.Equal("Toad", toad.userName);
+			Assert.True(toad.isFriend);
+			string missing = null;
+			platform.LoadUser("9", null, m => missing = m);
+			Assert.Equal("no user 9", missing);
+			bool? friendsLoaded = null;
+			platform.LoadFriends(me, ok => friendsLoaded = ok);
+			Assert.True(friendsLoaded);
+			Assert.Equal("2", me.friends[0].id);
+
+			string notification = null;
+			platform.SetLocalNotification(new Hashtable { { "message", "Come back" } }, id => notification = id);
+			Assert.Contains("Come back", JalsatoService.Notifications[int.Parse(notification)]);
+			platform.CancelLocalNotification(int.Parse(notification));
+			Assert.Empty(JalsatoService.Notifications);
+			platform.SetNotificationEnabled(false);
+			Assert.False(platform.GetNotificationEnabled());
+
+			string opened = null, closed = null;
+			platform.ShowInviteDialog(new Hashtable { { "text", "Join" } }, m => opened = m, m => closed = m);
+			Assert.Equal("opened", opened);
+			Assert.Contains("Join", JalsatoService.OpenDialogs["InviteDialog"]);
+			platform.DismissInviteDialog();
+			Assert.Equal("closed", closed);
+			platform.LaunchSns();
+			Assert.Equal("sns", JalsatoService.LastBoardLaunch);
+			string unverified = null;
+			platform.VerifyPayment("p1", null, m => unverified = m);
+			Assert.Equal("unpaid", unverified);
+			User gone = null;
+			platform.Logout(u => gone = u);
+			Assert.Equal("1", gone.id);
+			Assert.False(platform.IsAuthorized());
+		}
+	}
+
 	public class PluginExampleTests
 	{
 		[Fact]
