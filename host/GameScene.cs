@@ -408,8 +408,9 @@ namespace GameHost
 			spider.tag = "BonusBug";
 			spider.GetComponent<AudioSource>().playOnAwake = false;
 			BonusBugControl control = spider.GetComponent<BonusBugControl>();
-			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite));
+			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite), typeof(SpiderControl));
 			control.spiderGraphic.tag = "BonusBug";
+			control.spiderGraphic.GetComponent<SpiderControl>().dead = new Texture2D(1, 1) { name = "DeadSpider" };
 			control.death = Prefab("SpiderDeath", typeof(Renderer));
 			return pivot;
 		}
