@@ -31,7 +31,7 @@ namespace GameHost
 		/// <summary>The loading screen: LevelLoadManager with its LoadingDots, three dots.</summary>
 		public static void BuildLoader()
 		{
-			Camera(3.2f);
+			Camera(30);
 			GameObject dotsObject = new GameObject("LoadingDots");
 			LoadingDots dots = dotsObject.AddComponent<LoadingDots>();
 			dots.dots = new GameObject[3];
