@@ -65,7 +65,6 @@ namespace GameHost
 			b.scriptWithMethodToInvoke = target;
 			b.methodToInvoke = method;
 			b.methodArgument = argument;
-			b.text = name;
 			Buttons[name] = b;
 			return g;
 		}

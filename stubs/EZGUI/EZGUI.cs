@@ -24,7 +24,6 @@ public class UIButton : MonoBehaviour
 	public string methodToInvoke = "";
 	/// <summary>Passed to the method when set.</summary>
 	public string methodArgument;
-	public string text = "";
 
 	/// <summary>Whether the button is active and inside the main camera's view.</summary>
 	public bool OnScreen
@@ -42,6 +41,6 @@ public class UIButton : MonoBehaviour
 	{
 		UIManager manager = UIManager.instance;
 		if (!OnScreen || manager != null && manager.blockInput || scriptWithMethodToInvoke == null) return false;
-		return Engine.Deliver(scriptWithMethodToInvoke, methodToInvoke, methodArgument, false);
+		return Engine.Deliver(scriptWithMethodToInvoke, methodToInvoke, methodArgument);
 	}
 }

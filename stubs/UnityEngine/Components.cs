@@ -10,9 +10,7 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
-		public float depth;
 		public static Camera main { get { GameObject g = GameObject.FindWithTag("MainCamera"); return g != null ? g.GetComponent<Camera>() : null; } }
 		float UnitsPerPixel { get { return 2 * orthographicSize / Screen.height; } }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -31,7 +29,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		/// <summary>Radius of the sphere that stands for the collider's shape.</summary>
 		public virtual float Radius { get { return 0.5f; } }
 	}
@@ -39,19 +36,11 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center;
 		public override float Radius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
-	}
-
-	public class BoxCollider : Collider
-	{
-		public Vector3 size = Vector3.one, center;
-		public override float Radius { get { Vector3 s = Vector3.Scale(size, transform.lossyScale); return Math.Max(Math.Abs(s.x), Math.Abs(s.y)) / 2; } }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~4;
 		/// <summary>Casts a sphere along the ray; hits the nearest active collider whose layer is in the mask.</summary>
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance, int layerMask)
 		{
@@ -74,8 +63,6 @@ namespace UnityEngine
 			}
 			return hit.collider != null;
 		}
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance) { return SphereCast(ray, radius, out hit, distance, DefaultRaycastLayers); }
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit) { return SphereCast(ray, radius, out hit, float.MaxValue, DefaultRaycastLayers); }
 	}
 
 	public class Texture : Object
@@ -87,7 +74,6 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-		public void Apply() { }
 	}
 
 	public class Material : Object
@@ -107,19 +93,14 @@ namespace UnityEngine
 		public Material material { get { return own ?? (own = new Material(shared)); } set { own = value; } }
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public class TrailRenderer : Renderer
 	{
 		public float time = 1;
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
 	public class AnimationClip : Object
 	{
 		public float length;
-		public WrapMode wrapMode;
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
@@ -128,30 +109,23 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public string name;
 		public float time, speed = 1;
-		public WrapMode wrapMode;
 		public bool enabled;
 		public float length { get { return clip.length; } }
 	}
 
-	/// <summary>Named clips that play for their length; IsPlaying turns false when a clip that does not loop ends.</summary>
-	public class Animation : Behaviour, IEnumerable
+	/// <summary>Named clips that play for their length; IsPlaying turns false when the clip ends.</summary>
+	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState>();
 
 		public void AddClip(AnimationClip c, string newName)
 		{
 			states.RemoveAll(s => s.name == newName);
-			states.Add(new AnimationState { clip = c, name = newName, wrapMode = c.wrapMode });
-			if (clip == null) clip = c;
+			states.Add(new AnimationState { clip = c, name = newName });
 		}
 		public AnimationState this[string n] { get { return states.Find(s => s.name == n); } }
-		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 		public bool IsPlaying(string n) { AnimationState s = this[n]; return s != null && s.enabled; }
-		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string n)
 		{
 			AnimationState st = this[n];
@@ -160,47 +134,32 @@ namespace UnityEngine
 			st.enabled = true; st.time = 0;
 			return true;
 		}
-		public void CrossFade(string n) { Play(n); }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
 		public void Stop(string n) { AnimationState s = this[n]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
 		public void Rewind(string n) { AnimationState s = this[n]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		internal override void Tick()
 		{
 			foreach (AnimationState s in states)
 			{
 				if (!s.enabled) continue;
 				s.time += Time.deltaTime * s.speed;
-				WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-				if (s.time >= s.length && w != WrapMode.Loop && w != WrapMode.PingPong && w != WrapMode.ClampForever) { s.enabled = false; s.time = 0; }
+				if (s.time >= s.length) { s.enabled = false; s.time = 0; }
 			}
 		}
 	}
 
-	public struct Particle
-	{
-		public Vector3 position, velocity;
-		public float energy, startEnergy, size;
-		public Color color;
-	}
+	public struct Particle { }
 
 	/// <summary>Particles live for their energy; after emit turns false the count drains to zero.</summary>
 	public class ParticleEmitter : Component
 	{
 		public bool enabled = true;
 		public bool emit = true;
-		public float minEnergy = 1, maxEnergy = 1, minEmission = 10, maxEmission = 10;
+		public float maxEnergy = 1, minEmission = 10, maxEmission = 10;
 		List<float> ages = new List<float>();
 		float owed;
 		public int particleCount { get { return ages.Count; } }
-		public Particle[] particles
-		{
-			get { return ages.ConvertAll(a => new Particle { position = transform.position, energy = maxEnergy - a, startEnergy = maxEnergy }).ToArray(); }
-			set { ages.Clear(); if (value != null) foreach (Particle p in value) ages.Add(p.startEnergy - p.energy); }
-		}
-		public void Emit() { Emit((int)Math.Round((minEmission + maxEmission) / 2)); }
-		public void Emit(int count) { for (int i = 0; i < count; i++) ages.Add(0); }
+		public Particle[] particles { get { return new Particle[ages.Count]; } }
 		public void ClearParticles() { ages.Clear(); }
 		public void Simulate(float seconds) { Advance(seconds); }
 		internal override void Tick() { if (enabled) Advance(Time.deltaTime); }
@@ -227,7 +186,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool mute, loop, playOnAwake = true, ignoreListenerVolume;
+		public bool mute, loop, playOnAwake = true;
 		public float time;
 		bool playing;
 
@@ -238,9 +197,7 @@ namespace UnityEngine
 			set { time = clip == null ? 0 : (float)value / clip.frequency; }
 		}
 		public void Play() { playing = clip != null; time = 0; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playing = false; time = 0; }
-		public void Pause() { playing = false; }
 		/// <summary>Plays a clip on a temporary object that is destroyed when the clip ends.</summary>
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1); }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
@@ -252,8 +209,6 @@ namespace UnityEngine
 			s.clip = clip; s.volume = volume; s.Play();
 			Object.Destroy(g, clip.length);
 		}
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		void Awake() { if (playOnAwake && clip != null) Play(); }
 		internal override void Tick()
 		{
@@ -262,12 +217,6 @@ namespace UnityEngine
 			if (time < clip.length) return;
 			if (loop) time %= Math.Max(clip.length, 1e-3f); else { playing = false; time = 0; }
 		}
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1;
-		public static bool pause;
 	}
 
 	public class Font : Object { public Material material = new Material(); }
@@ -298,7 +247,6 @@ namespace UnityEngine
 
 	public class GUITexture : Behaviour
 	{
-		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 	}

@@ -17,20 +17,17 @@ namespace UnityEngine
 		static List<GameObject> objects = new List<GameObject>();
 		static List<Component> pendingStart = new List<Component>();
 		static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-		static List<Invocation> invokes = new List<Invocation>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static int building;
 		static string sceneToLoad;
 		static AsyncOperation loading;
-
-		class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
 
 		/// <summary>Forgets every object and all timing: a fresh engine, as at the program's start.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects = new List<GameObject>(); pendingStart = new List<Component>();
-			pendingDestroy = new List<KeyValuePair<Object, float>>(); invokes = new List<Invocation>();
+			pendingDestroy = new List<KeyValuePair<Object, float>>();
 			building = 0; sceneToLoad = null; loading = null;
 			Time.Reset(); Input.Reset(); GUI.Reset(); Application.Reset(); Debug.Reset(); PlayerPrefs.Reload();
 			RateMeListener.Reset();
@@ -49,8 +46,6 @@ namespace UnityEngine
 		/// <summary>Makes an object a prefab: an inactive template whose clones start active.</summary>
 		public static GameObject Prefab(GameObject g) { g.prefab = true; g.SetActive(false); return g; }
 		internal static IEnumerable<GameObject> Objects() { return objects.ToArray(); }
-		/// <summary>The live objects that have no parent, in creation order.</summary>
-		public static GameObject[] Roots() { return objects.FindAll(g => g.transform.parent == null).ToArray(); }
 
 		internal static List<GameObject> Tree(GameObject root)
 		{
@@ -68,7 +63,7 @@ namespace UnityEngine
 				if (!after.Contains(g))
 					foreach (Component c in g.components.ToArray())
 					{
-						if (c.awake && Enabled(c)) Deliver(c, "OnDisable", null, false);
+						if (c.awake && Enabled(c)) Deliver(c, "OnDisable", null);
 						if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
 					}
 			foreach (GameObject g in after) if (!before.Contains(g)) Wake(g);
@@ -81,8 +76,8 @@ namespace UnityEngine
 			foreach (Component c in g.components.ToArray())
 			{
 				if (c.destroyed || !g.activeInHierarchy) continue;
-				if (!c.awake) { c.awake = true; Deliver(c, "Awake", null, false); if (c is MonoBehaviour) pendingStart.Add(c); }
-				if (Enabled(c) && !c.destroyed && g.activeInHierarchy) Deliver(c, "OnEnable", null, false);
+				if (!c.awake) { c.awake = true; Deliver(c, "Awake", null); if (c is MonoBehaviour) pendingStart.Add(c); }
+				if (Enabled(c) && !c.destroyed && g.activeInHierarchy) Deliver(c, "OnEnable", null);
 			}
 		}
 
@@ -91,21 +86,11 @@ namespace UnityEngine
 			if (building == 0 && !(c is Transform) && c.gameObject.activeInHierarchy && c.gameObject.transform.awake)
 			{
 				c.awake = true;
-				Deliver(c, "Awake", null, false);
+				Deliver(c, "Awake", null);
 				if (c is MonoBehaviour) pendingStart.Add(c);
-				if (Enabled(c) && !c.destroyed) Deliver(c, "OnEnable", null, false);
+				if (Enabled(c) && !c.destroyed) Deliver(c, "OnEnable", null);
 			}
 			else if (c is Transform && building == 0 && c.gameObject.activeInHierarchy) c.awake = true;
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = a.GetType(name);
-				if (t != null) return t;
-			}
-			throw new ArgumentException("No component class " + name);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name, bool withValue)
@@ -124,7 +109,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the named method on a component, as the engine's messages do; an IEnumerator result runs as a coroutine.</summary>
-		internal static bool Deliver(Component c, string name, object value, bool anyComponent)
+		internal static bool Deliver(Component c, string name, object value)
 		{
 			MethodInfo m = FindMethod(c.GetType(), name, value != null);
 			if (m == null) return false;
@@ -138,15 +123,15 @@ namespace UnityEngine
 			try
 			{
 				object result = m.Invoke(c, args);
-				if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result, name);
+				if (result is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)result);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 			return true;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, methodName = name };
+			Coroutine co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			owner.coroutines.Add(co);
 			Advance(co);
@@ -201,15 +186,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Invoke(MonoBehaviour target, string method, float time, float repeat)
-		{
-			invokes.Add(new Invocation { target = target, method = method, at = Time.time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke(MonoBehaviour target, string method)
-		{
-			invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-		}
-
 		static void Broadcast(string message)
 		{
 			foreach (GameObject g in objects.ToArray())
@@ -217,7 +193,7 @@ namespace UnityEngine
 				if (!g.activeInHierarchy) continue;
 				foreach (Component c in g.components.ToArray())
 					if (c is MonoBehaviour && c.awake && !c.destroyed && ((MonoBehaviour)c).started && ((Behaviour)c).enabled && g.activeInHierarchy)
-						Deliver(c, message, null, false);
+						Deliver(c, message, null);
 			}
 		}
 
@@ -227,20 +203,13 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour && c.awake && !c.destroyed) Deliver(c, message, value, false);
+						if (c is MonoBehaviour && c.awake && !c.destroyed) Deliver(c, message, value);
 		}
 
 		/// <summary>Runs one frame of the player loop.</summary>
 		public static void Step()
 		{
 			Time.Advance(FrameTime);
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (i.target == null) { invokes.Remove(i); continue; }
-				if (Time.time + 1e-5f < i.at || !i.target.gameObject.activeInHierarchy) continue;
-				if (i.repeat >= 0) i.at += Math.Max(i.repeat, FrameTime); else invokes.Remove(i);
-				Deliver(i.target, i.method, null, false);
-			}
 			if (loading != null) LoadStep();
 			while (pendingStart.Count > 0)
 			{
@@ -252,7 +221,7 @@ namespace UnityEngine
 					if (mb.destroyed) continue;
 					if (!mb.enabled || !mb.gameObject.activeInHierarchy) { pendingStart.Add(c); continue; }
 					mb.started = true;
-					Deliver(mb, "Start", null, false);
+					Deliver(mb, "Start", null);
 				}
 				if (pendingStart.TrueForAll(c => !((MonoBehaviour)c).enabled || !c.gameObject.activeInHierarchy)) break;
 			}
@@ -289,8 +258,8 @@ namespace UnityEngine
 			{
 				Component c = (Component)obj;
 				if (c is Transform) { DestroyNow(c.gameObject); return; }
-				if (c.awake && c.gameObject.activeInHierarchy && Enabled(c)) Deliver(c, "OnDisable", null, false);
-				if (c.awake) Deliver(c, "OnDestroy", null, false);
+				if (c.awake && c.gameObject.activeInHierarchy && Enabled(c)) Deliver(c, "OnDisable", null);
+				if (c.awake) Deliver(c, "OnDestroy", null);
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				return;
@@ -298,12 +267,12 @@ namespace UnityEngine
 			List<GameObject> tree = Tree(go);
 			foreach (GameObject g in tree)
 				foreach (Component c in g.components.ToArray())
-					if (c.awake && g.activeInHierarchy && Enabled(c)) Deliver(c, "OnDisable", null, false);
+					if (c.awake && g.activeInHierarchy && Enabled(c)) Deliver(c, "OnDisable", null);
 			foreach (GameObject g in tree)
 			{
 				foreach (Component c in g.components.ToArray())
 				{
-					if (c.awake && !(c is Transform)) Deliver(c, "OnDestroy", null, false);
+					if (c.awake && !(c is Transform)) Deliver(c, "OnDestroy", null);
 					c.destroyed = true;
 					if (c is MonoBehaviour) ((MonoBehaviour)c).coroutines.Clear();
 				}

@@ -13,18 +13,13 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale { get { return scale; } set { if (value < 0) throw new ArgumentException("timeScale < 0"); scale = value; } }
-		internal static void Reset() { scale = 1; time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0; frameCount = 0; }
+		internal static void Reset() { scale = 1; time = deltaTime = unscaledDeltaTime = 0; }
 		internal static void Advance(float dt)
 		{
-			frameCount++;
 			unscaledDeltaTime = dt;
 			deltaTime = dt * scale;
 			time += deltaTime;
-			realtimeSinceStartup += dt;
 		}
 	}
 
@@ -32,10 +27,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -101,23 +94,17 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static int targetFrameRate = -1;
 		public static bool quitRequested { get; private set; }
-		public static string loadedLevelName { get; internal set; }
 		internal static void Reset() { quitRequested = false; }
 		public static void Quit() { quitRequested = true; Engine.SendToAll("OnApplicationQuit", null); PlayerPrefs.Flush(); }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadLevel(name, true); }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
-
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
 	public static class Screen
 	{
 		public static int width = 960, height = 640;
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
-		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout;
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -135,14 +122,9 @@ namespace UnityEngine
 			if (Logged != null) Logged(type, text);
 		}
 		public static void Log(object message) { Add(LogType.Log, message); }
-		public static void Log(object message, Object context) { Add(LogType.Log, message); }
 		public static void LogWarning(object message) { Add(LogType.Warning, message); }
-		public static void LogWarning(object message, Object context) { Add(LogType.Warning, message); }
 		public static void LogError(object message) { Add(LogType.Error, message); }
-		public static void LogError(object message, Object context) { Add(LogType.Error, message); }
 		public static void LogException(Exception e) { Add(LogType.Exception, e.ToString()); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void Break() { }
 	}
 
 	/// <summary>Settings kept as lines of key, kind and value in PlayerPrefs.txt under persistentDataPath.</summary>
@@ -183,8 +165,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); dirty = true; }
 		public static void DeleteAll() { Values.Clear(); dirty = true; }
 		public static void Save() { dirty = true; Flush(); }
 

@@ -2,10 +2,7 @@
 // components and assets that hold their data (colour, scale, text, current atlas element); nothing is drawn.
 using UnityEngine;
 
-public class exAtlas : Object
-{
-	public int elementCount = 64;
-}
+public class exAtlas : Object { }
 
 public class exSprite : MonoBehaviour
 {
