@@ -73,24 +73,22 @@ namespace UnityEngine
 
 		static void Wake(GameObject g)
 		{
-			foreach (Component c in g.components.ToArray())
-			{
-				if (c.destroyed || !g.activeInHierarchy) continue;
-				if (!c.awake) { c.awake = true; Deliver(c, "Awake", null); if (c is MonoBehaviour) pendingStart.Add(c); }
-				if (Enabled(c) && !c.destroyed && g.activeInHierarchy) Deliver(c, "OnEnable", null);
-			}
+			foreach (Component c in g.components.ToArray()) Wake(c);
 		}
 
+		// Awake once (then Start is due), and OnEnable, while the object is active.
+		static void Wake(Component c)
+		{
+			GameObject g = c.gameObject;
+			if (c.destroyed || !g.activeInHierarchy) return;
+			if (!c.awake) { c.awake = true; Deliver(c, "Awake", null); if (c is MonoBehaviour) pendingStart.Add(c); }
+			if (Enabled(c) && !c.destroyed && g.activeInHierarchy) Deliver(c, "OnEnable", null);
+		}
+
+		/// <summary>A component added to an object already awake wakes at once; its Transform marks the object's state.</summary>
 		internal static void ComponentAdded(Component c)
 		{
-			if (building == 0 && !(c is Transform) && c.gameObject.activeInHierarchy && c.gameObject.transform.awake)
-			{
-				c.awake = true;
-				Deliver(c, "Awake", null);
-				if (c is MonoBehaviour) pendingStart.Add(c);
-				if (Enabled(c) && !c.destroyed) Deliver(c, "OnEnable", null);
-			}
-			else if (c is Transform && building == 0 && c.gameObject.activeInHierarchy) c.awake = true;
+			if (building == 0 && (c is Transform || c.gameObject.transform.awake)) Wake(c);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name, bool withValue)
@@ -186,24 +184,21 @@ namespace UnityEngine
 			}
 		}
 
-		static void Broadcast(string message)
-		{
-			foreach (GameObject g in objects.ToArray())
-			{
-				if (!g.activeInHierarchy) continue;
-				foreach (Component c in g.components.ToArray())
-					if (c is MonoBehaviour && c.awake && !c.destroyed && ((MonoBehaviour)c).started && ((Behaviour)c).enabled && g.activeInHierarchy)
-						Deliver(c, message, null);
-			}
-		}
+		// The frame's messages go to started, enabled scripts on active objects.
+		static void Broadcast(string message) { Send(message, null, true); }
 
 		/// <summary>Sends a message with one argument to every live script, as the engine does for OnApplicationPause.</summary>
-		public static void SendToAll(string message, object value)
+		public static void SendToAll(string message, object value) { Send(message, value, false); }
+
+		static void Send(string message, object value, bool runningOnly)
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (g.activeInHierarchy)
-					foreach (Component c in g.components.ToArray())
-						if (c is MonoBehaviour && c.awake && !c.destroyed) Deliver(c, message, value);
+				foreach (Component c in g.components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb != null && g.activeInHierarchy && mb.awake && !mb.destroyed && (!runningOnly || mb.started && mb.enabled))
+						Deliver(mb, message, value);
+				}
 		}
 
 		/// <summary>Runs one frame of the player loop.</summary>
@@ -352,24 +347,32 @@ namespace UnityEngine
 		/// </summary>
 		internal static void InitSerialized(object target, int depth = 0)
 		{
-			if (depth > 7) return;
-			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			if (depth > 7 || target.GetType().Assembly == typeof(Engine).Assembly) return;
+			foreach (FieldInfo f in SerializedFields(target.GetType(), false))
 			{
-				if (t.Assembly == typeof(Engine).Assembly) return;
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.GetValue(target) != null) continue;
+				Type ft = f.FieldType;
+				if (ft.IsArray && ft.GetArrayRank() == 1 && Serializable(ft.GetElementType())) f.SetValue(target, System.Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft));
+				else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && (ft.Attributes & TypeAttributes.Serializable) != 0 && ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(IEnumerable).IsAssignableFrom(ft))
 				{
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(target) != null) continue;
-					Type ft = f.FieldType;
-					if (ft.IsArray && ft.GetArrayRank() == 1 && Serializable(ft.GetElementType())) f.SetValue(target, System.Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft));
-					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && (ft.Attributes & TypeAttributes.Serializable) != 0 && ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(IEnumerable).IsAssignableFrom(ft))
-					{
-						object v = Activator.CreateInstance(ft);
-						f.SetValue(target, v);
-						InitSerialized(v, depth + 1);
-					}
+					object v = Activator.CreateInstance(ft);
+					f.SetValue(target, v);
+					InitSerialized(v, depth + 1);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The fields the engine's serializer keeps, up to the engine's own base classes: public or
+		/// [SerializeField] ones, or every field when all is set; never readonly or [NonSerialized] ones.
+		/// </summary>
+		static IEnumerable<FieldInfo> SerializedFields(Type type, bool all)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (all || f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
+						yield return f;
 		}
 
 		static bool Serializable(Type t)
@@ -382,14 +385,11 @@ namespace UnityEngine
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			bool engineType = from.GetType().Assembly == typeof(Engine).Assembly;
-			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
-					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					object v = CopyValue(f.GetValue(from), map, engineType);
-					if (v != Skip) f.SetValue(to, v);
-				}
+			foreach (FieldInfo f in SerializedFields(from.GetType(), engineType))
+			{
+				object v = CopyValue(f.GetValue(from), map, engineType);
+				if (v != Skip) f.SetValue(to, v);
+			}
 		}
 
 		static object CopyValue(object v, Dictionary<Object, Object> map, bool engineType)
