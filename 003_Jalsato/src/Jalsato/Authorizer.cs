@@ -16,17 +16,7 @@ namespace Jalsato
         public static void Login (Action<User> onLogin)
         {
             GLog.d ("Jalsato.Authorizer#Login");
-            if (Application.platform == RuntimePlatform.Android) {
-                Plugin.Ask ("Authorizer", "login", (json) => {
-                    if (onLogin != null) {
-                        onLogin (User.FromHashtable (MiniJSON.JsonDecode (json) as Hashtable));
-                    }
-                }, (json) => {
-                    if (onLogin != null) {
-                        onLogin (null);
-                    }
-                });
-            }
+            AskUser ("login", onLogin);
         }
 
         /// <summary>
@@ -35,14 +25,19 @@ namespace Jalsato
         public static void Logout (Action<User> onLogout)
         {
             GLog.d ("Jalsato.Authorizer#Logout");
+            AskUser ("logout", onLogout);
+        }
+
+        static void AskUser (string method, Action<User> callback)
+        {
             if (Application.platform == RuntimePlatform.Android) {
-                Plugin.Ask ("Authorizer", "logout", (json) => {
-                    if (onLogout != null) {
-                        onLogout (User.FromHashtable (MiniJSON.JsonDecode (json) as Hashtable));
+                Plugin.Ask ("Authorizer", method, (json) => {
+                    if (callback != null) {
+                        callback (User.FromHashtable (MiniJSON.JsonDecode (json) as Hashtable));
                     }
                 }, (json) => {
-                    if (onLogout != null) {
-                        onLogout (null);
+                    if (callback != null) {
+                        callback (null);
                     }
                 });
             }
@@ -52,11 +47,7 @@ namespace Jalsato
         {
             GLog.d ("Jalsato.Authorizer#Upgrade");
             if (Application.platform == RuntimePlatform.Android) {
-                Plugin.Ask ("Authorizer", "upgrade", (json) => {
-                    if (onSuccess != null) {
-                        onSuccess (MiniJSON.JsonDecode (json) as string);
-                    }
-                }, Plugin.Message (onFailure), (int)grade);
+                Plugin.Ask ("Authorizer", "upgrade", Plugin.Message (onSuccess), Plugin.Message (onFailure), (int)grade);
             }
         }
 

@@ -101,13 +101,13 @@ namespace Jalsato
         }
 
         /// <summary>
-        /// A failure answer is a JSON string holding the message.
+        /// Passes on an answer that is a JSON string: a failure's message, or an id or key.
         /// </summary>
-        public static Action<string> Message (Action<string> onFailure)
+        public static Action<string> Message (Action<string> callback)
         {
             return (json) => {
-                if (onFailure != null) {
-                    onFailure (MiniJSON.JsonDecode (json) as string);
+                if (callback != null) {
+                    callback (MiniJSON.JsonDecode (json) as string);
                 }
             };
         }

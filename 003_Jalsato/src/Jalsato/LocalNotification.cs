@@ -13,12 +13,7 @@ namespace Jalsato
         {
             GLog.d ("Jalsato.LocalNotification#Set");
             if (Application.platform == RuntimePlatform.Android) {
-                Action<string> answer = (json) => {
-                    if (callback != null) {
-                        callback (MiniJSON.JsonDecode (json) as string);
-                    }
-                };
-                Plugin.Ask ("LocalNotification", "set", answer, answer, MiniJSON.JsonEncode (parameters ?? new Hashtable ()));
+                Plugin.Ask ("LocalNotification", "set", Plugin.Message (callback), Plugin.Message (callback), MiniJSON.JsonEncode (parameters ?? new Hashtable ()));
             }
         }
 

@@ -27,7 +27,7 @@ namespace Jalsato
         {
             GLog.d ("Jalsato.Wallet#VerifyPayment");
             if (Application.platform == RuntimePlatform.Android) {
-                Plugin.Ask ("Wallet", "verifyPayment", Answer (onSuccess), Plugin.Message (onFailure), paymentId);
+                Plugin.Ask ("Wallet", "verifyPayment", Plugin.Message (onSuccess), Plugin.Message (onFailure), paymentId);
             }
         }
 
@@ -46,17 +46,8 @@ namespace Jalsato
                     table ["description"] = item.description;
                     items.Add (table);
                 }
-                Plugin.Ask ("Wallet", "requestPayment", Answer (onSuccess), Plugin.Message (onFailure), MiniJSON.JsonEncode (items), message, callbackUrl);
+                Plugin.Ask ("Wallet", "requestPayment", Plugin.Message (onSuccess), Plugin.Message (onFailure), MiniJSON.JsonEncode (items), message, callbackUrl);
             }
-        }
-
-        static Action<string> Answer (Action<string> onSuccess)
-        {
-            return (json) => {
-                if (onSuccess != null) {
-                    onSuccess (MiniJSON.JsonDecode (json) as string);
-                }
-            };
         }
     }
 }
