@@ -2,8 +2,6 @@
 // scripts find by name, their components and inspector fields, and the prefabs they instantiate.
 // Art is blank; sounds and animation clips only have lengths.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
 using UnityEngine;
@@ -28,7 +26,7 @@ namespace GameHost
 
 			// Managers found by name. Their order gives the Awake/Start order the scripts rely on:
 			// GameSaveLoad and BattleList before GameControl.
-			UIManager uiManager = Add<UIManager>("UIManager");
+			Add<UIManager>("UIManager");
 			AudioManager audioMan = AudioManagerObject();
 			ProfileManager pm = Add<ProfileManager>("ProfileManager");
 			StatsManager sm = Add<StatsManager>("_StatsManager");
@@ -108,13 +106,14 @@ namespace GameHost
 			gc.freezeMessage = Sprite("FreezeMessage", null).gameObject;
 			gc.diamondEffect = Prefab("DiamondFlash", typeof(Renderer), typeof(exSprite), typeof(DiamondFlash));
 			gc.SFXPrefabs = new GameObject[7];
+			GameObject fragment = Prefab("Fragment", typeof(Renderer), typeof(exSprite));
 			for (int i = 0; i < 7; i++)
 			{
 				gc.SFXPrefabs[i] = Prefab("BugCatchFX " + (SFX)i, typeof(SfxBugCatch));
 				Sprite("StarBurst", gc.SFXPrefabs[i].transform);
 				SfxBugCatch sfx = gc.SFXPrefabs[i].GetComponent<SfxBugCatch>();
 				sfx.numFragments = 6;
-				sfx.starBurstFragment = Prefab("Fragment", typeof(Renderer), typeof(exSprite));
+				sfx.starBurstFragment = fragment;
 			}
 			gc.thisGameScore = ScoreDigits("ThisGameScore", null);
 			gc.bestGameScore = Text("BestGameScore", null).gameObject.AddComponent<HighScoreDisplay>();
@@ -132,14 +131,13 @@ namespace GameHost
 			gc.creditsScroll = Add<CreditsScroller>("CreditsText", (gc.credits = Obj("Credits", null, gc.creditsHiddenPos)).transform);
 			Button("CreditsBack", gc.credits.transform, gc, "CreditsBackButtonPressed");
 			gc.mm = MenuManagerObject(gc);
-			MenuObjects(gc);
+			MenuObjects(gc, objectivesContainer);
 			Panels(gc);
-			Add<QualityControl>("QualityControl");
-			QualityFields(gc, battleList, ai, tongue);
+			QualityFields(Add<QualityControl>("QualityControl"), gc, battleList, ai, tongue);
 			Obj("AndroidShare", null, typeof(OpenShareDialogJNI));
 			Add<JalsatoManager>("__JALSATO");
 			Java.Jalsato.JalsatoService.Leaderboards[CONSTANTS.LEADER_BOARD_ID_NUMERICAL_VALUE] = "High Scores";
-			SceneryPieces(gc);
+			SceneryPieces();
 		}
 
 		static AudioManager AudioManagerObject()
@@ -303,9 +301,9 @@ namespace GameHost
 		/// <summary>A fly: sprite, sound, a trail of particles on a child.</summary>
 		static GameObject Fly(string name)
 		{
-			GameObject fly = Prefab(name, typeof(Renderer), typeof(exSprite), typeof(AudioSource), typeof(FlyControl));
+			GameObject fly = Prefab(name, typeof(Renderer), typeof(exSprite), typeof(FlyControl));
 			fly.tag = "Fly";
-			fly.GetComponent<AudioSource>().playOnAwake = false;
+			Source(fly, null);
 			Particles("Trail", fly.transform);
 			return fly;
 		}
@@ -404,9 +402,9 @@ namespace GameHost
 		{
 			GameObject pivot = Prefab("ComboSpider", typeof(Rotate));
 			pivot.GetComponent<Rotate>().trail = Particles("Trail", pivot.transform);
-			GameObject spider = Obj("Spider", pivot.transform, new Vector3(0, -30, 0), typeof(Renderer), typeof(exSprite), typeof(AudioSource), typeof(BonusBugControl));
+			GameObject spider = Obj("Spider", pivot.transform, new Vector3(0, -30, 0), typeof(Renderer), typeof(exSprite), typeof(BonusBugControl));
 			spider.tag = "BonusBug";
-			spider.GetComponent<AudioSource>().playOnAwake = false;
+			Source(spider, null);
 			BonusBugControl control = spider.GetComponent<BonusBugControl>();
 			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite), typeof(SpiderControl));
 			control.spiderGraphic.tag = "BonusBug";
@@ -439,7 +437,7 @@ namespace GameHost
 		/// The buttons and moving parts of the menus, each button calling its GameControl handler. Parts that
 		/// slide in and out start at their hidden positions, off screen (the view is 90 x 60 units around 0,0).
 		/// </summary>
-		static void MenuObjects(GameControl gc)
+		static void MenuObjects(GameControl gc, GameObject objectivesContainer)
 		{
 			gc.logo = Sprite("Logo", null).gameObject;
 			gc.logoVisiblePos = new Vector3(0, 20, 0); gc.logoHiddenPos = new Vector3(0, 60, 0);
@@ -458,7 +456,7 @@ namespace GameHost
 			gc.objectivesMainMenuPosVisible = new Vector3(0, 0, 0); gc.objectivesMainMenuPosHidden = new Vector3(-60, 0, 0);
 			gc.objectivesEndGamePosVisible = new Vector3(0, 10, 0); gc.objectivesEndGamePosHidden = new Vector3(-60, 10, 0);
 			gc.objectivesPauseMenuPosVisible = new Vector3(0, -10, 0);
-			GameObject.Find("_Objectives_Container").transform.parent = gc.objectives.transform;
+			objectivesContainer.transform.parent = gc.objectives.transform;
 			gc.objectivesBackButton = Button("ObjectivesBack", null, gc, "ObjectivesBackButtonPressed");
 			gc.objectivesBackButton.transform.position = new Vector3(-31.1f, 25, 0);
 			gc.pauseButtonVisiblePos = new Vector3(40, 25, 0); gc.pauseButtonHiddenPos = new Vector3(40, 40, 0);
@@ -518,9 +516,8 @@ namespace GameHost
 			foreach (UIPanel closed in new[] { gc.optionsButton, gc.musicOptions, gc.graphicsOptions }) closed.gameObject.SetActive(false);
 		}
 
-		static void QualityFields(GameControl gc, BattleList bl, AIDirector ai, TongueControl tongue)
+		static void QualityFields(QualityControl q, GameControl gc, BattleList bl, AIDirector ai, TongueControl tongue)
 		{
-			QualityControl q = GameObject.Find("QualityControl").GetComponent<QualityControl>();
 			q.gc = gc; q.bl = bl; q.ai = ai;
 			q.normalCombo = tongue.comboExplosion; q.colorCombo = tongue.colorComboExplosion;
 			q.gfxOnButton = Button("GraphicsOn", gc.graphicsOptions.transform, q, "TurnOnAdvancedGraphics");
@@ -528,7 +525,7 @@ namespace GameHost
 		}
 
 		/// <summary>Pieces of the scenery that run by themselves.</summary>
-		static void SceneryPieces(GameControl gc)
+		static void SceneryPieces()
 		{
 			for (int i = 0; i < 3; i++)
 			{

@@ -69,7 +69,7 @@ namespace GameHost
 		/// <summary>A mouse click (left, or right with button 1) at a world point.</summary>
 		public static void Click(Vector3 at, int button = 0)
 		{
-			Input.mousePosition = new Vector3(Screen(at).x, Screen(at).y, 0);
+			Input.mousePosition = Screen(at);
 			Input.SetMouse(button, true);
 			Engine.Step();
 			Input.SetMouse(button, false);

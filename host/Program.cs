@@ -38,8 +38,8 @@ steps, run in order on a 1/60 s frame:
 			for (int frame = 0; frame < 8 * 60; frame++)
 			{
 				Engine.Step();
-				string state = Player.Status().Split(']')[0];
-				if (state != shown) Console.WriteLine(Player.Status());
+				string status = Player.Status(), state = status.Split(']')[0];
+				if (state != shown) Console.WriteLine(status);
 				shown = state;
 			}
 			for (int i = first; i < args.Length && !Application.quitRequested; i++)

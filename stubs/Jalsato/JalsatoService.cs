@@ -50,7 +50,7 @@ namespace Java.Jalsato
 			LastLaunchMode = -1; LastLaunchJson = LastBoardLaunch = null; WidgetShown = true;
 		}
 
-		internal static string Next() { return (++lastNumber).ToString(CultureInfo.InvariantCulture); }
+		internal static int Next() { return ++lastNumber; }
 
 		static void Send(string receiver, string id, string method, object data)
 		{
@@ -153,7 +153,7 @@ namespace Java.Jalsato
 		public static LocalNotificationPlugin getInstance() { return instance; }
 		public void set(string receiver, string id, string json)
 		{
-			int number = int.Parse(JalsatoService.Next(), CultureInfo.InvariantCulture);
+			int number = JalsatoService.Next();
 			JalsatoService.Notifications[number] = json;
 			JalsatoService.Success(receiver, id, number.ToString(CultureInfo.InvariantCulture));
 		}
@@ -320,7 +320,7 @@ namespace Java.Jalsato
 		{
 			if (!JalsatoService.LoggedIn) { JalsatoService.Failure(receiver, id, "not logged in"); return; }
 			if (JalsatoService.OwnCode != null) JalsatoService.Codes.Remove(JalsatoService.OwnCode);
-			JalsatoService.OwnCode = "CODE" + JalsatoService.Next();
+			JalsatoService.OwnCode = "CODE" + JalsatoService.Next().ToString(CultureInfo.InvariantCulture);
 			JalsatoService.Codes[JalsatoService.OwnCode] = expireTime;
 			JalsatoService.Success(receiver, id, Code(JalsatoService.OwnCode));
 		}
