@@ -111,5 +111,18 @@ namespace Jalsato
                 }
             };
         }
+
+        /// <summary>
+        /// Converts an answer that is a JSON array of objects, one element each.
+        /// </summary>
+        public static T[] List<T> (string json, Func<Hashtable, T> convert)
+        {
+            ArrayList list = (ArrayList)MiniJSON.JsonDecode (json);
+            T[] items = new T[list.Count];
+            for (int i = 0; i < list.Count; i++) {
+                items [i] = convert ((Hashtable)list [i]);
+            }
+            return items;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -76,12 +75,7 @@ namespace Jalsato
             GLog.d ("Jalsato.Leaderboard#LoadLeaderboards");
             if (Application.platform == RuntimePlatform.Android) {
                 Plugin.Ask ("Leaderboard", "loadLeaderboards", (json) => {
-                    ArrayList list = (ArrayList)MiniJSON.JsonDecode (json);
-                    Leaderboard[] boards = new Leaderboard[list.Count];
-                    for (int i = 0; i < list.Count; i++) {
-                        Hashtable table = (Hashtable)list [i];
-                        boards [i] = new Leaderboard () { _id = (string)table ["id"], _title = (string)table ["title"] };
-                    }
+                    Leaderboard[] boards = Plugin.List (json, (table) => new Leaderboard () { _id = (string)table ["id"], _title = (string)table ["title"] });
                     if (callback != null) {
                         callback (boards);
                     }
@@ -121,11 +115,7 @@ namespace Jalsato
             GLog.d ("Jalsato.Leaderboard#LoadScores");
             if (Application.platform == RuntimePlatform.Android) {
                 Plugin.Ask ("Leaderboard", "loadScores", (json) => {
-                    ArrayList list = (ArrayList)MiniJSON.JsonDecode (json);
-                    IScore[] loaded = new IScore[list.Count];
-                    for (int i = 0; i < list.Count; i++) {
-                        loaded [i] = Score.FromHashtable ((Hashtable)list [i]);
-                    }
+                    IScore[] loaded = Plugin.List<IScore> (json, Score.FromHashtable);
                     if (callback != null) {
                         callback (loaded);
                     }

@@ -106,16 +106,6 @@ namespace Jalsato
             return user;
         }
 
-        static User[] FromList (string json)
-        {
-            ArrayList list = (ArrayList)MiniJSON.JsonDecode (json);
-            User[] users = new User[list.Count];
-            for (int i = 0; i < list.Count; i++) {
-                users [i] = FromHashtable ((Hashtable)list [i]);
-            }
-            return users;
-        }
-
         public static void LoadUser (string userId, Action<User> onSuccess, Action<string> onFailure)
         {
             GLog.d ("Jalsato.User#LoadUser");
@@ -134,7 +124,7 @@ namespace Jalsato
             if (Application.platform == RuntimePlatform.Android) {
                 Plugin.Ask ("User", "loadUsers", (json) => {
                     if (onSuccess != null) {
-                        onSuccess (FromList (json));
+                        onSuccess (Plugin.List (json, FromHashtable));
                     }
                 }, Plugin.Message (onFailure), MiniJSON.JsonEncode (userIds));
             }
@@ -146,7 +136,7 @@ namespace Jalsato
             if (Application.platform == RuntimePlatform.Android) {
                 Plugin.Ask ("User", "loadFriends", (json) => {
                     if (onSuccess != null) {
-                        onSuccess (FromList (json));
+                        onSuccess (Plugin.List (json, FromHashtable));
                     }
                 }, Plugin.Message (onFailure), userId, startIndex, count);
             }
