@@ -53,7 +53,7 @@ namespace UnityEngine
 			this.className = className; this.javaClass = javaClass; this.instance = instance;
 		}
 
-		static Type Lookup(string className)
+		protected static Type Lookup(string className)
 		{
 			Type t;
 			if (!JavaClasses.TryGetValue(className, out t)) throw new Exception("java.lang.ClassNotFoundException: " + className);
@@ -77,14 +77,13 @@ namespace UnityEngine
 
 		protected static T Result<T>(object value)
 		{
+			if (value == null) return default(T);
 			if (typeof(T) == typeof(AndroidJavaObject))
 			{
-				if (value == null) return default(T);
 				string name = "java.lang.Object";
 				foreach (KeyValuePair<string, Type> kv in JavaClasses) if (kv.Value == value.GetType()) name = kv.Key;
 				return (T)(object)new AndroidJavaObject(name, value.GetType(), value);
 			}
-			if (value == null) return default(T);
 			return (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 		}
 
@@ -97,13 +96,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) : base(className, LookupClass(className), null) { }
-		static Type LookupClass(string className)
-		{
-			Type t;
-			if (!JavaClasses.TryGetValue(className, out t)) throw new Exception("java.lang.ClassNotFoundException: " + className);
-			return t;
-		}
+		public AndroidJavaClass(string className) : base(className, Lookup(className), null) { }
 		public void CallStatic(string methodName, params object[] args) { Invoke(javaClass, null, methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Invoke(javaClass, null, methodName, args)); }
 		public T GetStatic<T>(string fieldName) { return Result<T>(javaClass.GetField(fieldName, BindingFlags.Public | BindingFlags.Static).GetValue(null)); }
