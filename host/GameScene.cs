@@ -397,18 +397,21 @@ namespace GameHost
 			bl.tutorialTips = Text("TutorialTips", null).gameObject;
 		}
 
-		/// <summary>The combo spider: a pivot that swings it across, and the spider on a child.</summary>
+		/// <summary>
+		/// The combo spider: a pivot that swings it across (tagged BonusBug, so that the tutorial's Resume
+		/// and the clean-ups reach it), the spider on a child, and the graphic that the tongue carries
+		/// off when it is caught (BonusBug: counted once, destroyed when swallowed).
+		/// </summary>
 		static GameObject Spider()
 		{
 			GameObject pivot = Prefab("ComboSpider", typeof(Rotate));
+			pivot.tag = "BonusBug";
 			pivot.GetComponent<Rotate>().trail = Particles("Trail", pivot.transform);
 			GameObject spider = Obj("Spider", pivot.transform, new Vector3(0, -30, 0), typeof(Renderer), typeof(exSprite), typeof(BonusBugControl));
-			spider.tag = "BonusBug";
 			Source(spider, null);
 			BonusBugControl control = spider.GetComponent<BonusBugControl>();
-			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite), typeof(SpiderControl));
+			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite));
 			control.spiderGraphic.tag = "BonusBug";
-			control.spiderGraphic.GetComponent<SpiderControl>().dead = new Texture2D(1, 1) { name = "DeadSpider" };
 			control.death = Prefab("SpiderDeath", typeof(Renderer));
 			return pivot;
 		}

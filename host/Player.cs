@@ -110,7 +110,7 @@ namespace GameHost
 			GameControl gc = g.GetComponent<GameControl>();
 			StringBuilder s = new StringBuilder();
 			s.AppendFormat(CultureInfo.InvariantCulture, "[{0}] score={1} best={2} time={3:F1} speed={4} x{5} eaten={6} combos={7}", gc.getState(), gc.frogControl.GetScore(),
-				gc.pm.GetHighScore(), gc.levelTimer.levelTimer, gc.speedClock.level, gc.frogControl.GetScoreMultiplier(),
+				gc.pm.GetHighScore(), Math.Max(0, gc.levelTimer.levelTimer), gc.speedClock.level, gc.frogControl.GetScoreMultiplier(),
 				gc.sm.GetGameStat("TotalBugsEaten"), gc.sm.GetGameStat("Combos") + gc.sm.GetGameStat("SameFlyCombos"));
 			ObjectivesManager om = gc.om;
 			if (om.activeObjectives != null)
@@ -123,7 +123,8 @@ namespace GameHost
 				foreach (GameObject f in GameObject.FindGameObjectsWithTag(tag))
 				{
 					FlyControl fc = f.GetComponent<FlyControl>();
-					Vector3 p = f.transform.position;
+					BonusBugControl spider = f.GetComponentInChildren<BonusBugControl>();
+					Vector3 p = (spider != null ? spider.transform : f.transform).position;
 					if ((fc == null || fc.IsActive() && !fc.isCapturedByTongue()) && Math.Abs(p.x) < 45 && Math.Abs(p.y) < 30)
 						flies.AppendFormat(CultureInfo.InvariantCulture, " {0}({1:F1},{2:F1})", f.name, p.x, p.y);
 				}

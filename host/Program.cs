@@ -49,7 +49,7 @@ steps, run in order on a 1/60 s frame:
 				Console.WriteLine(Player.Status());
 			}
 			if (Application.quitRequested) Console.WriteLine("quit");
-			PlayerPrefs.Save();
+			Scenes.Close();
 			return 0;
 		}
 

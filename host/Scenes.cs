@@ -19,6 +19,13 @@ namespace GameHost
 			Engine.EndScene();
 		}
 
+		/// <summary>Ends the app as the engine does when it closes: OnApplicationQuit to every object, then the PlayerPrefs save.</summary>
+		public static void Close()
+		{
+			if (!Application.quitRequested) Engine.SendToAll("OnApplicationQuit", null);
+			PlayerPrefs.Save();
+		}
+
 		/// <summary>The loading screen: LevelLoadManager with its LoadingDots, three dots.</summary>
 		static void BuildLoader()
 		{

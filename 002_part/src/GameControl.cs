@@ -1948,6 +1948,7 @@ public class GameControl : MonoBehaviour {
 				levelTimer.setActive(false);
 				levelTimer.StopTimer();
 				levelTimer.setTime(0);
+				bool noMissedDrags = tongueControl.NoMissedDrags() && tongueControl.totalDragCount > 0;
 				tongueControl.ResetTongue();
 				
 				frogControl.HideScore();
@@ -1999,7 +2000,7 @@ public class GameControl : MonoBehaviour {
 					&& sm.GetGameStat("FastFly") == 0 && sm.GetGameStat("StrongFly") > 0)
 					om.Add("EatOnlyBrownBugs", 1.0f);
 				
-				if(tongueControl.NoMissedDrags() == removeMeWhenReady && tongueControl.totalDragCount > 0)
+				if(noMissedDrags == removeMeWhenReady)
 					om.Add("NoMissedDrags", 1.0f);
 				
 				if(DidPlayUpsideDown() == removeMeWhenReady)

@@ -28,6 +28,34 @@ namespace Game.Tests
 			Assert.True(Play.Until(() => Player.Press("ObjectivesBack"), 2));
 			Assert.Equal("mainmenu", gc.getState());
 			Assert.Empty(Play.Errors());
+
+			// The app closes; the next run finds the same objectives, their progress and the stars.
+			int[] active = (int[])om.activeObjectives.Clone();
+			float[] progress = active.Select(i => om.Objectives[i].CurrentProgress).ToArray();
+			int stars = levels.CurrentLevel().currentStars;
+			Scenes.Close();
+			om = Play.Start(Application.persistentDataPath).om;
+			Assert.Equal(active, om.activeObjectives);
+			Assert.Equal(progress, active.Select(i => om.Objectives[i].CurrentProgress));
+			Assert.Equal(stars, Play.Get<PlayerLevelManager>("_PlayerLevelManager").CurrentLevel().currentStars);
+		}
+
+		[Fact]
+		public void NoMissedDragsIsEarnedWhenEveryDragCatchesAndNotAfterADragIntoEmptyAir()
+		{
+			foreach (bool miss in new[] { false, true })
+			{
+				GameControl gc = Play.Round();
+				Objective noMissed = Play.Activate("NoMissedDrags");
+				Assert.True(Play.Until(() => Play.Bugs().Count > 0, 10));
+				GameObject fly = Play.Bugs().OrderBy(f => Vector3.Distance(f.transform.position, Play.Frog)).First();
+				Player.Drag(0.1f, Play.Frog, fly.transform.position);
+				Assert.True(fly.GetComponent<FlyControl>().isCapturedByTongue());
+				if (miss) { Assert.True(Play.Until(() => gc.tongueControl.totalDragCount == 1, 3)); Player.Drag(0.1f, Play.Frog, new Vector3(8, -16, 0)); }
+				Assert.True(Play.Until(() => gc.tongueControl.totalDragCount == (miss ? 2 : 1), 3));
+				gc.StartCoroutine(gc.setState("gameover"));
+				Assert.Equal(!miss, noMissed.Earned);
+			}
 		}
 
 		[Fact]

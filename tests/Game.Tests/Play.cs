@@ -47,6 +47,17 @@ namespace Game.Tests
 			return Gc;
 		}
 
+		/// <summary>Makes the named objective the first of the three active ones.</summary>
+		public static Objective Activate(string name)
+		{
+			ObjectivesManager om = Gc.om;
+			Objective o = om.Objectives.First(x => x.Name == name);
+			om.Objectives[om.activeObjectives[0]].isActive = false;
+			om.activeObjectives[0] = Array.IndexOf(om.Objectives, o);
+			o.isActive = true;
+			return o;
+		}
+
 		public static List<GameObject> Bugs(params string[] tags)
 		{
 			List<GameObject> list = new List<GameObject>();

@@ -78,6 +78,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void G5_ACaughtComboSpiderCountsOnceForItsMultiplierAndTheSpiderStat()
+		{
+			GameControl gc = Play.Round();
+			BonusBugControl spider = null;
+			Assert.True(Play.Until(() => (spider = GameObject.FindGameObjectsWithTag("BonusBug").Select(g => g.GetComponentInChildren<BonusBugControl>())
+				.FirstOrDefault(s => s != null && Mathf.Abs(s.transform.position.x) < 20 && Mathf.Abs(s.transform.position.y) < 20)) != null, 60));
+			int caught = 0;
+			Player.Drag(0.1f, Play.Frog, spider.transform.position);
+			Assert.True(Play.Until(() => (caught = Mathf.Max(caught, gc.tongueControl.numComboBonusBugCaptured)) > 0 && gc.tongueControl.numComboBonusBugCaptured == 0, 3));
+			Assert.Equal(1, caught);
+			Assert.Equal(1, gc.sm.GetGameStat("Spider"));
+			Assert.Empty(Play.Errors());
+		}
+
+		[Fact]
 		public void G5_FreezeClockSlowsTimeAndStopsTheClock()
 		{
 			GameControl gc = Play.Round();

@@ -117,11 +117,7 @@ namespace Game.Tests
 		public void GameOverChecksTheEndOfGameObjectives()
 		{
 			GameControl gc = Play.Round();
-			ObjectivesManager om = gc.om;
-			Objective exact = om.Objectives.First(o => o.Name == "ScoreExactly42Points");
-			om.Objectives[om.activeObjectives[0]].isActive = false;
-			om.activeObjectives[0] = Array.IndexOf(om.Objectives, exact);
-			exact.isActive = true;
+			Objective exact = Play.Activate("ScoreExactly42Points");
 			gc.sm.Add("Points", 42);
 			gc.StartCoroutine(gc.setState("gameover"));
 			Assert.True(exact.Earned);
