@@ -447,8 +447,11 @@ namespace GameHost
 			gc.playButton = Obj("PlayButtonContainer", null);
 			gc.playButtonVisiblePos = new Vector3(0, -5, 0); gc.playButtonHiddenPos = new Vector3(0, -60, 0);
 			gc.optionsBar = Obj("OptionsBar", null, new Vector3(53.96543f, -23.73131f, 0));
+			// The bar slides in from the right: its open tab shows at its left edge while it is closed (x 54),
+			// its close button once it is open (x 18).
 			gc.openOptionsBarButtonLeft = Button("OpenOptionsBar", gc.optionsBar.transform, gc, "OpenOptionsBar");
-			Button("CloseOptionsBar", gc.optionsBar.transform, gc, "CloseOptionsBar").transform.localPosition = new Vector3(-8, 0, 0);
+			gc.openOptionsBarButtonLeft.transform.localPosition = new Vector3(-12, 0, 0);
+			Button("CloseOptionsBar", gc.optionsBar.transform, gc, "CloseOptionsBar").transform.localPosition = new Vector3(12, 0, 0);
 			gc.mainMenuButton = Obj("MainMenuButtonHolder", null);
 			gc.gameOverMenu = Obj("GameOverMenu", null, gc.gameOverMenuHiddenPos);
 			string[] gameOver = { "Home", "MainMenuButtonPressed", "Retry", "RetryButtonPressed", "Share", "ShareScore", "Leaderboards", "ShowJalsatoLeaderboards", "GameCenter", "GameCenterButtonPressed" };
@@ -460,8 +463,10 @@ namespace GameHost
 			gc.objectivesEndGamePosVisible = new Vector3(0, 10, 0); gc.objectivesEndGamePosHidden = new Vector3(-60, 10, 0);
 			gc.objectivesPauseMenuPosVisible = new Vector3(0, -10, 0);
 			objectivesContainer.transform.parent = gc.objectives.transform;
-			gc.objectivesBackButton = Button("ObjectivesBack", null, gc, "ObjectivesBackButtonPressed");
-			gc.objectivesBackButton.transform.position = new Vector3(-31.1f, 25, 0);
+			// The back button's holder slides between x -31.1 (parked) and -16.2 (the objectives screen); the
+			// button sits at its left, so that it is off screen while parked.
+			gc.objectivesBackButton = Obj("ObjectivesBackHolder", null, new Vector3(-31.1f, 25, 0));
+			Button("ObjectivesBack", gc.objectivesBackButton.transform, gc, "ObjectivesBackButtonPressed").transform.localPosition = new Vector3(-15, 0, 0);
 			gc.pauseButtonVisiblePos = new Vector3(40, 25, 0); gc.pauseButtonHiddenPos = new Vector3(40, 40, 0);
 			gc.pauseButton = Button("Pause", null, gc, "PauseGame");
 			gc.pauseButton.transform.position = gc.pauseButtonHiddenPos;
@@ -495,13 +500,14 @@ namespace GameHost
 			gc.playButtonNew = Panel("PlayButtonPanel", null);
 			gc.objectivesButton = Panel("ObjectivesButtonPanel", null);
 			Button("Objectives", gc.objectivesButton.transform, gc, "ObjectivesButtonPressed");
-			gc.leaderboardButton = Panel("LeaderboardButtonPanel", null);
-			Button("Leaderboard", gc.leaderboardButton.transform, gc, "ShowJalsatoLeaderboards");
 			gc.tutorialButtonNew = Panel("TutorialButtonPanel", null);
 			Button("Tutorial", gc.tutorialButtonNew.transform, gc, "TutorialButtonPressed");
 			gc.creditsButtonNew = Panel("CreditsButtonPanel", null);
 			Button("Credits", gc.creditsButtonNew.transform, gc, "CreditsButtonPressed");
 			gc.moreGames = Panel("MoreGames", null);
+			// The leaderboard button fills the more-games slot, which comes and goes with the main menu.
+			gc.leaderboardButton = Panel("LeaderboardButtonPanel", gc.moreGames.transform);
+			Button("Leaderboard", gc.leaderboardButton.transform, gc, "ShowJalsatoLeaderboards");
 			gc.bigCircle = Panel("BigCircle", null);
 			gc.optionsMenu = Panel("OptionsMenu", null);
 			Button("ShowOptionsButton", gc.optionsMenu.transform, gc, "ShowOptions");
@@ -539,7 +545,7 @@ namespace GameHost
 			}
 			CandleSpeechControl candle = Add<CandleSpeechControl>("Candle");
 			candle.candleSpeech = new GameObject[3];
-			for (int i = 0; i < 3; i++) candle.candleSpeech[i] = Sprite("Speech" + (i + 1), candle.transform).gameObject;
+			for (int i = 0; i < 3; i++) (candle.candleSpeech[i] = Sprite("Speech" + (i + 1), candle.transform).gameObject).SetActive(false);
 			Obj("BlinkingEyes", null, typeof(Renderer), typeof(Blink));
 			Obj("Electricity", null, typeof(Renderer), typeof(ElectirictyRotate));
 			Obj("FPS", null, typeof(GUIText), typeof(FramesPerSecond));

@@ -116,6 +116,7 @@ namespace GameHost
 			if (om.activeObjectives != null)
 				foreach (int i in om.activeObjectives)
 					if (i >= 0) s.Append(" | " + om.Objectives[i].Name + " " + om.Objectives[i].GetFormattedProgress() + (om.Objectives[i].Earned ? " done" : ""));
+			if (gc.adBanner.shown) s.Append(" | banner ad");
 			if (RateMe.Prompt != null) s.Append(" | rate prompt: " + RateMe.Prompt[1]);
 			if (GUI.Shown.Count > 0) s.Append(" | gui: " + string.Join(" ", GUI.Shown));
 			StringBuilder flies = new StringBuilder();

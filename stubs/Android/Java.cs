@@ -1,6 +1,6 @@
 // Stand-ins for the Java side that the Android bridge reaches: the player (its current activity, and
 // UnitySendMessage back into the game) and the two share-dialog helpers, which record what they were asked
-// to share instead of opening a system dialog.
+// to share and log it instead of opening a system dialog.
 using System.Collections.Generic;
 
 namespace Java
@@ -24,8 +24,16 @@ namespace Java
 		/// <summary>Each share asked for: subject and text (null when the call gave none).</summary>
 		public static readonly List<string[]> Shared = new List<string[]>();
 
-		public static void openShare() { Shared.Add(new string[] { null, null }); }
-		public static float openShare(Activity activity) { Shared.Add(new string[] { null, null }); return 1; }
-		public static float openShareMessage(Activity activity, string subject, string text) { Shared.Add(new[] { subject, text }); return 1; }
+		public static void openShare() { Open(null, null); }
+		public static float openShare(Activity activity) { return Open(null, null); }
+		public static float openShareMessage(Activity activity, string subject, string text) { return Open(subject, text); }
+
+		/// <summary>The system's share sheet opens: it is recorded and its subject and text are logged.</summary>
+		static float Open(string subject, string text)
+		{
+			Shared.Add(new[] { subject, text });
+			UnityEngine.Debug.Log("share sheet: " + subject + " | " + text);
+			return 1;
+		}
 	}
 }

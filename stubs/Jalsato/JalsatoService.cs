@@ -2,8 +2,9 @@
 // the C# layer reaches through the Android bridge, and the sign-in and social service behind them. It
 // keeps a local user who logs in and out, leaderboards with their reported scores, achievements and their
 // unlock state, friend codes, local notifications, open dialogs and the dashboard's last launch, and
-// answers each call from that through UnitySendMessage to the receiver object. Payments always answer
-// unpaid. Nothing reaches a network.
+// answers each call from that through UnitySendMessage to the receiver object. What its screens show (the
+// dashboard, the dialogs, the notification board) and the scores reported are logged. Payments always
+// answer unpaid. Nothing reaches a network.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -71,6 +72,7 @@ namespace Java.Jalsato
 		internal static void ShowDialog(string plugin, string receiver, string id, string json)
 		{
 			OpenDialogs[plugin] = json;
+			UnityEngine.Debug.Log("Jalsato " + plugin + ": " + json);
 			dialogCallbacks[plugin] = new[] { receiver, id };
 			Success(receiver, id, "opened");
 		}
@@ -136,15 +138,20 @@ namespace Java.Jalsato
 	{
 		static readonly NotificationBoardPlugin instance = new NotificationBoardPlugin();
 		public static NotificationBoardPlugin getInstance() { return instance; }
-		public void launchSns() { JalsatoService.LastBoardLaunch = "sns"; }
-		public void launchGame() { JalsatoService.LastBoardLaunch = "game"; }
+		public void launchSns() { Launch("sns"); }
+		public void launchGame() { Launch("game"); }
+		static void Launch(string board) { JalsatoService.LastBoardLaunch = board; UnityEngine.Debug.Log("Jalsato notification board: " + board); }
 	}
 
 	public class DashboardPlugin
 	{
 		static readonly DashboardPlugin instance = new DashboardPlugin();
 		public static DashboardPlugin getInstance() { return instance; }
-		public void launch(int mode, string json) { JalsatoService.LastLaunchMode = mode; JalsatoService.LastLaunchJson = json; }
+		public void launch(int mode, string json)
+		{
+			JalsatoService.LastLaunchMode = mode; JalsatoService.LastLaunchJson = json;
+			UnityEngine.Debug.Log("Jalsato dashboard: mode " + mode + " " + json);
+		}
 	}
 
 	public class LocalNotificationPlugin
@@ -209,6 +216,7 @@ namespace Java.Jalsato
 			if (!JalsatoService.LoggedIn) { JalsatoService.Failure(receiver, id, "not logged in"); return; }
 			if (!JalsatoService.Leaderboards.ContainsKey(leaderboardId)) { JalsatoService.Failure(receiver, id, "no leaderboard " + leaderboardId); return; }
 			JalsatoService.Scores.Add(Tuple.Create(leaderboardId, JalsatoService.UserId, score));
+			UnityEngine.Debug.Log("Jalsato leaderboard " + leaderboardId + ": score " + score + " reported");
 			JalsatoService.Success(receiver, id, true);
 		}
 		// Each user's best score, highest first, ranked from 1; FriendsOnly keeps the local user and friends.

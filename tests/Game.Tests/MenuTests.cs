@@ -84,6 +84,10 @@ namespace Game.Tests
 		{
 			GameControl gc = Play.Start();
 			string folder = Application.persistentDataPath;
+			Assert.True(Player.Press("OpenOptionsBar"));
+			Assert.True(Play.Until(() => gc.optionsBar.transform.position.x < 18, 2));
+			Assert.True(Player.Press("CloseOptionsBar"));
+			Assert.True(Play.Until(() => gc.optionsBar.transform.position.x > 53, 2));
 			Assert.False(Player.Press("SoundOn"));
 			Assert.True(Player.Press("ShowOptionsButton"));
 			Assert.True(Player.Press("SoundOn"));
@@ -116,6 +120,7 @@ namespace Game.Tests
 			Assert.Equal("credits", gc.getState());
 			Assert.False(Play.Buttons("PlayButton").OnScreen && Player.Press("PlayButton"));
 			Assert.True(Play.Until(() => Play.Buttons("CreditsBack").OnScreen, 2));
+			Assert.False(Player.Press("Leaderboard"));
 			float y = gc.creditsScroll.transform.localPosition.y;
 			Engine.Run(1);
 			Assert.True(gc.creditsScroll.transform.localPosition.y > y);
@@ -162,6 +167,7 @@ namespace Game.Tests
 			Assert.True(Player.Press("Share"));
 			Assert.Equal("Mister Frog", Java.ShareDialog.Shared.Last()[0]);
 			Assert.Contains("scored " + gc.frogControl.GetScore() + " points", Java.ShareDialog.Shared.Last()[1]);
+			Assert.True(Play.Logged("share sheet: Mister Frog | " + Java.ShareDialog.Shared.Last()[1]));
 		}
 
 		[Fact]
@@ -170,18 +176,22 @@ namespace Game.Tests
 			GameControl gc = Play.Start();
 			Assert.True(gc.adBanner.shown);
 			Assert.True(JalsatoService.LoggedIn);
+			Assert.True(Player.Press("Leaderboard"));
 			Play.Round();
 			Assert.False(Play.Gc.adBanner.shown);
+			Assert.False(Player.Press("Leaderboard"));
 			Assert.False(JalsatoService.WidgetShown);
 			Play.PlayOut();
 			gc = Play.Gc;
 			Assert.True(gc.adBanner.shown);
 			Assert.Contains(JalsatoService.Scores, s => s.Item1 == "1620" && s.Item3 == gc.frogControl.GetScore());
+			Assert.True(Play.Logged("Jalsato leaderboard 1620: score " + gc.frogControl.GetScore() + " reported"));
 			// The first press finds the local user, the next opens the ranking list.
 			Player.Press("Leaderboards");
 			Player.Press("Leaderboards");
 			Assert.Equal(2, JalsatoService.LastLaunchMode);
 			Assert.Contains("\"user_id\":\"1\"", JalsatoService.LastLaunchJson);
+			Assert.True(Play.Logged("Jalsato dashboard: mode 2 " + JalsatoService.LastLaunchJson));
 		}
 
 		[Fact]
@@ -199,7 +209,11 @@ namespace Game.Tests
 		[Fact]
 		public void G22_SceneryPiecesRunByThemselves()
 		{
-			Play.Start();
+			// From the start: the candle holds its speech until it shows one.
+			Application.persistentDataPath = Play.NewFolder();
+			Scenes.Start();
+			Engine.Run(1);
+			Assert.DoesNotContain(Play.Get<CandleSpeechControl>("Candle").candleSpeech, s => s.active);
 			GameObject eyes = GameObject.Find("BlinkingEyes");
 			bool shown = eyes.renderer.enabled, changed = false;
 			float angle = GameObject.Find("Electricity").transform.eulerAngles.y;

@@ -23,6 +23,7 @@ namespace Game.Tests
 			Assert.Equal(earned.Length, Play.Get<ObjectivesMenuControl>("_Objectives_Container").currentFlowerCount);
 
 			Assert.True(Play.Until(() => !gc.newBestText.IsActive() && Player.Press("Home"), 10));
+			Assert.False(Play.Buttons("ObjectivesBack").OnScreen);
 			Assert.True(Play.Until(() => Play.Buttons("Objectives").OnScreen && Player.Press("Objectives"), 5));
 			Assert.Equal("showobjectives", gc.getState());
 			Assert.True(Play.Until(() => Player.Press("ObjectivesBack"), 2));
