@@ -518,6 +518,7 @@ namespace GameHost
 			Button("ResetAllData", gc.optionsButton.transform, gc, "ResetAllGameData");
 			gc.levelEditButton = Button("LevelEditButton", gc.optionsButton.transform, gc, "setState", "editor");
 			Button("Achievements", gc.optionsButton.transform, gc, "ShowAchievements");
+			Button("AchievementsBack", gc.optionsButton.transform, gc, "HideAchievements");
 			gc.musicOptions = Panel("MusicOptions", null);
 			gc.musicOnButton = Button("MusicOn", gc.musicOptions.transform, gc, "TurnOffMusic");
 			gc.musicOffButton = Button("MusicOff", gc.musicOptions.transform, gc, "TurnOnMusic");

@@ -117,6 +117,10 @@ public class FrogControl: MonoBehaviour
 		// Check for a new high score
 		if(sm.GetGameStat("Points") > 0 && sm.GetGameStat("Points") == sm.GetBestGameStat("Points"))
 			om.Add("NewBestScore", 1);
+		
+		// Score achievements follow the round's points
+		foreach(string achievement in new string[] { "Score250", "Score500", "Score1000", "Score2000", "Score3000" })
+			am.SetProgressToAchievement(achievement, sm.GetGameStat("Points"));
 	}
 	
 	public virtual void checkScore()

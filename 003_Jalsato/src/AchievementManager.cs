@@ -4,7 +4,8 @@ using System.Linq;
 /// <summary>
 /// ObjectivesManager's sibling for achievements: named achievements whose progress persists in
 /// PlayerPrefs. Progress is ignored in tutorial mode; reaching an achievement's target earns it once,
-/// with the objective sound and the displayAchievement drop-down.
+/// with the objective sound and the displayAchievement drop-down. ShowAchievements lists them on screen
+/// until HideAchievements.
 /// </summary>
 public class AchievementManager : MonoBehaviour
 {
@@ -54,6 +55,18 @@ public class AchievementManager : MonoBehaviour
     public void ShowAchievements()
     {
         showAchievements = true;
+    }
+
+    /// <summary>While shown, lists each achievement with its progress and whether it is earned.</summary>
+    void OnGUI()
+    {
+        if (!showAchievements)
+            return;
+        for (int i = 0; i < Achievements.Length; i++)
+        {
+            Entry achievement = Achievements[i];
+            GUI.Label(new Rect(Screen.width / 2 - 150, 100 + 40 * i, 300, 40), achievement.Name + " " + achievement.CurrentProgress + "/" + achievement.TargetProgress + (achievement.Earned ? " earned" : ""));
+        }
     }
 
     public void HideAchievements()

@@ -98,19 +98,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void G17_AchievementsAreShownFromTheOptionsAndReportedEarned()
+		public void G17_ScoreAchievementsAreEarnedInPlayKeptAndListedFromTheOptions()
 		{
-			GameControl gc = Play.Start();
+			GameControl gc = Play.Round();
+			Play.PlayOut();
+			int score = gc.frogControl.GetScore();
+			Assert.True(score >= 500);
+			Assert.All(gc.am.Achievements, a => Assert.Equal(score >= a.TargetProgress, a.Earned));
+
+			gc = Play.Start(Application.persistentDataPath);
+			Assert.True(gc.am.Achievements[1].Earned);
 			Assert.True(Player.Press("ShowOptionsButton"));
 			Assert.True(Player.Press("Achievements"));
-			Assert.True(gc.am.showAchievements);
-			gc.am.SetProgressToAchievement("Score250", 250);
-			Engine.Run(1);
-			AchievementEarned shown = Object.FindObjectOfType<AchievementEarned>();
-			Assert.True(shown.transform.position.y < 30);
-			Assert.True(Play.Until(() => shown == null, 5));
-			Play.Round(Application.persistentDataPath);
-			Assert.False(Play.Gc.am.showAchievements);
+			Assert.Contains("Score500 " + gc.am.Achievements[1].CurrentProgress + "/500 earned", GUI.Shown);
+			Assert.Contains(GUI.Shown, line => line.StartsWith("Score3000 ") && (score >= 3000) == line.EndsWith(" earned"));
+			Assert.True(Player.Press("AchievementsBack"));
+			Engine.Step();
+			Assert.DoesNotContain(GUI.Shown, line => line.StartsWith("Score"));
 		}
 
 		[Fact]
