@@ -1,6 +1,7 @@
 // The player's input, given to the engine frame by frame as a device would: touches and drags at world
-// points, menu buttons, keys, IMGUI buttons, mouse clicks, the rate prompt, the on-screen keyboard, the
-// device's tilt, and the app going to the background. Status() is one line of what the screen shows.
+// points, menu buttons, keys, IMGUI buttons and sliders, mouse clicks, the rate prompt, the on-screen
+// keyboard, the device's tilt, and the app going to the background. Status() is one line of what the
+// screen shows.
 using System;
 using System.Globalization;
 using System.Text;
@@ -64,6 +65,14 @@ namespace GameHost
 			GUI.Press(label);
 			Engine.Step();
 			return GUI.Pressed;
+		}
+
+		/// <summary>Moves the Nth IMGUI slider on screen (from 1) to the value on the next frame; false when there is none.</summary>
+		public static bool Slide(int number, float value)
+		{
+			GUI.Slide(number, value);
+			Engine.Step();
+			return GUI.Slid;
 		}
 
 		/// <summary>A mouse click (left, or right with button 1) at a world point.</summary>

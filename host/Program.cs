@@ -16,6 +16,7 @@ steps, run in order on a 1/60 s frame:
   press:BUTTON              press a menu button by name
   key:KEY                   press a key (Escape, Return)
   gui:LABEL                 press the on-screen (IMGUI) button with this label
+  slide:N:VALUE             move the Nth on-screen (IMGUI) slider, from 1, to VALUE
   click:X,Y[:right]         mouse click at a world point
   rate:rate|remind|cancel   answer the rate prompt
   type:TEXT                 type into the on-screen keyboard and close it
@@ -74,6 +75,7 @@ steps, run in order on a 1/60 s frame:
 				case "press": if (!Player.Press(p[1])) Console.WriteLine("  (button " + p[1] + " did not respond)"); return true;
 				case "key": Player.Key((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true)); return true;
 				case "gui": if (!Player.Gui(step.Substring(4))) Console.WriteLine("  (no button " + step.Substring(4) + " on screen)"); return true;
+				case "slide": if (!Player.Slide(int.Parse(p[1]), float.Parse(p[2]))) Console.WriteLine("  (no slider " + p[1] + " on screen)"); return true;
 				case "click": Player.Click(Point(p[1]), p.Length > 2 && p[2] == "right" ? 1 : 0); return true;
 				case "rate": if (!Player.Rate(p[1])) Console.WriteLine("  (no rate prompt)"); return true;
 				case "type": if (!Player.Type(step.Substring(5))) Console.WriteLine("  (no keyboard open)"); return true;

@@ -41,7 +41,11 @@ namespace Game.Tests
 			Formation formation = editor.battleList.GetBlock(editor.currBlock).GetSequence(editor.currSequence).GetSquadron(editor.currSquadron).GetFormation(editor.currFormation);
 			DrawPath(editor, new Vector3(-40, 10, 0), new Vector3(0, 15, 0), new Vector3(40, 5, 0));
 			Assert.Equal(new Vector3(0, 15, 0), formation.GetPath().GetPoint(1));
-			Gui("Normal", "Fast", "PLAY");
+			Gui("Normal", "Fast");
+			// The formation speed is the first slider.
+			Assert.True(Player.Slide(1, 5));
+			Assert.Equal(5, formation.GetSpeed());
+			Gui("PLAY");
 			Assert.Equal(9, editor.menuLevel);
 			Assert.True(Play.Until(() => Play.Gc.levelEditor.battleList.NumAllFliesOnScreen() > 0, 15));
 			Gui("STOP", "Save", "Slot 1", "YES");
@@ -56,6 +60,7 @@ namespace Game.Tests
 			Assert.Equal(squadrons, editor.battleList.GetBlock(0).GetSequence(0).GetNumSquadrons());
 			Assert.Equal(new Vector3(0, 15, 0), added.GetFormation(0).GetPath().GetPoint(1));
 			Assert.Equal("FastFly", added.GetFormation(0).GetFlies().GetFly(1).flyType);
+			Assert.Equal(5, added.GetFormation(0).GetSpeed());
 			Assert.Empty(Play.Errors());
 		}
 
