@@ -66,7 +66,8 @@ public class JalsatoManager : MonoBehaviour {
 		}
 		if (localUser == null) {
 			localUser = Platform.GetLocalUser (); 
-		} else {
+		}
+		if (localUser != null) {
 			id			= localUser.id;
 			userName 	= localUser.userName; 
 		}

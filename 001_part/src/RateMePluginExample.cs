@@ -17,6 +17,12 @@ public class RateMePluginExample : MonoBehaviour {
         RateMeListener.OnCancelClickedEvent += OnCancelClicked;
         RateMe.setRemindMeDelay(new TimeSpan(0, 0, 0, 1));  // 1 second
 	}
+
+	void OnDestroy () {
+        RateMeListener.OnRateClickedEvent -= OnRateClicked;
+        RateMeListener.OnRemindMeClickedEvent -= OnRemindMeClicked;
+        RateMeListener.OnCancelClickedEvent -= OnCancelClicked;
+	}
 	
 	void OnGUI() {
         // GUI.Button returns true only on the frame the button is clicked, so the prompt opens

@@ -186,8 +186,7 @@ namespace Game.Tests
 			Assert.True(gc.adBanner.shown);
 			Assert.Contains(JalsatoService.Scores, s => s.Item1 == "1620" && s.Item3 == gc.frogControl.GetScore());
 			Assert.True(Play.Logged("Jalsato leaderboard 1620: score " + gc.frogControl.GetScore() + " reported"));
-			// The first press finds the local user, the next opens the ranking list.
-			Player.Press("Leaderboards");
+			// The first press opens the ranking list.
 			Player.Press("Leaderboards");
 			Assert.Equal(2, JalsatoService.LastLaunchMode);
 			Assert.Contains("\"user_id\":\"1\"", JalsatoService.LastLaunchJson);
