@@ -408,7 +408,7 @@ namespace GameHost
 			pivot.tag = "BonusBug";
 			pivot.GetComponent<Rotate>().trail = Particles("Trail", pivot.transform);
 			GameObject spider = Obj("Spider", pivot.transform, new Vector3(0, -30, 0), typeof(Renderer), typeof(exSprite), typeof(BonusBugControl));
-			Source(spider, null);
+			Source(spider, Clip("SpiderCaught"));
 			BonusBugControl control = spider.GetComponent<BonusBugControl>();
 			control.spiderGraphic = Prefab("CapturedSpider", typeof(Renderer), typeof(exSprite));
 			control.spiderGraphic.tag = "BonusBug";

@@ -92,13 +92,12 @@ public class BattleBlock : MonoBehaviour
     public virtual void Process ()
 {
         var finished = true;
-        if ((sequences[activeSequence].isFinished() == finished && activeSequence < sequenceCount))
+        if ((activeSequence < sequenceCount && sequences[activeSequence].isFinished() == finished))
         {
             ++activeSequence;
         }
-        // Guards the slot past the last stored sequence, which stays null while fewer than
-        // maxSequences are stored.
-        if (sequences[activeSequence] != null)
+        // Guards the slot past the last stored sequence.
+        if (activeSequence < sequenceCount)
         {
             sequences[activeSequence].Process();
         }

@@ -280,15 +280,13 @@ public class BattleList : MonoBehaviour
 	public void Process()
 	{
 		bool isTrue = true;
-		// The block is checked before the index guard, so activeBattleBlock must already be a
-		// valid index. After the last block finishes, the index can reach battleblockCount, which
-		// is one past the filled slots.
-		if(battleblocks[activeBattleBlock].isFinished()==isTrue && activeBattleBlock < battleblockCount)
+		// After the last block finishes, the index reaches battleblockCount, which is one past
+		// the filled slots.
+		if(activeBattleBlock < battleblockCount && battleblocks[activeBattleBlock].isFinished()==isTrue)
 			activeBattleBlock++;
 			
-		// Slots past battleblockCount are null, which is what stops processing once every block
-		// has finished.
-		if(battleblocks[activeBattleBlock]!= null)		
+		// This stops processing once every block has finished.
+		if(activeBattleBlock < battleblockCount)		
 			battleblocks[activeBattleBlock].Process();
 	}
 	

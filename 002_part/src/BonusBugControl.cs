@@ -37,7 +37,7 @@ public class BonusBugControl : MonoBehaviour {
 			if( tc.AmIHitByTongue( gameObject, hitDistance ) == true ) {
 				
 				//start sfx
-				audio.Play();
+				AudioSource.PlayClipAtPoint( audio.clip, transform.position );
 				
 				// spawn spider graphics, which has script attached
 				GameObject spider = (GameObject)Instantiate( spiderGraphic, transform.position, transform.localRotation );

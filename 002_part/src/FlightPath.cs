@@ -82,7 +82,7 @@ public class FlightPath : MonoBehaviour
 	{
 		bool isDrag = true;
 		int i = FindClosestPoint(_location);
-		if (!_updateLocation) UpdatePoint(i, points[i].location, _time); else UpdatePoint(i, _location, _time);
+		if (!_updateLocation) UpdatePoint(i, GetPoint(i), _time); else UpdatePoint(i, _location, _time);
 		if (_updateLocation == isDrag) DragPoints(i);
 	}
 
@@ -93,8 +93,8 @@ public class FlightPath : MonoBehaviour
 
 	/// <summary>
 	/// Walks outward from the moved point in both directions. Whenever a link is longer than
-	/// maxDistBetweenPoints, the outer point shifts by the excess. For example, a 0.5 link with a
-	/// 0.2 limit shifts it by 0.3.
+	/// maxDistBetweenPoints, the outer point moves in by the excess. For example, a 0.5 link with a
+	/// 0.2 limit moves it in by 0.3.
 	/// </summary>
 	public virtual void DragPoints(int _centralPoint)
 	{
@@ -104,8 +104,7 @@ public class FlightPath : MonoBehaviour
 		Vector3 move;
 		if (_centralPoint > 0)
 		{
-			// This loop stops at index 1, so point 0 is never moved by a drag.
-			for (i = _centralPoint - 1; i > 0; i--)
+			for (i = _centralPoint - 1; i >= 0; i--)
 			{
 				dist = Vector3.Distance(points[i].location, points[(i + 1)].location);
 				if (!(dist <= maxDistBetweenPoints))
@@ -113,7 +112,7 @@ public class FlightPath : MonoBehaviour
 					mod = dist - maxDistBetweenPoints;
 					move = points[i].location - points[(i + 1)].location;
 					move = Vector3.ClampMagnitude(move, mod);
-					points[i].location = points[i].location + move;
+					points[i].location = points[i].location - move;
 				}
 			}
 		}
@@ -127,7 +126,7 @@ public class FlightPath : MonoBehaviour
 					mod = dist - maxDistBetweenPoints;
 					move = points[i].location - points[(i - 1)].location;
 					move = Vector3.ClampMagnitude(move, mod);
-					points[i].location = points[i].location + move;
+					points[i].location = points[i].location - move;
 				}
 			}
 		}

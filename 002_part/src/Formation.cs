@@ -95,7 +95,7 @@ public class Formation : MonoBehaviour
 	public virtual void ToggleProcess()
 	{
 		canProcess = !canProcess;
-		if (canProcess) InitProcess();
+		if (canProcess) { InitProcess(); bInitProcess = true; }
 	}
 
 	public virtual void SetProcess(object _process)

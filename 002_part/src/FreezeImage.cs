@@ -71,11 +71,13 @@ public class FreezeImage : MonoBehaviour {
     
     public void ShowFreeze () {
     	doShow=true;
+    	doHide=false;
     	renderer.enabled=true;
     }
     
     public void HideFreeze () {
     	doHide=true;
+    	doShow=false;
     }
     
 }

@@ -34,7 +34,7 @@ public class FrogBlack : MonoBehaviour {
 		
 	        if(freezeTimer >= freezeDuration-0.5f )
 		{
-			var newAlpha = Mathf.Lerp(1,0,(freezeTimer-1.5f)*2.0f);
+			var newAlpha = Mathf.Lerp(1,0,(freezeTimer-(freezeDuration-0.5f))*2.0f);
 			
 			//apply alpha values:
 			var tcol = body.color;

@@ -23,10 +23,10 @@ public class GuiNewScore : MonoBehaviour
 	public Vector3 basePosition;
 	
 	/// <summary>
-	/// Captures the resting position once, so every left-aligned shift is measured from it and
-	/// never accumulates.
+	/// Captures the resting position once, before any script's Start asks for a score, so every
+	/// left-aligned shift is measured from it and never accumulates.
 	/// </summary>
-	public void Start ()
+	public void Awake ()
 	{
 		basePosition = transform.position;
 	}

@@ -9,7 +9,7 @@ public bool saveRequired;
 /// is done, so playerLevels needs at least maxPlayerLevel entries.
 /// </summary>
 public PlayerLevelManager() => this.maxPlayerLevel = 9;
-public virtual void Start() { this.LoadLevels(); this.UpdateLevelMultiplier(); }
+public virtual void Start() { this.LoadLevels(); this.bl.SetMaxMultiplierLevel(this.GetMaxMultiplier()); }
 public virtual void LoadLevels() {
     this.playerLevel = UnityEngine.PlayerPrefs.GetInt("player_current_level", 0);
     // Each level with stars already earned re-sends them to the objectives container so its

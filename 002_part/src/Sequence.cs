@@ -103,11 +103,11 @@ using UnityEngine;
 		public virtual void Process()
 		{
 			bool bValue = true;
-			if (squadrons[activeSquadron].isFinished() == bValue)
+			if (activeSquadron < squadronCount && squadrons[activeSquadron].isFinished() == bValue)
 			{
 				if (activeSquadron < squadronCount)		activeSquadron++;
 			}
-			if (squadrons[activeSquadron] != null)	squadrons[activeSquadron].Process();
+			if (activeSquadron < squadronCount)	squadrons[activeSquadron].Process();
 		}
 
 		// Add a squadron to the sequence pool

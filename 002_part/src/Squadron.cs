@@ -88,12 +88,12 @@ using UnityEngine;
 		public virtual void Process()
 		{		
 			bool bValue = true;
-			// This reapplies the stored speed on the first Process call after a speed was set
-			// while empty.
+			// This reapplies the stored speed on each Process call after a speed was set while
+			// empty, until a formation is there to take it.
 			if (bDelayedSquadronSpeedInit == bValue)
 			{
-				SetSquadronSpeed(squadronSpeed);
 				bDelayedSquadronSpeedInit = false;
+				SetSquadronSpeed(squadronSpeed);
 			}
 			
 			for (int i=0; i<formationCount; i++)

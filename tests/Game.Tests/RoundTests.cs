@@ -86,6 +86,8 @@ namespace Game.Tests
 				.FirstOrDefault(s => s != null && Mathf.Abs(s.transform.position.x) < 20 && Mathf.Abs(s.transform.position.y) < 20)) != null, 60));
 			int caught = 0;
 			Player.Drag(0.1f, Play.Frog, spider.transform.position);
+			GameObject shot = GameObject.Find("One shot audio");
+			Assert.True(shot != null && shot.GetComponent<AudioSource>().clip.name == "SpiderCaught" && shot.GetComponent<AudioSource>().isPlaying);
 			Assert.True(Play.Until(() => (caught = Mathf.Max(caught, gc.tongueControl.numComboBonusBugCaptured)) > 0 && gc.tongueControl.numComboBonusBugCaptured == 0, 3));
 			Assert.Equal(1, caught);
 			Assert.Equal(1, gc.sm.GetGameStat("Spider"));

@@ -86,12 +86,19 @@ namespace Game.Tests
 			Assert.True(Play.Until(() => !gc.doFreezeEffect, 6));
 			Assert.Equal(1.2f, Time.timeScale, 3);
 			Assert.True(gc.levelTimer.timerRunning);
+			// A clock caught while the overlay fades out brings it back in full.
+			gc.DoFreezeEffect();
+			Engine.Run(1);
+			Assert.Equal(1, gc.freezeImage.sprite.color.a);
+			Assert.True(Play.Until(() => !gc.doFreezeEffect, 6));
 
 			gc.Freeze();
 			Player.Drag(0.1f, Play.Frog, new Vector3(0, 10, 0));
 			Assert.Equal(0, gc.tongueControl.GetTongueLength());
 			Engine.Run(2);
 			Assert.False(gc.bIsFrozen);
+			// The black frog fades over the last half second of its own three.
+			Assert.InRange(gc.frogBlack.body.color.a, 0.5f, 1f);
 		}
 
 		[Fact]
@@ -202,6 +209,22 @@ namespace Game.Tests
 			bl.RemoveAllBlocks();
 			Assert.ThrowsAny<Exception>(() => save.LoadLevelData(4));
 			Assert.False(save.LoadLevelData(5));
+		}
+
+		[Fact]
+		public void BattleProcessingStopsQuietlyOnceTheLastEntryHasFinished()
+		{
+			BattleList bl = Play.Start().levelEditor.battleList;
+			Sequence sequence = bl.GetBlock(0).GetSequence(0);
+			sequence.SetActiveSquadron(sequence.GetNumSquadrons());
+			sequence.Process();
+			bl.GetBlock(0).SetActiveSequence(bl.GetBlock(0).GetNumSequences());
+			bl.GetBlock(0).Process();
+			bl.activeBattleBlock = bl.GetNumBlocks();
+			bl.Process();
+			BattleBlock empty = new GameObject("Empty", typeof(BattleBlock)).GetComponent<BattleBlock>();
+			empty.Start();
+			empty.Process();
 		}
 	}
 }
