@@ -1346,8 +1346,8 @@ public class AIDirector : MonoBehaviour {
 				spawnFly(-1);
 				
 				// The count is increased before this check, so a swarm of swarmAmount spawns
-				// swarmAmount + 1 flies. For example, 10 gives 11.
-				if(swarmCount > swarmAmount)
+				// swarmAmount flies.
+				if(swarmCount >= swarmAmount)
 				{
 					doSwarm = false;
 					swarmCount = 0;

@@ -251,8 +251,8 @@ public class AudioManager : MonoBehaviour
         audioSource.volume = _vol;
         audioSource.Play();
         // Lifetime is scaled by timeScale; with timeScale 0.5 a 2-second clip is destroyed after 1
-        // second.
-        Destroy(audioObject, audioSource.clip.length * Time.timeScale);
+        // second. While paused (timeScale 0) it keeps the clip's length, counted from the resume.
+        Destroy(audioObject, audioSource.clip.length * (Time.timeScale > 0 ? Time.timeScale : 1));
         
         return audioSource;
         

@@ -2119,7 +2119,7 @@ public class BattleList : MonoBehaviour
 					}
 				}
 			}
-			if (ctrGiveUp >= 10 ) //give up and kill the game - send home
+			if (!flag) //give up and kill the game - send home
 			{
 				
 				gc.StartCoroutine(gc.setState("gameover"));

@@ -20,6 +20,8 @@ public class ElectirictyRotate : MonoBehaviour
 	
 	public virtual void Start()
 	{
+		// OnEnable has already started the loop on the first activation; this restarts it once.
+		iTween.Stop(this.gameObject);
 		UpdateAngle();
 	}
 	

@@ -308,7 +308,7 @@ public class FlyControl : MonoBehaviour
 		if (RuntimeServices.EqualityOperator(this.trailEmitter, null) == false)
 		{
 			trailEmitter.ClearParticles();
-			trailEmitter.emit = false;
+			trailEmitter.emit = true;
 			trailEmitter.Simulate(1f);
 			trailEmitter.emit = true;
 		}
@@ -537,13 +537,13 @@ public class FlyControl : MonoBehaviour
 			if (RuntimeServices.EqualityOperator(this.name, "ShieldFly") == false)
 			{
 				var scale = transform.localScale;
-				scale.x = bugScale + xScaleMod;
+				scale.x = -bugScale - xScaleMod;
 				transform.localScale = scale;
 			}
 			else
 			{
 				var scale = transform.localScale;
-				scale.x = -bugScale + xScaleMod;
+				scale.x = bugScale - xScaleMod;
 				transform.localScale = scale;
 			}
 			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
@@ -559,13 +559,13 @@ public class FlyControl : MonoBehaviour
 			if (RuntimeServices.EqualityOperator(this.name, "ShieldFly") == false)
 			{
 				var scale = transform.localScale;
-				scale.x = -bugScale - xScaleMod;
+				scale.x = bugScale + xScaleMod;
 				transform.localScale = scale;
 			}
 			else
 			{
 				var scale = transform.localScale;
-				scale.x = bugScale - xScaleMod;
+				scale.x = -bugScale + xScaleMod;
 				transform.localScale = scale;
 			}
 			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
@@ -984,7 +984,7 @@ public class FlyControl : MonoBehaviour
 		else
 		{
 			gameObject.tag = "Bug";
-			isBad = false;
+			isBad = true;
 		}
 	}
 

@@ -135,9 +135,9 @@ public class LevelEditor : MonoBehaviour
 	public void QuickEditModeMenu()
 	{
 		bool isTrue = true;
-		// Editing controls stay hidden during play (9), so the tongue is only disabled while
-		// editing.
-		if (menuLevel != 9)
+		// Editing controls stay hidden during play (9) and with editing off (0), so the tongue is
+		// only disabled while editing.
+		if (menuLevel != 9 && menuLevel != 0)
 		{
 			DoAutoFormationButton();
 			gameControl.disableTongue(true);
@@ -270,7 +270,7 @@ public class LevelEditor : MonoBehaviour
 	public void NormalEditModeMenu()
 	{
 		bool isTrue = true;
-		if (menuLevel != 9)
+		if (menuLevel != 9 && menuLevel != 0)
 		{
 			DoExitButton();
 			gameControl.disableTongue(true);
@@ -627,9 +627,10 @@ public class LevelEditor : MonoBehaviour
 				// instead of being added to it.
 				battleList.RemoveAllBlocks();
 				gameSaveLoad.LoadLevelData(saveFile);
-				// Loaded paths start hidden. Menus reveal them again as blocks are opened.
+				// Loaded paths start hidden. Menus reveal them again as blocks are opened, from the
+				// block list, as the earlier screen's indices may not exist in the loaded level.
 				battleList.ShowPaths(false);
-				menuLevel = prevMenuLevel;
+				menuLevel = 1;
 			}
 			if (GUI.Button(ConvertRect(new Rect(350f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "NO", gui))
 			{
@@ -672,7 +673,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			Click();
 			prevMenuLevel = menuLevel;
-			menuLevel = 17;
+			menuLevel = 21;
 		}
 	}
 
@@ -1295,9 +1296,11 @@ public class LevelEditor : MonoBehaviour
 		if (GUI.Button(ConvertRect(new Rect(10f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Draw Path\n(Erases Old Path)", gui))
 		{
 			Click();
-			// The old path is cleared before entering draw mode, so new points are not appended to
-			// it.
+			// The old path and its markers are cleared before entering draw mode, so new points are
+			// not appended to it.
 			formation.ClearPath();
+			pathVisual.RemoveAllPoints();
+			prevPoint = Vector3.zero;
 			menuLevel = 6;
 		}
 		if (GUI.Button(ConvertRect(new Rect(135f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Edit Flies\nNumFlies:" + formation.GetNumFlies(), gui))
@@ -1358,7 +1361,7 @@ public class LevelEditor : MonoBehaviour
 		}
 		if (GUI.Button(ConvertRect(new Rect(500f, 560f, (float)defButtonWidth, (float)defButtonHeight)), "Done", gui))
 		{
-			menuLevel = 7;
+			menuLevel = prevMenuLevel;
 		}
 		if (GUI.Button(ConvertRect(new Rect(350f, 560f, (float)defButtonWidth, (float)defButtonHeight)), "Reset All", gui))
 		{

@@ -279,11 +279,12 @@ public class SpeedClock : MonoBehaviour
 			level --;
 			am.PlayFX( AudioFX.LevelDown, 1.0f );
 			
-			if( levels[ GetPlayerLevel() ].tempoIncreaseOne != 0 && level < levels[ GetPlayerLevel() ].tempoIncreaseOne ) {
+			// Each tempo step is undone once, on dropping from the level that raised it.
+			if( levels[ GetPlayerLevel() ].tempoIncreaseOne != 0 && level + 2 == levels[ GetPlayerLevel() ].tempoIncreaseOne ) {
 				am.DecreaseTempo();
 			}
 			
-			if( levels[ GetPlayerLevel() ].tempoIncreaseTwo != 0 && level < levels[ GetPlayerLevel() ].tempoIncreaseTwo && level > levels[ GetPlayerLevel() ].tempoIncreaseOne) {
+			if( levels[ GetPlayerLevel() ].tempoIncreaseTwo != 0 && level + 2 == levels[ GetPlayerLevel() ].tempoIncreaseTwo ) {
 				am.DecreaseTempo();
 			}
 			

@@ -502,15 +502,15 @@ public class TongueControl : MonoBehaviour
 
 	/// <summary>
 	/// Returns the last recorded fly position. When the buffer is full, numFlyPositions has stopped
-	/// at the final slot, so that slot itself is used. With no flies recorded and maxFliesReached
-	/// false, index -1 is read.
+	/// at the final slot, so that slot itself is used. With no flies recorded (a combo of time bugs)
+	/// it stays at zero.
 	/// </summary>
 	public virtual Vector3 GetComboTextPosition ()
 	{
 		Vector3 pos = Vector3.zero;
 		if (maxFliesReached) {
 			pos = flyPositions [numFlyPositions];
-		} else {
+		} else if (numFlyPositions > 0) {
 			pos = flyPositions [numFlyPositions - 1];
 		}
 		return pos;
@@ -956,11 +956,11 @@ public class TongueControl : MonoBehaviour
 
 	/// <summary>
 	/// Gives the angle of the last tongue segment in degrees (57.29578 per radian). The direction
-	/// flips while retracting. With index 1 this reads index -2.
+	/// flips while retracting. With fewer than two vertices there is no segment, and it is 0.
 	/// </summary>
 	public virtual float GetTongueAngle ()
 	{
-		if (index < 1) {
+		if (index < 2) {
 			return 0;
 		}
 		float tongueAngle = 0;

@@ -14,8 +14,8 @@ public class e : MonoBehaviour
 			Debug.Log("AndroidShare Called, but we're not on android, so returning");
 			return;
 		}
-		AndroidJavaClass jc = new AndroidJavaClass("com.coconutislandstudio.UnityIntents.OpenShareDialog");
-		jc.CallStatic("openShare");
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.coconutislandstudio.UnityIntents.OpenShareDialog"))
+			jc.CallStatic("openShare");
 	}
 	
 	public virtual void Main()

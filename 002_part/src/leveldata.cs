@@ -116,10 +116,12 @@ public class leveldata : MonoBehaviour
             float reductionStep = excess / 8f;
 
             // A chance too small to cover its share keeps its value, and the share it skipped is
-            // added to the next one's cut so that the total reduction stays the same.
+            // added to the next one's cut (then back to one share) so that the total reduction stays
+            // the same.
             if (this.levels[this.activeLevel].fishSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].fishSpawnChance = this.levels[this.activeLevel].fishSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {
@@ -129,6 +131,7 @@ public class leveldata : MonoBehaviour
             if (this.levels[this.activeLevel].underwaterSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].underwaterSpawnChance = this.levels[this.activeLevel].underwaterSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {
@@ -138,6 +141,7 @@ public class leveldata : MonoBehaviour
             if (this.levels[this.activeLevel].shieldSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].shieldSpawnChance = this.levels[this.activeLevel].shieldSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {
@@ -147,6 +151,7 @@ public class leveldata : MonoBehaviour
             if (this.levels[this.activeLevel].splitSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].splitSpawnChance = this.levels[this.activeLevel].splitSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {
@@ -156,6 +161,7 @@ public class leveldata : MonoBehaviour
             if (this.levels[this.activeLevel].normalSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].normalSpawnChance = this.levels[this.activeLevel].normalSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {
@@ -165,6 +171,7 @@ public class leveldata : MonoBehaviour
             if (this.levels[this.activeLevel].fastSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].fastSpawnChance = this.levels[this.activeLevel].fastSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {
@@ -174,6 +181,7 @@ public class leveldata : MonoBehaviour
             if (this.levels[this.activeLevel].badSpawnChance >= reduction)
             {
                 this.levels[this.activeLevel].badSpawnChance = this.levels[this.activeLevel].badSpawnChance - reduction;
+                reduction = reductionStep;
             }
             else
             {

@@ -71,6 +71,7 @@ namespace Game.Tests
 			LevelEditor editor = Open();
 			Gui("Mode: QUICK");
 			Assert.Equal(EditMode.Normal, editor.editorMode);
+			Gui("Save", "Slot 1", "YES");
 			Gui("Create Block", "Block 1", "Create Sequence", "Sequence 0", "Create Squadron", "Squadron 0", "Create Formation", "Formation 0", "Draw Path");
 			DrawPath(editor, new Vector3(40, 20, 0), new Vector3(-40, 20, 0));
 			Gui("Shield", "Back", "Back", "Back", "Back", "Back");
@@ -78,6 +79,13 @@ namespace Game.Tests
 			BattleBlock block = editor.battleList.GetBlock(1);
 			Assert.Equal(new Vector3(-40, 20, 0), block.GetSequence(0).GetSquadron(0).GetFormation(0).GetPath().GetPoint(1));
 			Assert.Equal("ShieldFly", block.GetSequence(0).GetSquadron(0).GetFormation(0).GetFlies().GetFly(0).flyType);
+			// The delay screen returns to the formation screen it was opened from.
+			Gui("Block 1", "Sequence 0", "Squadron 0", "Formation 0", "Add Delay Point", "Done");
+			Assert.Equal(5, editor.menuLevel);
+			// Loading a level without block 1 returns to the block list.
+			Gui("Load", "Slot 1", "YES");
+			Assert.Equal(1, editor.menuLevel);
+			Assert.Equal(1, editor.battleList.GetNumBlocks());
 			Gui("Exit Editor", "YES");
 			Assert.Equal("mainmenu", Play.Gc.getState());
 			Assert.Empty(Play.Errors());

@@ -19,6 +19,8 @@ namespace Game.Tests
 			Vector3 before = Play.Bugs()[0].transform.position;
 			Engine.Run(0.5f);
 			Assert.NotEqual(before, Play.Bugs()[0].transform.position);
+			// The flies face the way they fly along their paths, as when they are spawned (ShieldFly art faces the other way).
+			Assert.All(Play.Bugs().Select(b => b.GetComponent<FlyControl>()), f => Assert.Equal(f.flyRight != (f.name == "ShieldFly"), f.transform.localScale.x < 0));
 			Assert.InRange(gc.levelTimer.levelTimer, 53, 59);
 			Assert.False(Play.Buttons("PlayButton").OnScreen);
 			Assert.Empty(Play.Errors());

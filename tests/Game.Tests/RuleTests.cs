@@ -11,12 +11,12 @@ namespace Game.Tests
 	public class RuleTests
 	{
 		/// <summary>One finished drag with these catches, as TongueControl counts them.</summary>
-		static int Drag(TongueControl t, int normal = 0, int normalTwo = 0, int fast = 0, int spiders = 0, int badTimeBugs = 0)
+		static int Drag(TongueControl t, int normal = 0, int normalTwo = 0, int fast = 0, int spiders = 0, int badTimeBugs = 0, int goodTimeBugs = 0)
 		{
 			int before = t.frogControl.GetScore();
 			t.ResetComboData();
 			t.numNormalFlyCaptured = normal; t.numNormalFlyTwoCaptured = normalTwo; t.numFastFlyCaptured = fast;
-			t.numComboBonusBugCaptured = spiders; t.numBadFlyCaptured = badTimeBugs;
+			t.numComboBonusBugCaptured = spiders; t.numBadFlyCaptured = badTimeBugs; t.numTimeBugCaptured = goodTimeBugs;
 			if (normal + normalTwo + fast > 0) { t.flyPositions[0] = Vector3.zero; t.numFlyPositions = 1; }
 			t.DoComboRewards();
 			return t.frogControl.GetScore() - before;
@@ -44,6 +44,8 @@ namespace Game.Tests
 			Assert.False(t.noMissedDrags);
 			Assert.Equal(0, t.numCombosInARow);
 			Assert.Equal(3, t.speedLevel, 2);
+			// Good time bugs make a combo too, with no fly caught for its text to stand at.
+			Assert.Equal(75, Drag(t, goodTimeBugs: 3));
 		}
 
 		[Fact]
