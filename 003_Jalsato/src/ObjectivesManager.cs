@@ -168,6 +168,7 @@ public class ObjectivesManager : MonoBehaviour
                 // The slot is overwritten first, so the text that TransitionObjective sets 0.6 s
                 // later shows the new objective.
                 activeObjectives[h] = LoadNextObjective();
+                saveRequired = true;
                 StartCoroutine(TransitionObjective(h));
 
                 yield return new WaitForSeconds(2f);
@@ -274,7 +275,7 @@ public class ObjectivesManager : MonoBehaviour
     /// <summary>
     /// Every isActive ends false, so the three draws below use the whole level 1 pool. Each draw
     /// marks its pick active, so the slots differ as long as at least three level 1 objectives
-    /// exist.
+    /// exist; otherwise the draws go on to the harder levels, as in play, and no slot is left empty.
     /// </summary>
     private void RestartAllObjectives() {
         foreach (Objective objective in Objectives)
@@ -285,9 +286,9 @@ public class ObjectivesManager : MonoBehaviour
             objective.isActive = false;
         }
 
-        activeObjectives[0] = GetNextObjective(1);
-        activeObjectives[1] = GetNextObjective(1);
-        activeObjectives[2] = GetNextObjective(1);
+        activeObjectives[0] = LoadNextObjective();
+        activeObjectives[1] = LoadNextObjective();
+        activeObjectives[2] = LoadNextObjective();
     }
 
     // returns the objective that matches the passed-in name

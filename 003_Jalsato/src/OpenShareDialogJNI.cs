@@ -38,10 +38,11 @@ public class OpenShareDialogJNI : MonoBehaviour
         // with the current activity and declared as returning float.
         using (AndroidJavaObject obj_Activity = myApp.GetStatic<AndroidJavaObject>("currentActivity")) {
             Debug.Log("OpenShareDialogJNI: Using obj_Activity" + obj_Activity);
-            AndroidJavaClass obj_class = new AndroidJavaClass("com.peltaro.mrfrog.OpenShareDialog");
-            Debug.Log("OpenShareDialogJNI: Using OpenShareDialog" + obj_class);
-            Debug.Log("OpenShareDialogJNI: Attempting to call openShare");
-            obj_class.CallStatic<float>("openShare", obj_Activity);
+            using (AndroidJavaClass obj_class = new AndroidJavaClass("com.peltaro.mrfrog.OpenShareDialog")) {
+                Debug.Log("OpenShareDialogJNI: Using OpenShareDialog" + obj_class);
+                Debug.Log("OpenShareDialogJNI: Attempting to call openShare");
+                obj_class.CallStatic<float>("openShare", obj_Activity);
+            }
         }
     }
 
@@ -55,11 +56,14 @@ public class OpenShareDialogJNI : MonoBehaviour
         Debug.Log("OpenShareDialogJNI: Using myApp" + myApp);
         using (AndroidJavaObject obj_Activity = myApp.GetStatic<AndroidJavaObject>("currentActivity")) {
             Debug.Log("OpenShareDialogJNI: Using obj_Activity" + obj_Activity);
-            AndroidJavaClass obj_class = new AndroidJavaClass("com.peltaro.mrfrog.OpenShareDialog");
-            Debug.Log("OpenShareDialogJNI: Using OpenShareDialog" + obj_class);
-            Debug.Log("OpenShareDialogJNI: Attempting to call openShare");
-            // Subject and extra text are wrapped as java.lang.String objects before the call.
-            obj_class.CallStatic<float>("openShareMessage", obj_Activity, new AndroidJavaObject("java.lang.String", _subject), new AndroidJavaObject("java.lang.String", _extra));
+            using (AndroidJavaClass obj_class = new AndroidJavaClass("com.peltaro.mrfrog.OpenShareDialog")) {
+                Debug.Log("OpenShareDialogJNI: Using OpenShareDialog" + obj_class);
+                Debug.Log("OpenShareDialogJNI: Attempting to call openShare");
+                // Subject and extra text are wrapped as java.lang.String objects before the call.
+                using (AndroidJavaObject subject = new AndroidJavaObject("java.lang.String", _subject))
+                using (AndroidJavaObject extra = new AndroidJavaObject("java.lang.String", _extra))
+                obj_class.CallStatic<float>("openShareMessage", obj_Activity, subject, extra);
+            }
         }
     }
 }

@@ -23,7 +23,7 @@ public class UIAchieveDisplay : MonoBehaviour {
 	}
 
     public void SetDescription(string _text) {
-        Description.text = _text + "\n test";
+        Description.text = _text;
     }
 
     public void SetName(string _text) {

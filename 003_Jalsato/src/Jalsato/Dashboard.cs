@@ -44,8 +44,9 @@ namespace Jalsato
 						{
 							mode = System.Convert.ToInt32(modeString);
 						}
-						// This removes the key from the caller's own Hashtable, so reusing it for
-						// a second launch drops the mode.
+						// The key is removed from a copy, so the caller's own Hashtable keeps it
+						// for a second launch.
+						parameters = (Hashtable) parameters.Clone();
 						parameters.Remove(KeyMode);
 					}
 					if (parameters == null)
