@@ -402,7 +402,8 @@ public class AudioManager : MonoBehaviour
 	
 	public virtual void TurnOnMusic()
 	{
-        audio.mute = false;
+        // During a freeze the frozen track plays in place of the in-game music, which stays muted.
+        audio.mute = doFrozen;
         titleMusic.mute = false;
         frozenMusic.mute = false;
         musicMuted = false;
@@ -441,9 +442,11 @@ public class AudioManager : MonoBehaviour
             float elapsedRatio = frozenMusic.timeSamples * 1.0f / ( frozenMusic.clip.samples * 1.0f );
             audio.mute = false;
             audio.timeSamples = (int) Mathf.Ceil( audio.clip.samples * 1.0f * elapsedRatio );
-            frozenMusic.Stop();
-            doFrozen = false;
         }
+        // The frozen track stops even while the music is off, so turning it on later does not bring
+        // it back.
+        frozenMusic.Stop();
+        doFrozen = false;
     }
 	
 	/// <summary>
