@@ -627,10 +627,10 @@ public class LevelEditor : MonoBehaviour
 				// instead of being added to it.
 				battleList.RemoveAllBlocks();
 				gameSaveLoad.LoadLevelData(saveFile);
-				// Loaded paths start hidden. Menus reveal them again as blocks are opened, from the
-				// block list, as the earlier screen's indices may not exist in the loaded level.
+				// Loaded paths start hidden. Menus reveal them again as blocks are opened. The earlier
+				// screen is kept while its formation is in the loaded level, else the block list shows.
 				battleList.ShowPaths(false);
-				menuLevel = 1;
+				menuLevel = battleList.GetBlock(currBlock)?.GetSequence(currSequence)?.GetSquadron(currSquadron)?.GetFormation(currFormation) != null ? prevMenuLevel : 1;
 			}
 			if (GUI.Button(ConvertRect(new Rect(350f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "NO", gui))
 			{
