@@ -13,11 +13,8 @@ namespace Game.Tests
 			GameControl gc = Play.Round();
 			ObjectivesManager om = gc.om;
 			int[] before = (int[])om.activeObjectives.Clone();
-			while (gc.getState() == "playgame") { Play.Sweep(4); Engine.Run(0.2f); }
 			// The app goes to the background on the results, before the earned objectives are replaced.
-			Player.AppPause(true);
-			Player.AppPause(false);
-			Assert.True(Play.Until(() => Play.Buttons("Home").OnScreen, 20));
+			Play.PlayOut(atGameOver: () => { Player.AppPause(true); Player.AppPause(false); });
 			int[] earned = before.Where(i => om.Objectives[i].Earned).ToArray();
 			Assert.NotEmpty(earned);
 			PlayerLevelManager levels = Play.Get<PlayerLevelManager>("_PlayerLevelManager");

@@ -92,10 +92,11 @@ namespace Game.Tests
 			return false;
 		}
 
-		/// <summary>Plays the round out with sweeps until the game-over menu is up.</summary>
-		public static void PlayOut(int fliesPerDrag = 4)
+		/// <summary>Plays the round out with sweeps until the game-over menu is up; atGameOver runs as play ends.</summary>
+		public static void PlayOut(int fliesPerDrag = 4, Action atGameOver = null)
 		{
 			while (Gc.getState() == "playgame") { Sweep(fliesPerDrag); Engine.Run(0.2f); }
+			atGameOver?.Invoke();
 			Assert.True(Until(() => Buttons("Home").OnScreen, 20));
 		}
 
