@@ -310,7 +310,6 @@ public class FlyControl : MonoBehaviour
 			trailEmitter.ClearParticles();
 			trailEmitter.emit = true;
 			trailEmitter.Simulate(1f);
-			trailEmitter.emit = true;
 		}
 	}
 
