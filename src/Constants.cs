@@ -1,4 +1,4 @@
-public class CONSTANTS : object
+public class CONSTANTS
 {
 	//addtional JALSATO USE
 

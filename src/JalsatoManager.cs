@@ -31,10 +31,10 @@ public class JalsatoManager : MonoBehaviour {
 
 		Debug.Log("Load Leaderboard ID");
 		mResult			= string.Empty;
-		Leaderboard.LoadLeaderboards(1, 65535, delegate(ILeaderboard[] lbs) {
-			m_LeaderBoardID = (Leaderboard) lbs[0];
+		Leaderboard.LoadLeaderboards(1, ushort.MaxValue, delegate(ILeaderboard[] lbs) {
+			m_LeaderBoard = (Leaderboard) lbs[0];
 			
-			Debug.Log("ToString : " + m_LeaderBoardID.ToString());
+			Debug.Log("ToString : " + m_LeaderBoard.ToString());
 
 			m_LBId	= lbs[0].id;
 			foreach (ILeaderboard lb in lbs) {
@@ -85,7 +85,7 @@ public class JalsatoManager : MonoBehaviour {
 		}
 	}
 
-	Leaderboard m_LeaderBoardID;
+	Leaderboard m_LeaderBoard;
 	string m_LBId;
 	Score m_Score;
 	Hashtable parameters;
