@@ -123,7 +123,7 @@ namespace GameHost
 			Source(gc.newBestText.gameObject, Sound("NewBest", 2));
 			gc.adBanner = Add<MrFrogAdMob>("AdBanner");
 			gc.gc = Add<GCManager>("GCManager");
-			gc.android = Add<e>("Android");
+			gc.android = Add<AndroidShareDialog>("Android");
 			gc.curtains = Clips(Obj("Curtains", null, typeof(Renderer)), "opencurtain", 1.0f, "closecurtain", 1.0f);
 			gc.introScreen = Sprite("IntroScreen", null);
 			gc.introScreenBG = Sprite("IntroScreenBG", null);
@@ -234,7 +234,7 @@ namespace GameHost
 			TongueControl t = g.AddComponent<TongueControl>();
 			t.tongueFixedStartPos = new Vector3(0, -20, 0);
 			t.gameControl = gc; t.audioMan = audioMan; t.speedClock = speedClock; t.clock = timer;
-			t.bezier = Obj("TongueLine", g.transform, typeof(Renderer)).AddComponent<Main>();
+			t.bezier = Obj("TongueLine", g.transform, typeof(Renderer)).AddComponent<BezierLine>();
 			t.bezier.normalTexture = new Texture2D(1, 1) { name = "Tongue" };
 			t.bezier.spiderTexture = new Texture2D(1, 1) { name = "SpiderTongue" };
 			t.chainText = Text("ChainText", g.transform).gameObject.AddComponent<ChainText>();
@@ -337,7 +337,7 @@ namespace GameHost
 			editor.gameControl = gc; editor.battleList = battleList; editor.gameSaveLoad = gameSaveLoad;
 			editor.buttonClick = Clip("Click");
 			Source(editor.gameObject, editor.buttonClick);
-			editor.pathVisual = Obj("PathVisual", editor.transform, typeof(Renderer)).AddComponent<Main>();
+			editor.pathVisual = Obj("PathVisual", editor.transform, typeof(Renderer)).AddComponent<BezierLine>();
 			// Templates of the level's parts: a block holds sequences, a sequence squadrons, a
 			// squadron formations, and a formation a flight path and its flies.
 			FlightPath path = Prefab("FlightPath", typeof(FlightPath)).GetComponent<FlightPath>();

@@ -375,7 +375,7 @@ public class GameControl : MonoBehaviour {
 	public GameObject objectivesBackButton;
 	
 	//Android Quit Screen
-	public e android;
+	public AndroidShareDialog android;
 	public GameObject quitButton;
 	public Vector3 quitButtonVisiblePos;
 	public Vector3 quitButtonHiddenPos;

@@ -75,7 +75,7 @@ public class LevelEditor : MonoBehaviour
 	public EditMode editorMode;
 	public bool dragPoint;
 	public int dragPointIndex;
-	public Main pathVisual;
+	public BezierLine pathVisual;
 
 	/// <summary>
 	/// Chooses thumb size and font for the half-size layout, using the same 480-pixel width

@@ -74,7 +74,7 @@ public class TongueControl : MonoBehaviour
 	public string prevFly = string.Empty;
 	public string currFly = string.Empty;
 	public int sameFlyBonus;
-	public Main bezier;
+	public BezierLine bezier;
 	public int drawFreq = 5;
 	public int bezierRemoveRate;
 	public int bezierRemoveCounter;

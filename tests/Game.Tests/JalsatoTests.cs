@@ -176,7 +176,7 @@ namespace Game.Tests
 			Engine.Step();
 			share.DoShareMessage("Subject", "Text");
 			Assert.Equal(new[] { "Subject", "Text" }, Java.ShareDialog.Shared[0]);
-			new GameObject("E").AddComponent<e>().AndroidShare();
+			new GameObject("Android").AddComponent<AndroidShareDialog>().AndroidShare();
 			Assert.Equal(2, Java.ShareDialog.Shared.Count);
 			Application.platform = RuntimePlatform.IPhonePlayer;
 			share.DoShare();

@@ -122,7 +122,7 @@ namespace Game.Tests
 		public void TongueLinePointsFollowTheDrag()
 		{
 			GameControl gc = Play.Round();
-			Main line = gc.tongueControl.bezier;
+			BezierLine line = gc.tongueControl.bezier;
 			Assert.Equal(new[] { gc.tongueControl.tongueFixedStartPos }, line.points);
 			// The touch begins on the frog; the next frame checks it hit the frog.
 			Input.SetTouch(new Touch { position = Camera.main.WorldToScreenPoint(Play.Frog), phase = TouchPhase.Began });

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// (LevelEditor.pathVisual). Its points stay index-aligned with the caller's own, and its renderer
 /// shows the normal texture or, once a spider is caught, the spider texture.
 /// </summary>
-public class Main : MonoBehaviour {
+public class BezierLine : MonoBehaviour {
 	public Texture normalTexture;
 	public Texture spiderTexture;
 	public List<Vector3> points = new List<Vector3>();

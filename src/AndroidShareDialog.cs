@@ -1,9 +1,9 @@
 using UnityEngine;
 
 [System.Serializable]
-public class e : MonoBehaviour
+public class AndroidShareDialog : MonoBehaviour
 {
-	public e()
+	public AndroidShareDialog()
 	{
 	}
 	
