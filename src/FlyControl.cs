@@ -18,12 +18,11 @@ public class FlyControl : MonoBehaviour
 
 	public virtual void SetActive(bool _active)
 	{
-		bool fx = true;
 		isActive = _active;
 		if (!_active)
 		{
 			SetAnimations(false);
-			if (RuntimeServices.EqualityOperator(transform.position.x <= -20f, false) && transform.position.x < 20f && isCapturedByTongue() == false)
+			if (!(transform.position.x <= -20f) && transform.position.x < 20f && isCapturedByTongue() == false)
 			{
 				UnityEngine.Debug.LogWarning("ROGUE OP! - SetActive(FALSE): POS(" + transform.position + ") / NAME (" + this.name + ")");
 			}
@@ -38,14 +37,14 @@ public class FlyControl : MonoBehaviour
 			// its next spawn. Tutorial mode has to be re-enabled after each activation.
 			tutorialMode = false;
 			doFadeOut = false;
-			if (RuntimeServices.EqualityOperator(this.trailEmitter, null) == false)
+			if (this.trailEmitter != null)
 			{
 				trailEmitter.ClearParticles();
 			}
 
 			// The smoke burst is cleared only if it is still emitting; a finished burst is left as
 			// it is.
-			if (((RuntimeServices.EqualityOperator(this.lightBugSmokeBurst, null) == false) && (lightBugSmokeBurst.emit == fx)))
+			if (this.lightBugSmokeBurst != null && lightBugSmokeBurst.emit == true)
 			{
 				lightBugSmokeBurst.emit = false;
                 lightBugSmokeBurst.ClearParticles();
@@ -62,11 +61,10 @@ public class FlyControl : MonoBehaviour
 
 	public virtual void SetAnimations(bool _active)
 	{
-		if ((RuntimeServices.EqualityOperator(GetComponentInChildren(typeof(Animation)), null) == false))
+		if (GetComponentInChildren(typeof(Animation)) != null)
 		{
-			var children = GetComponentsInChildren(typeof(Animation));
 			int i = 0;
-			UnityEngine.Component[] components = children;
+			UnityEngine.Component[] components = GetComponentsInChildren(typeof(Animation));
 			int count = components.Length;
 			Animation ua;
 			while (i < count)
@@ -170,7 +168,7 @@ public class FlyControl : MonoBehaviour
 	public virtual void DisableTrail()
 	{
 		disableTrail = true;
-		if (RuntimeServices.EqualityOperator(trailEmitter, null) == false)
+		if (trailEmitter != null)
 		{
 			trailEmitter.emit = false;
 			trailEmitter = null;
@@ -180,13 +178,13 @@ public class FlyControl : MonoBehaviour
 	public virtual void EnableTrail()
 	{
 		// BadFly never gets a trail emitter, so trailEmitter stays as it was for that type.
-		if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+		if (this.name == "BadFly")
 		{
 			return;
 		}
 		disableTrail = false;
 		trailEmitter = ((ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter)));
-		if ((RuntimeServices.EqualityOperator(this.trailEmitter, null) == false))
+		if (this.trailEmitter != null)
 		{
 			trailEmitter.emit = true;
 		}
@@ -195,9 +193,9 @@ public class FlyControl : MonoBehaviour
 	public virtual void EnableTutorialMode()
 	{
 		tutorialMode = true;
-		if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+		if (this.name == "BadFly")
 		{
-			if (RuntimeServices.EqualityOperator(this.redX, null))
+			if (this.redX == null)
 			{
 				CreateRedX();
 			}
@@ -238,7 +236,7 @@ public class FlyControl : MonoBehaviour
 	/// </summary>
 	public virtual void DisableRendering()
 	{
-		if ((RuntimeServices.EqualityOperator(this.body, null) == false))
+		if (this.body != null)
 		{
 			body.enabled = false;
 			tailOne.enabled = false;
@@ -252,7 +250,7 @@ public class FlyControl : MonoBehaviour
 
 	public virtual void EnableRendering()
 	{
-		if ((RuntimeServices.EqualityOperator(this.body, null) == false))
+		if (this.body != null)
 		{
 			body.enabled = true;
 			tailOne.enabled = true;
@@ -273,7 +271,7 @@ public class FlyControl : MonoBehaviour
 		if (!doFadeOut)
 		{
 			doFadeOut = true;
-			if ((RuntimeServices.EqualityOperator(this.trailEmitter, null) == false))
+			if (this.trailEmitter != null)
 			{
 				trailEmitter.emit = false;
 			}
@@ -305,7 +303,7 @@ public class FlyControl : MonoBehaviour
 	/// </summary>
 	public virtual void Sleep()
 	{
-		if (RuntimeServices.EqualityOperator(this.trailEmitter, null) == false)
+		if (this.trailEmitter != null)
 		{
 			trailEmitter.ClearParticles();
 			trailEmitter.emit = true;
@@ -319,14 +317,13 @@ public class FlyControl : MonoBehaviour
 	/// </summary>
 	public virtual void PreInit()
 	{
-		bool fr = true;
 		debugPrevPos = new Vector3(-50f, -50f, 0f);
 		EnableRendering();
 		preInitCount++;
 		Quaternion rotation = transform.rotation;
 		rotation.eulerAngles = Vector3.zero;
 		transform.rotation = rotation;
-		if ((RuntimeServices.EqualityOperator(this.hitEffect, null) == false))
+		if (this.hitEffect != null)
 		{
 			hitEffect.emit = false;
 		}
@@ -342,49 +339,49 @@ public class FlyControl : MonoBehaviour
 		float min = 0.05f;
 		float max = 0.15f;
 		int factor = 2;
-		if (RuntimeServices.EqualityOperator(this.name, "SplitFly"))
+		if (this.name == "SplitFly")
 		{
 			min = 8 * factor;
 			max = 8 * factor;
 			baseSpeed = 4f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "BabySplitFly"))
+		else if (this.name == "BabySplitFly")
 		{
 			min = 9 * factor;
 			max = 9 * factor;
 			baseSpeed = 8f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "NormalFly"))
+		else if (this.name == "NormalFly")
 		{
 			min = 6 * factor;
 			max = 6 * factor;
 			baseSpeed = 7f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "NormalFlyTwo"))
+		else if (this.name == "NormalFlyTwo")
 		{
 			min = 6 * factor;
 			max = 6 * factor;
 			baseSpeed = 7f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "NormalFlyThree"))
+		else if (this.name == "NormalFlyThree")
 		{
 			min = 14 * factor;
 			max = 14 * factor;
 			baseSpeed = 9f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "FastFly"))
+		else if (this.name == "FastFly")
 		{
 			min = 14 * factor;
 			max = 14 * factor;
 			baseSpeed = 9f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "FreezeFly"))
+		else if (this.name == "FreezeFly")
 		{
 			min = 10 * factor;
 			max = 10 * factor;
 			baseSpeed = 10f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "PowerupFly"))
+		else if (this.name == "PowerupFly")
 		{
 			min = 12 * factor;
 			max = 12 * factor;
@@ -392,20 +389,20 @@ public class FlyControl : MonoBehaviour
 			powerUpType = UnityEngine.Random.Range(0, 3);
 			setPowerUpType(powerUpType);
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "ShieldFly"))
+		else if (this.name == "ShieldFly")
 		{
 			min = 4 * factor;
 			max = 4 * factor;
 			baseSpeed = 5f;
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+		else if (this.name == "BadFly")
 		{
 			min = 10 * factor;
 			max = 10 * factor;
 			baseSpeed = 4f;
-			if (RuntimeServices.EqualityOperator(tutorialMode, fr))
+			if (tutorialMode == true)
 			{
-				if (RuntimeServices.EqualityOperator(this.redX, null))
+				if (this.redX == null)
 				{
 					CreateRedX();
 				}
@@ -413,7 +410,7 @@ public class FlyControl : MonoBehaviour
 			}
 			else
 			{
-				if ((RuntimeServices.EqualityOperator(this.redX, null) == false))
+				if (this.redX != null)
 				{
 					Destroy(redX);
 				}
@@ -472,7 +469,7 @@ public class FlyControl : MonoBehaviour
 			this.flyRight = true;
 			// Most sprites face left, so going right flips x negative. ShieldFly art faces the
 			// other way and gets the opposite sign.
-			if (RuntimeServices.EqualityOperator(this.name, "ShieldFly") == false)
+			if (this.name != "ShieldFly")
 			{
 				var scale = transform.localScale;
 				scale.x = -this.bugScale;
@@ -484,7 +481,7 @@ public class FlyControl : MonoBehaviour
 				scale.x = this.bugScale;
 				transform.localScale = scale;
 			}
-			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+			if (this.name == "BadFly")
 			{
 				var angles = transform.eulerAngles;
 				// 337.5 degrees is the same tilt as -22.5, mirroring the 22.5 used when flying
@@ -496,7 +493,7 @@ public class FlyControl : MonoBehaviour
 		else
 		{
 			this.flyRight = false;
-			if (RuntimeServices.EqualityOperator(this.name, "ShieldFly") == false)
+			if (this.name != "ShieldFly")
 			{
 				var scale = transform.localScale;
 				scale.x = this.bugScale;
@@ -508,7 +505,7 @@ public class FlyControl : MonoBehaviour
 				scale.x = -this.bugScale;
 				transform.localScale = scale;
 			}
-			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+			if (this.name == "BadFly")
 			{
 				var angles = transform.eulerAngles;
 				angles.z = 22.5f;
@@ -533,7 +530,7 @@ public class FlyControl : MonoBehaviour
 		if (RuntimeServices.ToBool(_goRight))
 		{
 			flyRight = true;
-			if (RuntimeServices.EqualityOperator(this.name, "ShieldFly") == false)
+			if (this.name != "ShieldFly")
 			{
 				var scale = transform.localScale;
 				scale.x = -bugScale - xScaleMod;
@@ -545,7 +542,7 @@ public class FlyControl : MonoBehaviour
 				scale.x = bugScale - xScaleMod;
 				transform.localScale = scale;
 			}
-			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+			if (this.name == "BadFly")
 			{
 				var angles = transform.eulerAngles;
 				angles.z = 337.5f;
@@ -555,7 +552,7 @@ public class FlyControl : MonoBehaviour
 		else
 		{
 			flyRight = false;
-			if (RuntimeServices.EqualityOperator(this.name, "ShieldFly") == false)
+			if (this.name != "ShieldFly")
 			{
 				var scale = transform.localScale;
 				scale.x = bugScale + xScaleMod;
@@ -567,7 +564,7 @@ public class FlyControl : MonoBehaviour
 				scale.x = -bugScale + xScaleMod;
 				transform.localScale = scale;
 			}
-			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+			if (this.name == "BadFly")
 			{
 				var angles = transform.eulerAngles;
 				angles.z = 22.5f;
@@ -658,11 +655,10 @@ public class FlyControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool r = true;
 		if (!isActive)
 		{
 			// An inactive BadFly must not keep its looping buzz running.
-			if ((this.name == "BadFly" && audio.isPlaying == r))
+			if (this.name == "BadFly" && audio.isPlaying == true)
 			{
 				audio.Stop();
 			}
@@ -675,17 +671,17 @@ public class FlyControl : MonoBehaviour
 		}
 		// Runs once per spawn. Any trail left from an earlier spawn is destroyed before a new one
 		// is attached at trailPos.
-		if (!trailInit && doTrailInit == r)
+		if (!trailInit && doTrailInit == true)
 		{
 			trailInit = true;
 			doTrailInit = false;
-			if ((RuntimeServices.EqualityOperator(this.trailEmitter, null) == false))
+			if (this.trailEmitter != null)
 			{
 				trailEmitter.emit = true;
 			}
-			if (RuntimeServices.EqualityOperator(this.trailPreFab, null) == false)
+			if (this.trailPreFab != null)
 			{
-				if (RuntimeServices.EqualityOperator(this.trail, null) == false)
+				if (this.trail != null)
 				{
 					Destroy(trail);
 				}
@@ -696,14 +692,14 @@ public class FlyControl : MonoBehaviour
 		}
 		// In tutorial mode every type turns to face its motion, unless the tutorial is paused.
 		// Outside the tutorial, BadFly keeps the fixed tilt set by Init.
-		if (tutorialMode == r)
+		if (tutorialMode == true)
 		{
 			if (!bl.tutPaused)
 			{
 				UpdateSpriteAngle();
 			}
 		}
-		else if (RuntimeServices.EqualityOperator(this.name, "BadFly") == false)
+		else if (this.name != "BadFly")
 		{
 			UpdateSpriteAngle();
 		}
@@ -722,11 +718,11 @@ public class FlyControl : MonoBehaviour
 		// While fading, the catch check is skipped. The bug deactivates once the emitter has no
 		// particles left. If it has a TrailRenderer instead, its time is run down to below -1
 		// before deactivating.
-		if (doFadeOut == r)
+		if (doFadeOut == true)
 		{
-			if ((RuntimeServices.EqualityOperator(this.trailEmitter, null) == false))
+			if (this.trailEmitter != null)
 			{
-				if (trailEmitter.emit == r)
+				if (trailEmitter.emit == true)
 				{
 					trailEmitter.emit = false;
 				}
@@ -736,7 +732,7 @@ public class FlyControl : MonoBehaviour
 					SetActive(false);
 				}
 			}
-			else if ((RuntimeServices.EqualityOperator(this.trail, null) == false))
+			else if (this.trail != null)
 			{
 				((TrailRenderer)trail.GetComponent(typeof(TrailRenderer))).time = ((TrailRenderer)trail.GetComponent(typeof(TrailRenderer))).time - Time.deltaTime;
 				if (((TrailRenderer)trail.GetComponent(typeof(TrailRenderer))).time < -1f)
@@ -759,29 +755,29 @@ public class FlyControl : MonoBehaviour
 		}
 		// IsCapturedByTongue is set before any effect, so the catch is handled only once. Later
 		// frames fail this test.
-		if (((IsCapturedByTongue == false && tongueControl.AmIHitByTongue(this.gameObject, this.hitDistance))))
+		if (IsCapturedByTongue == false && tongueControl.AmIHitByTongue(this.gameObject, this.hitDistance))
 		{
-			if (tutorialMode == r)
+			if (tutorialMode == true)
 			{
 				bl.TutorialStateCompleted(TutorialState.CatchOneFly);
 			}
 			IsCapturedByTongue = true;
-			if ((RuntimeServices.EqualityOperator(this.hitEffect, null) == false))
+			if (this.hitEffect != null)
 			{
 				hitEffect.emit = true;
 			}
 			gameControl.CreateBugExplosion(transform.position, this.name);
-			if (RuntimeServices.EqualityOperator(this.name, "BadFly") == false)
+			if (this.name != "BadFly")
 			{
 				audioMan.PlayFlySound();
 			}
-			if (RuntimeServices.EqualityOperator(this.name, "BadFly"))
+			if (this.name == "BadFly")
 			{
 				audio.Stop();
-				if (lightBugGood == r)
+				if (lightBugGood == true)
 				{
 					am.PlayFX(AudioFX.EatTimeBug, 1f);
-					if (tutorialMode == r)
+					if (tutorialMode == true)
 					{
 						bl.TutorialStateCompleted(TutorialState.CatchTimeBug);
 					}
@@ -814,8 +810,7 @@ public class FlyControl : MonoBehaviour
 	/// </summary>
 	public virtual void UpdateHitEffect()
 	{
-		bool r = true;
-		if (RuntimeServices.EqualityOperator(this.hitEffect, null) == false && hitEffect.emit == r)
+		if (this.hitEffect != null && hitEffect.emit == true)
 		{
 			hitEffect.emit = false;
 		}
@@ -884,7 +879,6 @@ public class FlyControl : MonoBehaviour
 
 	public virtual void ProcessLightBug()
 	{
-		bool r = true;
 		// When the time scale is above 1, deltaTime is divided by it to get real time. For
 		// example, at time scale 2, a 0.04 step counts as 0.02. This keeps phase lengths from
 		// shrinking when the game speeds up.
@@ -899,9 +893,9 @@ public class FlyControl : MonoBehaviour
 		}
 		if (!lightBugGood)
 		{
-			if (tutorialMode == r)
+			if (tutorialMode == true)
 			{
-				if (RuntimeServices.EqualityOperator(this.redX, null))
+				if (this.redX == null)
 				{
 					CreateRedX();
 				}
@@ -913,7 +907,7 @@ public class FlyControl : MonoBehaviour
 				SetLightBugToGood();
 			}
 		}
-		if (lightBugGood == r)
+		if (lightBugGood == true)
 		{
 			lightBugTimer += timeScaleTemp;
 			// The change-to-bad warning plays once per good phase, at half its duration.
@@ -921,7 +915,7 @@ public class FlyControl : MonoBehaviour
 			if (!(lightBugTimer <= lightBugGoodDuration * 0.5f) && !doTimeBugBadTransition)
 			{
 				doTimeBugBadTransition = true;
-				if ((RuntimeServices.EqualityOperator(this.am, null) == false) && isActive == r)
+				if (this.am != null && isActive == true)
 				{
 					am.PlayFX(AudioFX.TimeBugChangeToBad, 1f);
 				}
@@ -1004,13 +998,12 @@ public class FlyControl : MonoBehaviour
 	/// </summary>
 	public virtual void OnDisable()
 	{
-		bool a  = true;
 		tutorialMode = false;
-		if ((RuntimeServices.EqualityOperator(this.trailEmitter, null) == false))
+		if (this.trailEmitter != null)
 		{
 			trailEmitter.ClearParticles();
 		}
-		if (((RuntimeServices.EqualityOperator(this.lightBugSmokeBurst, null) == false) && (lightBugSmokeBurst.emit == a)))
+		if (this.lightBugSmokeBurst != null && lightBugSmokeBurst.emit == true)
 		{
 			lightBugSmokeBurst.emit = false;
             lightBugSmokeBurst.ClearParticles();
@@ -1041,25 +1034,26 @@ public class FlyControl : MonoBehaviour
 		// These values replace the constructor's -10 and 75 at Start.
 		minDeleteX = -60f;
 		maxDeleteX = 115f;
-		if ((RuntimeServices.EqualityOperator(this.hitEffect, null) == false))
+		if (this.hitEffect != null)
 		{
 			hitEffect.emit = false;
 		}
-		if (RuntimeServices.EqualityOperator(GameObject.Find("FrogOne"), null) == false)
+		if (GameObject.Find("FrogOne") != null)
 		{
 			frogControl = ((FrogControl)GameObject.Find("FrogOne").GetComponent("FrogControl"));
 		}
-		if (RuntimeServices.EqualityOperator(GameObject.Find("Tongue"), null) == false)
-		{tongueControl = ((TongueControl)GameObject.Find("Tongue").GetComponent("TongueControl"));
+		if (GameObject.Find("Tongue") != null)
+		{
+			tongueControl = ((TongueControl)GameObject.Find("Tongue").GetComponent("TongueControl"));
 		}
-		if (RuntimeServices.EqualityOperator(GameObject.Find("GameControl"), null) == false)
+		if (GameObject.Find("GameControl") != null)
 		{
 			gameControl = ((GameControl)GameObject.Find("GameControl").GetComponent("GameControl"));
 		}
 		audioMan = ((AudioManager)GameObject.Find("__AudioManager").GetComponent(typeof(AudioManager)));
 		bl = ((BattleList)GameObject.Find("_BattleList").GetComponent(typeof(BattleList)));
-		GameObject g = (GameObject)GameObject.Find("AIDirector");
-		if (RuntimeServices.EqualityOperator(g, null) == false)
+		GameObject g = GameObject.Find("AIDirector");
+		if (g != null)
 		{
 			ai = ((AIDirector)g.GetComponent("AIDirector"));
 		}
@@ -1072,14 +1066,12 @@ public class FlyControl : MonoBehaviour
 		critDistance = 1f;
 		CalcSpeedRandomiser();
 		ResetLightBugTimers();
-		if (RuntimeServices.EqualityOperator(this.lightBugSmokeBurst, null) == false)
+		if (this.lightBugSmokeBurst != null)
 		{
 			lightBugSmokeBurst.emit = false;
 		}
 		SetAnimations(false);
 	}
-
-	public virtual void Main() { }
 
 	public bool isActive;
 	public float minStartY;

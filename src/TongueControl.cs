@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityScript.Lang;
 using System;
-using Boo.Lang.Runtime;
 
 
 [System.Serializable]
@@ -171,11 +170,10 @@ public class TongueControl : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		bool TRUE = true;
 		if (Time.timeScale == 0) {
 			return;
 		}
-		if (forceSpeedLevelZero == TRUE) {
+		if (forceSpeedLevelZero == true) {
 			InitTongue ();
 			forceSpeedLevelZero = false;
 		}
@@ -187,7 +185,7 @@ public class TongueControl : MonoBehaviour
 				tongueDoubleLengthTimer = 0;
 			}
 		}
-		if (runComboTimer == TRUE) {
+		if (runComboTimer == true) {
 			// Dividing by timeScale turns scaled frame time back into real time, so the timeout
 			// ignores slow-motion. A timeScale of 0 has already returned above.
 			comboTimeOutTimer += Time.deltaTime * (1 / Time.timeScale);
@@ -278,13 +276,13 @@ public class TongueControl : MonoBehaviour
 			// maxDistanceBetweenVerts. For example, a 7-unit move with a spacing of 2 gives 3
 			// filler points at PrevPosition + 0, 2 and 4 units, followed by the real point at 7.
 			if (distance > maxDistanceBetweenVerts && index > 0) {
-				float num = distance / maxDistanceBetweenVerts;
+				float spacings = distance / maxDistanceBetweenVerts;
 				Vector3 dir = CurrPosition - PrevPosition;
 				dir.Normalize ();
 				dir *= maxDistanceBetweenVerts;
 				// The filler loop does not check index against maxVertices, so a very long jump
 				// near the limit can write past the array.
-				int numLoops = (int)num;
+				int numLoops = (int)spacings;
 				for (int j = 0; j < numLoops; j++) {
 					Vector3 pos = PrevPosition + dir * j;
 					hitTestArray [index] = pos;
@@ -299,9 +297,9 @@ public class TongueControl : MonoBehaviour
 		// trails along the tongue while the tongue is being drawn.
 		if (index % 2 == 0) {
 			for (int i = 0; i < capturedFlyArray.Length; i++) {
-				if (!RuntimeServices.EqualityOperator (capturedFlyArray [i], null)) {
+				if (capturedFlyArray [i] != null) {
 					CapturedFly capturedFly = capturedFlyArray [i];
-					if (!RuntimeServices.EqualityOperator (capturedFly, null) && capturedFly.capturedFly != null) {
+					if (capturedFly != null && capturedFly.capturedFly != null) {
 						int capturedIndex = capturedFly.getIndex ();
 						if (capturedIndex < index) {
 							capturedFly.setIndex (capturedIndex + 1);
@@ -327,7 +325,6 @@ public class TongueControl : MonoBehaviour
 	/// </summary>
 	public virtual void removeVertex ()
 	{
-		bool TRUE = true;
 		index--;
 		if (index < 0) {
 			index = 0;
@@ -357,7 +354,7 @@ public class TongueControl : MonoBehaviour
 		int fliesSwallowedThisRemove = 0;
 		for (int j = 0; j < capturedFlyArray.Length; j++) {
 			CapturedFly capturedFlyInfo = capturedFlyArray [j];
-			if (!RuntimeServices.EqualityOperator (capturedFlyInfo, null)) {
+			if (capturedFlyInfo != null) {
 				Transform fly = capturedFlyInfo.getFly ();
 				if (fly != null) {
 					int capturedIndex = capturedFlyInfo.getIndex ();
@@ -395,7 +392,7 @@ public class TongueControl : MonoBehaviour
 								frogControl.IncrementScore ();
 							}
 						}
-						if ((fly).name == "FreezeClock") {
+						if (fly.name == "FreezeClock") {
 							freezeClockCaptured = true;
 							sm.Add ("FreezeClock", 1f);
 							om.Add ("2FreezeClocks", 1);
@@ -415,8 +412,8 @@ public class TongueControl : MonoBehaviour
 		// handled. BonusBugs are destroyed, FreezeClocks are put to sleep and remain in the scene,
 		// and all other catches fade out.
 		for (int k = 0; k < capturedFlyArray.Length; k++) {
-			if (!RuntimeServices.EqualityOperator (capturedFlyArray [k], null)) {
-				if (capturedFlyArray [k].IsDeletable () == TRUE) {
+			if (capturedFlyArray [k] != null) {
+				if (capturedFlyArray [k].IsDeletable () == true) {
 					GameObject tempFly = capturedFlyArray [k].getFly ().gameObject;
 					if (tempFly != null) {
 						UpdateComboData (tempFly);
@@ -428,8 +425,8 @@ public class TongueControl : MonoBehaviour
 							UnityEngine.Object.Destroy (tempFly.gameObject);
 							continue;
 						}
-						if ((tempFly).name == "FreezeClock") {
-							if (tutorialMode == TRUE) {
+						if (tempFly.name == "FreezeClock") {
+							if (tutorialMode == true) {
 								bl.TutorialStateCompleted (TutorialState.CatchFreezeClock);
 							}
 							tempFly.SendMessage ("Sleep");
@@ -467,10 +464,10 @@ public class TongueControl : MonoBehaviour
 			}
 		}
 		if (_fly.tag == "Fly") {
-			if ((_fly).name == "FreezeFly") {
+			if (_fly.name == "FreezeFly") {
 				numFreezeFlyCaptured++;
 			}
-			if ((_fly).name == "NormalFly") {
+			if (_fly.name == "NormalFly") {
 				numNormalFlyCaptured++;
 				sm.Add ("NormalFly", 1f);
 			}
@@ -482,11 +479,11 @@ public class TongueControl : MonoBehaviour
 				numNormalFlyThreeCaptured++;
 				sm.Add ("NormalFlyThree", 1f);
 			}
-			if ((_fly).name == "FastFly") {
+			if (_fly.name == "FastFly") {
 				numFastFlyCaptured++;
 				sm.Add ("FastFly", 1f);
 			}
-			if ((_fly).name == "ShieldFly") {
+			if (_fly.name == "ShieldFly") {
 				numShieldBugCaptured++;
 				sm.Add ("StrongFly", 1f);
 			}
@@ -522,8 +519,7 @@ public class TongueControl : MonoBehaviour
 	/// </summary>
 	public virtual void DoComboRewards ()
 	{
-		bool TRUE = true;
-		if (tutorialMode == TRUE) {
+		if (tutorialMode == true) {
 			bl.UnPauseTutorial ();
 		}
 		om.Add ("200OrMoreTongueDrags", 1);
@@ -560,7 +556,7 @@ public class TongueControl : MonoBehaviour
 				numCombosInARow++;
 				speedLevel += 1;
 				totalComboCount++;
-				if (tutorialMode == TRUE) {
+				if (tutorialMode == true) {
 					bl.TutorialStateCompleted (TutorialState.CatchNormalCombo);
 				}
 				if (numGoodFlyCaptured >= 5) {
@@ -590,9 +586,9 @@ public class TongueControl : MonoBehaviour
 					om.Add ("8SpiderCombos", 1);
 					om.Add ("11SpiderCombos", 1);
 					speedLevel += 3;
-					flash.gameObject.active = TRUE;
+					flash.gameObject.active = true;
 					flash.SpiderFlash ();
-					if (tutorialMode == TRUE) {
+					if (tutorialMode == true) {
 						bl.TutorialStateCompleted (TutorialState.CatchSpiderCombo);
 					}
 				}
@@ -619,9 +615,9 @@ public class TongueControl : MonoBehaviour
 					colorComboExplosion.ExplodeWithColor (Color.red);
 					colorCombo = true;
 				}
-				if (colorCombo == TRUE) {
+				if (colorCombo == true) {
 					audioMan.PlayFX (AudioFX.SameColorCombo, 1f);
-					if (tutorialMode == TRUE) {
+					if (tutorialMode == true) {
 						bl.TutorialStateCompleted (TutorialState.CatchColourCombo);
 					}
 					// A color combo replaces the normal award. It gives catches ×
@@ -667,12 +663,9 @@ public class TongueControl : MonoBehaviour
 
 	public virtual void DoComboDisplay (int _points)
 	{
-		Combo[] array = comboReward;
-		int num = 0;
-		int num2 = array.Length;
-		for (; num < num2; num++) {
-			if (!array[num].IsActive()) {
-				array[num].DoCombo(_points, GetComboTextPosition());
+		for (int i = 0; i < comboReward.Length; i++) {
+			if (!comboReward[i].IsActive()) {
+				comboReward[i].DoCombo(_points, GetComboTextPosition());
 				break;
 			}
 		}
@@ -690,17 +683,17 @@ public class TongueControl : MonoBehaviour
 	/// </summary>
 	public virtual void AwardChainCombo (int _numCombos)
 	{
-		int num = _numCombos * 3 + _numCombos / 3;
-		if (num > 100) {
-			num = 100;
+		int points = _numCombos * 3 + _numCombos / 3;
+		if (points > 100) {
+			points = 100;
 		}
-		int num2 = _numCombos / 3 - 1;
-		if (num2 > 9) {
-			num2 = 9;
+		int slot = _numCombos / 3 - 1;
+		if (slot > 9) {
+			slot = 9;
 		}
-		frogControl.AwardComboPoints (num);
-		comboDisplay [num2].ItweenExpand ();
-		audioMan.PlayChain (num2);
+		frogControl.AwardComboPoints (points);
+		comboDisplay [slot].ItweenExpand ();
+		audioMan.PlayChain (slot);
 	}
 
 	public virtual void UpdateGameSpeed ()
@@ -743,29 +736,28 @@ public class TongueControl : MonoBehaviour
 	/// </summary>
 	public virtual int GetBasicComboMultiplier ()
 	{
-		int num = 0;
-		int num2 = numGoodFlyCaptured;
-		if (num2 == 0) {
-			num = 1;
-		} else if (num2 == 1) {
-			num = 1;
-		} else if (num2 == 2) {
-			num = 1;
-		} else if (num2 == 3) {
-			num = 2;
-		} else if (num2 == 4) {
-			num = 3;
-		} else if (num2 == 5) {
-			num = 4;
-		} else if (num2 == 6) {
-			num = 5;
-		} else if (num2 == 7) {
-			num = 6;
+		int multiplier = 0;
+		if (numGoodFlyCaptured == 0) {
+			multiplier = 1;
+		} else if (numGoodFlyCaptured == 1) {
+			multiplier = 1;
+		} else if (numGoodFlyCaptured == 2) {
+			multiplier = 1;
+		} else if (numGoodFlyCaptured == 3) {
+			multiplier = 2;
+		} else if (numGoodFlyCaptured == 4) {
+			multiplier = 3;
+		} else if (numGoodFlyCaptured == 5) {
+			multiplier = 4;
+		} else if (numGoodFlyCaptured == 6) {
+			multiplier = 5;
+		} else if (numGoodFlyCaptured == 7) {
+			multiplier = 6;
 		}
 		if (numGoodFlyCaptured >= 8) {
-			num = numGoodFlyCaptured * 2;
+			multiplier = numGoodFlyCaptured * 2;
 		}
-		return num;
+		return multiplier;
 	}
 
 	/// <summary>
@@ -775,7 +767,6 @@ public class TongueControl : MonoBehaviour
 	/// </summary>
 	public virtual void clearAll ()
 	{
-		bool TRUE = true;
 		index = 0;
 		bezier.SetNormalTexture ();
 		TongueLengthIsAtMaximum = false;
@@ -783,17 +774,13 @@ public class TongueControl : MonoBehaviour
 		tongueLength = 0;
 		// PrevPosition is set to the origin rather than tongueFixedStartPos, so the first
 		// addVertex measures its distance from (0,0,0).
-		PrevPosition = new Vector3 (0, 0, 
-		                           0);
+		PrevPosition = new Vector3 (0, 0, 0);
 		CurrPosition = Vector3.zero;
 
 		Transform fly;
-		CapturedFly[] array = capturedFlyArray;
-		int num = 0;
-		int num2 = array.Length;
-		for (; num < num2; num++) {
-			if (!RuntimeServices.EqualityOperator(array[num], null)) {
-				fly = array[num].getFly();
+		for (int i = 0; i < capturedFlyArray.Length; i++) {
+			if (capturedFlyArray[i] != null) {
+				fly = capturedFlyArray[i].getFly();
 				if (fly != null) {
 					if (fly.tag == "Fly" || fly.tag == "Bug") {
 						frogControl.IncrementScore();
@@ -803,26 +790,23 @@ public class TongueControl : MonoBehaviour
 						UnityEngine.Object.Destroy(fly.gameObject);
 						continue;
 					}
-					if ((fly).name == "FreezeClock") {
-						if (tutorialMode == TRUE) {
+					if (fly.name == "FreezeClock") {
+						if (tutorialMode == true) {
 							bl.TutorialStateCompleted(TutorialState.CatchFreezeClock);
 						}
 						fly.SendMessage("Sleep");
 						continue;
 					}
-					if (fly.gameObject.active == TRUE) {
+					if (fly.gameObject.active == true) {
 						fly.gameObject.SendMessage("FadeOut");
 					}
 				}
 			}
 		}
 		
-		CapturedFly[] array2 = capturedFlyArray;
-		int num3 = 0;
-		int num4 = array2.Length;
-		for (; num3 < num4; num3++) {
-			if (!RuntimeServices.EqualityOperator(array2[num3], null)) {
-				array2[num3].capturedFly = null;
+		for (int i = 0; i < capturedFlyArray.Length; i++) {
+			if (capturedFlyArray[i] != null) {
+				capturedFlyArray[i].capturedFly = null;
 			}
 		}
 		
@@ -847,13 +831,12 @@ public class TongueControl : MonoBehaviour
 	/// </summary>
 	public virtual bool AmIHitByTongue (GameObject _object, float _hitDistance)
 	{
-		bool TRUE = true;
 		if (index > 1) {
 			bool hit = false;
 			int hitIndex = 0;
 			int i;
 			int j;
-			if (checkTongueTipOnly == TRUE) {
+			if (checkTongueTipOnly == true) {
 				
 				i = 0;
 				if (index < 5) {
@@ -878,7 +861,7 @@ public class TongueControl : MonoBehaviour
 					}
 				}
 			}
-			if (hit == TRUE) {		
+			if (hit == true) {		
 				AddMeToTongue(_object, hitIndex);
 			}
 			return hit;
@@ -920,12 +903,9 @@ public class TongueControl : MonoBehaviour
 		Vector3 pos = _pos;
 		pos.x += 2;
 		pos.z = -7.0f;
-		SpiderReward[] array = spiderReward;
-		int num = 0;
-		int num2 = array.Length;
-		for (; num < num2; num++) {
-			if (!array[num].IsActive()) {
-				array[num].DoComboMini(pos);
+		for (int i = 0; i < spiderReward.Length; i++) {
+			if (!spiderReward[i].IsActive()) {
+				spiderReward[i].DoComboMini(pos);
 				break;
 			}
 		}
@@ -973,13 +953,13 @@ public class TongueControl : MonoBehaviour
 			vertY = hitTestArray [index - 2].y;
 			vert2X = hitTestArray [index - 1].x;
 			vert2Y = hitTestArray [index - 1].y;
-			tongueAngle = Mathf.Atan2 (vert2Y - vertY, vert2X - vertX) * 57.29578f;
+			tongueAngle = Mathf.Atan2 (vert2Y - vertY, vert2X - vertX) * Mathf.Rad2Deg;
 		} else {
 			vertX = hitTestArray [index - 1].x;
 			vertY = hitTestArray [index - 1].y;
 			vert2X = hitTestArray [index - 2].x;
 			vert2Y = hitTestArray [index - 2].y;
-			tongueAngle = Mathf.Atan2 (vert2Y - vertY, vert2X - vertX) * 57.29578f;
+			tongueAngle = Mathf.Atan2 (vert2Y - vertY, vert2X - vertX) * Mathf.Rad2Deg;
 		}
 		return tongueAngle;
 	}
@@ -1039,9 +1019,5 @@ public class TongueControl : MonoBehaviour
 		}
 		strTime = strMinutes + strSeconds;
 		return strTime;
-	}
-
-	public virtual void Main ()
-	{
 	}
 }
