@@ -242,7 +242,6 @@ public class BattleList : MonoBehaviour
 
 	public void CreateComboSpider()
 	{
-		bool isTrue = true;
 		
 		Quaternion outQuat = new Quaternion();
 		outQuat.eulerAngles = new Vector3(0, 0, 260); // rotate 260 so it flies downwards rather than upwards
@@ -250,7 +249,7 @@ public class BattleList : MonoBehaviour
 		// The spider is spawned above the top centre of the screen and pointed downwards. Its
 		// trail follows enableSpiderParticles.
 		GameObject node = (GameObject)Instantiate(bonusBug, new Vector3(0.0f, 34.56637f, 0.0f), outQuat);
-		if (enableSpiderParticles == isTrue)
+		if (enableSpiderParticles == true)
 			(node.GetComponent(typeof(Rotate)) as Rotate).disableTrail = false;
 		else
 			(node.GetComponent(typeof(Rotate)) as Rotate).disableTrail = true;
@@ -279,10 +278,9 @@ public class BattleList : MonoBehaviour
 	}
 	public void Process()
 	{
-		bool isTrue = true;
 		// After the last block finishes, the index reaches battleblockCount, which is one past
 		// the filled slots.
-		if(activeBattleBlock < battleblockCount && battleblocks[activeBattleBlock].isFinished()==isTrue)
+		if(activeBattleBlock < battleblockCount && battleblocks[activeBattleBlock].isFinished()==true)
 			activeBattleBlock++;
 			
 		// This stops processing once every block has finished.
@@ -373,10 +371,9 @@ public class BattleList : MonoBehaviour
 	
 	public bool IsHappyEndingFinished()
 	{
-		bool isTrue = true;
 		// Reading the flag also clears it and restores the normal wave rate, so it returns true
 		// only once per ending.
-		if(happyEndingFinished == isTrue)
+		if(happyEndingFinished == true)
 		{
 			happyEndingInit = false;
 			squadFrequency = normalSquadFrequency;
@@ -437,7 +434,6 @@ public class BattleList : MonoBehaviour
 	/// so one start can span several frames.
 	/// </summary>
 	public IEnumerator ProcessTutorial(){
-		bool isTrue = true;
 		if(tutorialInitialised == false)
 		{
 			InitialiseTutorial();
@@ -449,7 +445,7 @@ public class BattleList : MonoBehaviour
 			case TutorialState.CatchOneFly:
 						// A step moves on only after TutorialStateCompleted has marked its index.
 						// tutStateCompleted must be long enough for every TutorialState value.
-						if(tutStateCompleted[(int)tutorialState] == isTrue)
+						if(tutStateCompleted[(int)tutorialState] == true)
 						{
 							tutorialState = TutorialState.CatchNormalCombo;
 							(tutorialDescription.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "Combo";//should display X2
@@ -468,7 +464,7 @@ public class BattleList : MonoBehaviour
 						}
 						break;
 			case TutorialState.CatchNormalCombo:
-						if(tutStateCompleted[(int)tutorialState] == isTrue)
+						if(tutStateCompleted[(int)tutorialState] == true)
 						{
 							tutorialState = TutorialState.ShowInstructions;
 							tutorialBoard.Show();
@@ -537,7 +533,7 @@ public class BattleList : MonoBehaviour
 						}
 						break;
 			case TutorialState.CatchColourCombo:
-						if(tutStateCompleted[(int)tutorialState] == isTrue)
+						if(tutStateCompleted[(int)tutorialState] == true)
 						{
 							tutorialState = TutorialState.EndTransition;
 							DestroyHands();
@@ -553,7 +549,7 @@ public class BattleList : MonoBehaviour
 						}
 						break;
 			case TutorialState.CatchSpiderCombo:
-						if(tutStateCompleted[(int)tutorialState] == isTrue)
+						if(tutStateCompleted[(int)tutorialState] == true)
 						{
 							tutorialState = TutorialState.CatchTimeBug;
 							(tutorialDescription.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "Time Bonus";
@@ -570,7 +566,7 @@ public class BattleList : MonoBehaviour
 						}
 						break;
 			case TutorialState.CatchTimeBug:
-						if(tutStateCompleted[(int)tutorialState] == isTrue)
+						if(tutStateCompleted[(int)tutorialState] == true)
 						{
 							tutorialState = TutorialState.CatchFreezeClock;
 							(tutorialDescription.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "Lazy Clock";
@@ -592,7 +588,7 @@ public class BattleList : MonoBehaviour
 						}
 						break;
 			case TutorialState.CatchFreezeClock:
-						if(tutStateCompleted[(int)tutorialState] == isTrue)
+						if(tutStateCompleted[(int)tutorialState] == true)
 						{
 							tutorialState = TutorialState.EndTransition;
 							DestroyHands();
@@ -746,69 +742,58 @@ public class BattleList : MonoBehaviour
 	
 	public void LaunchOneFly()
 	{
-		bool isTrue = true;
-		bool isFalse = false;
 
 		int[] path = new int[1];
 		path[0] = singlePathNum;
 	
 		//create the squadron
-		CreateCustomSquadron(isFalse, 1, path, isTrue, isTrue, "normal", 1);//create just one
+		CreateCustomSquadron(false, 1, path, true, true, "normal", 1);//create just one
 	}
 	
 	public void LaunchNormalCombo()
 	{
-		bool isTrue = true;
-		bool isFalse = false;
 		
 		int[] path = new int[3];
 		path[0] = 4;
 		path[1] = 5;
 		path[2] = 6;
 	
-		CreateCustomSquadron(isTrue, 1, path, isTrue, isFalse, string.Empty, 3);
+		CreateCustomSquadron(true, 1, path, true, false, string.Empty, 3);
 		allowPause = true;
 	}
 	public void LaunchColourCombo()
 	{
-		bool isTrue = true;
-		bool isFalse = false;
 	
 		int[] path = new int[3];
 		path[0] = 1;
 		path[1] = 4;
 		path[2] = 5;
 	
-		CreateCustomSquadron(isFalse, 1, path, isTrue, isTrue, "normal", 3);
+		CreateCustomSquadron(false, 1, path, true, true, "normal", 3);
 	}
 	public void LaunchSpiderCombo()
 	{
-		bool isTrue = true;
-		bool isFalse = false;
 	
 		int[] path = new int[3];
 		path[0] = 4;
 		path[1] = 5;
 		path[2] = 6;
 	
-		CreateCustomSquadron(isFalse, 1, path, isTrue, isFalse, string.Empty, 3);
+		CreateCustomSquadron(false, 1, path, true, false, string.Empty, 3);
 		CreateTutorialComboSpider();
 	}	
 	public void LaunchTimeBug()
 	{
-		bool isTrue = true;
-		bool isFalse = false;
 	
 		int[] path = new int[1];
 		path[0] = singlePathNum;
 	
-		CreateCustomSquadron(isFalse, 1, path, isTrue, isTrue, "bad", 1);
+		CreateCustomSquadron(false, 1, path, true, true, "bad", 1);
 	}	
 	
 	
 	public void CreateCustomSquadron(bool _oneByOne, int _side, int[] _pathNum, bool _straightPath, bool _allSameFlyType, string _sameName, int _numFlies)
 	{
-		bool isTrue = true;
 		
 		bool one_by_one_as_they_come = _oneByOne;
 		
@@ -836,7 +821,7 @@ public class BattleList : MonoBehaviour
 		// Adding 3 turns the side codes 0 and 1 into 3 and 4, the straight versions of the same
 		// sides, for GetRandomPath.
 		int forComparison = 0;
-		if(_straightPath == isTrue)
+		if(_straightPath == true)
 			forComparison = 3;
 		
 		
@@ -849,7 +834,7 @@ public class BattleList : MonoBehaviour
 		string oldSameName = string.Empty;
 		
 
-		if(allsameflytype == isTrue && sameName == string.Empty)
+		if(allsameflytype == true && sameName == string.Empty)
 		{
 			randSame = Random.Range(0,100);
 			if(randSame < 20)
@@ -897,7 +882,7 @@ public class BattleList : MonoBehaviour
 			}
 			
 			
-			if(leftSide == isTrue)
+			if(leftSide == true)
 			{
 				if(_pathNum == null)
 				{
@@ -909,7 +894,7 @@ public class BattleList : MonoBehaviour
 					path = GetSpecificPath(_pathNum[i]);
 				}
 			}
-			else if(rightSide == isTrue)
+			else if(rightSide == true)
 			{	
 				if(_pathNum == null)
 				{
@@ -934,7 +919,7 @@ public class BattleList : MonoBehaviour
 			{
 				string fltype = null;
 
-				if(allsameflytype == isTrue)
+				if(allsameflytype == true)
 					fltype = sameName;
 				else
 				{
@@ -961,7 +946,7 @@ public class BattleList : MonoBehaviour
 				
 				// One-by-one flies accumulate startDelayGap, as in CreateNormalSquad. The delay is
 				// reset after the squad is built.
-				if(one_by_one_as_they_come == isTrue)
+				if(one_by_one_as_they_come == true)
 					startDelay += startDelayGap;
 				else
 				{
@@ -1155,7 +1140,6 @@ public class BattleList : MonoBehaviour
 	
 	public void ProcessHappyEndingTwo() //SECOND HAPPY ENDING
 	{
-		bool isTrue = true;
 		if(!happyEndingInit)
 		{
 			happyEndingFinished = false;
@@ -1185,7 +1169,7 @@ public class BattleList : MonoBehaviour
 			//uses audio sources rather than clips so the looping fuse does not overlap itself
 			if(fuse.isPlaying == false && cannon.isPlaying == false)
 				fuse.Play();
-			else if(cannon.isPlaying == isTrue)
+			else if(cannon.isPlaying == true)
 				fuse.Stop();
 			
 			cannonShotIntervalTimer += Time.deltaTime;
@@ -1267,7 +1251,7 @@ public class BattleList : MonoBehaviour
 			else
 			{
 				//we've finished the cannon shots, stop fuse sound, and allow previous wave to all die out, then finish happy ending
-				if(numCannonShots >= maxCannonShots && fuse.isPlaying == isTrue)
+				if(numCannonShots >= maxCannonShots && fuse.isPlaying == true)
 					fuse.Stop();
 					
 				// The ending finishes only after every shot has fired and no active flies remain.
@@ -1288,7 +1272,6 @@ public class BattleList : MonoBehaviour
 	
 	public void ProcessHappyEndingThree()
 	{
-		bool isTrue = true;
 		if(!happyEndingInit)
 		{
 			happyEndingTimer = 0;
@@ -1306,7 +1289,7 @@ public class BattleList : MonoBehaviour
 	
 		ProcessRandomAutoHappyEnding();
 	
-		if(happyEndingInit == isTrue)
+		if(happyEndingInit == true)
 		{
 			// The ending is over when no squad slot is occupied, which includes the celebration
 			// squad created above.
@@ -1317,7 +1300,7 @@ public class BattleList : MonoBehaviour
 					squadsFinished = false;
 			}
 			
-			if(squadsFinished == isTrue)
+			if(squadsFinished == true)
 			{
 				happyEndingFinished = true;
 				happyEndingInit = false;
@@ -1521,11 +1504,10 @@ public class BattleList : MonoBehaviour
 	
 	public void CreateNormalSquad()
 	{
-		bool isTrue = true;
 		++waveNumber;
 		
 		bool always_by_minStartDelay=false;
-		if(doComboSpider == isTrue)
+		if(doComboSpider == true)
 			CreateComboSpider();
 			
 		// Half of all waves release their flies one after another, each startDelayGap later than
@@ -1566,7 +1548,7 @@ public class BattleList : MonoBehaviour
 			allsameflytype = true;
 		
 		string sameName = string.Empty;
-		if(allsameflytype == isTrue)
+		if(allsameflytype == true)
 		{
 			// Each of the five types gets an equal band of 20.
 			int randSame = Random.Range(0,100);
@@ -1606,12 +1588,12 @@ public class BattleList : MonoBehaviour
 			}
 			
 			
-			if(leftSide == isTrue)
+			if(leftSide == true)
 			{
 				currentSide = 0;
 				path = GetRandomPath(0);
 			}
-			else if(rightSide == isTrue)
+			else if(rightSide == true)
 			{	
 				currentSide = 1;
 				path = GetRandomPath(1);
@@ -1628,7 +1610,7 @@ public class BattleList : MonoBehaviour
 			for(int j=0; j<numberOfFlyTypes;j++)
 			{
 				string fltype = null;
-				if(allsameflytype == isTrue)
+				if(allsameflytype == true)
 					fltype = sameName;
 				else
 				{
@@ -1655,7 +1637,7 @@ public class BattleList : MonoBehaviour
 				
 				// startDelay carries across formations within a wave. It is reset to 0 by
 				// ProcessRandomAuto when the next wave is triggered.
-				if(always_by_minStartDelay == isTrue)
+				if(always_by_minStartDelay == true)
 					startDelay += startDelayGap;
 				else
 				{
@@ -2007,7 +1989,6 @@ public class BattleList : MonoBehaviour
 	
 	public FlightPath GetRandomPath(int _side) //0=left,1=right,2=straight,3=straightleft,4=strightright
 	{
-		bool isTrue = true;
 		int ctrGiveUp = 0;
 		bool flag = false;
 		
@@ -2030,11 +2011,11 @@ public class BattleList : MonoBehaviour
 						if(battleblocks[BB].GetSequence(SEQ).GetSquadron(SQUAD).GetNumFormations() > 0)
 						{
 							FORM =Random.Range(0, battleblocks[BB].GetSequence(SEQ).GetSquadron(SQUAD).GetNumFormations());
-							if(PathNotUsed(BB, SEQ, SQUAD, FORM) == isTrue)
+							if(PathNotUsed(BB, SEQ, SQUAD, FORM) == true)
 							{
 								if(currentSide == 0)
 								{
-									if(PathStartsOnLeft(BB, SEQ, SQUAD, FORM) == isTrue)
+									if(PathStartsOnLeft(BB, SEQ, SQUAD, FORM) == true)
 									{
 										flag = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
@@ -2042,7 +2023,7 @@ public class BattleList : MonoBehaviour
 								}
 								else if(currentSide == 1)
 								{
-									if(PathStartsOnRight(BB, SEQ, SQUAD, FORM) == isTrue)
+									if(PathStartsOnRight(BB, SEQ, SQUAD, FORM) == true)
 									{
 										flag = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
@@ -2050,7 +2031,7 @@ public class BattleList : MonoBehaviour
 								}
 								else if(currentSide == 2)
 								{
-									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == isTrue)
+									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == true)
 									{
 										flag = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
@@ -2058,7 +2039,7 @@ public class BattleList : MonoBehaviour
 								}
 								else if(currentSide == 3)
 								{
-									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == isTrue && PathStartsOnLeft(BB, SEQ, SQUAD, FORM) == isTrue)
+									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == true && PathStartsOnLeft(BB, SEQ, SQUAD, FORM) == true)
 									{
 										flag = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
@@ -2066,7 +2047,7 @@ public class BattleList : MonoBehaviour
 								}
 								else if(currentSide == 4)
 								{
-									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == isTrue && PathStartsOnRight(BB, SEQ, SQUAD, FORM) == isTrue)
+									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == true && PathStartsOnRight(BB, SEQ, SQUAD, FORM) == true)
 									{
 										flag = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
@@ -2091,7 +2072,6 @@ public class BattleList : MonoBehaviour
 		
 	public void ProcessRandom()
 	{
-		bool isTrue = true;
 		if(isProcessingRandom == false)
 		{
 			int ctrGiveUp = 0;
@@ -2130,7 +2110,7 @@ public class BattleList : MonoBehaviour
 			}				
 		}
 		
-		if(isProcessingRandom == isTrue)
+		if(isProcessingRandom == true)
 		{
 			// Plays the chosen recorded squadron until it finishes, then Reset clears everything
 			// and the next call picks again.
@@ -2186,7 +2166,6 @@ public class BattleList : MonoBehaviour
 	
 	public int NumFliesOnScreen()
 	{
-		bool isTrue = true;
 		GameObject[] flies = GameObject.FindGameObjectsWithTag("Fly");
 		int count=0;
 		
@@ -2194,7 +2173,7 @@ public class BattleList : MonoBehaviour
 		{
 			FlyControl fc = (FlyControl)flies[i].GetComponent(typeof(FlyControl));
 			// Flies that are inactive or fading out do not count as on screen.
-			if(fc.IsActive() == isTrue && fc.doFadeOut==false)
+			if(fc.IsActive() == true && fc.doFadeOut==false)
 				count++;
 		}
 		
@@ -2218,7 +2197,6 @@ public class BattleList : MonoBehaviour
 	
 	public int NumAllFliesOnScreen()
 	{
-		bool isTrue = true;
 		int count=0;
 		GameObject[] flies = GameObject.FindGameObjectsWithTag("Fly");
 		// The Bug tag also covers the tutorial's time bug, so it counts towards "all flies".
@@ -2227,13 +2205,13 @@ public class BattleList : MonoBehaviour
 		for(int i=0; i<flies.GetLength(0); i++)
 		{
 			FlyControl fc = (FlyControl)flies[i].GetComponent(typeof(FlyControl));
-			if(fc.IsActive() == isTrue && fc.doFadeOut==false)
+			if(fc.IsActive() == true && fc.doFadeOut==false)
 				count++;
 		}
 		for(int i=0; i<bumblebees.GetLength(0); i++)
 		{
 			FlyControl fc = (FlyControl)bumblebees[i].GetComponent(typeof(FlyControl));
-			if(fc.IsActive() == isTrue && fc.doFadeOut==false)
+			if(fc.IsActive() == true && fc.doFadeOut==false)
 				count++;
 		}
 		
@@ -2379,7 +2357,6 @@ public class BattleList : MonoBehaviour
 	
 	public bool AddFormation()
 	{
-		bool isTrue = true;
 		if(battleblockCount == 0)
 		{
 			BattleBlock battleblock = (BattleBlock)Instantiate(tBlock, Vector3.zero, Quaternion.identity);
@@ -2388,7 +2365,7 @@ public class BattleList : MonoBehaviour
 		
 		// A new block is started when the last one is full. The formation then goes into the
 		// newest block, and this always returns false.
-		if(battleblocks[battleblockCount-1].IsFull() == isTrue)
+		if(battleblocks[battleblockCount-1].IsFull() == true)
 		{
 			BattleBlock battleblock = (BattleBlock)Instantiate(tBlock, Vector3.zero, Quaternion.identity);
 			AddBattleBlock(battleblock);

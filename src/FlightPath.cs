@@ -80,10 +80,9 @@ public class FlightPath : MonoBehaviour
 	/// </summary>
 	public virtual void FindAndUpdatePoint(Vector3 _location, float _time, bool _updateLocation)
 	{
-		bool isDrag = true;
 		int i = FindClosestPoint(_location);
 		if (!_updateLocation) UpdatePoint(i, GetPoint(i), _time); else UpdatePoint(i, _location, _time);
-		if (_updateLocation == isDrag) DragPoints(i);
+		if (_updateLocation == true) DragPoints(i);
 	}
 
 	public virtual void UpdatePointPosition(int _index, Vector3 _pos)

@@ -111,14 +111,13 @@ public class Formation : MonoBehaviour
 	/// </summary>
 	public virtual void InitProcess()
 	{
-		bool tMode = true;
 		for (int i = 0; i < flies.GetFlyCount(); i++)
 		{
 			pathFly fly = flies.GetFly(i) as pathFly;
 			fly.fly = ai.Spawn(fly.flyType);
 			fly.currentPositionSpeed = 1 / Vector3.Distance(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint((fly.currentPosition + 1)));
 			UpdateFacingDirection(fly);
-			if (tutorialMode == tMode) fly.fly.SendMessage("EnableTutorialMode");
+			if (tutorialMode == true) fly.fly.SendMessage("EnableTutorialMode");
 		}
 	}
 
@@ -142,7 +141,6 @@ public class Formation : MonoBehaviour
 	/// </summary>
 	public virtual void ResetFormation()
 	{
-		bool bp = true;
 		bInitProcess = false;
 		bInit = false;
 		for (int i = 0; i < flies.GetFlyCount(); i++)
@@ -154,7 +152,7 @@ public class Formation : MonoBehaviour
 			fly.isFinished = false;
 			if (fly.fly != null)
 			{
-				if (((FlyControl)fly.fly.GetComponent(typeof(FlyControl))).IsActive() == bp)
+				if (((FlyControl)fly.fly.GetComponent(typeof(FlyControl))).IsActive() == true)
 				{
 					fly.fly.SendMessage("SetActive", false);
 				}
@@ -179,13 +177,12 @@ public class Formation : MonoBehaviour
 	/// </summary>
 	public virtual bool isFinished()
 	{
-		bool IsFin = true;
 		bool result = true;
 		for (int i = 0; i < flies.GetFlyCount(); i++)
 		{
 			if (!flies.GetFly(i).isFinished) result = false;
 		}
-		if (result == IsFin)
+		if (result == true)
 		{
 			canProcess = false;
 			bInit = false;
@@ -253,7 +250,6 @@ public class Formation : MonoBehaviour
 	/// </summary>
 	public virtual void ProcessActiveFlies()
 	{
-		bool Yep = true;
 		for (int i = 0; i < flies.GetFlyCount(); i++)
 		{
 			pathFly fly = flies.GetFly(i) as pathFly;
@@ -261,13 +257,13 @@ public class Formation : MonoBehaviour
 			{
 				bool captured = false;
 				FlyControl flyControl = (FlyControl)fly.fly.GetComponent(typeof(FlyControl)) as FlyControl;
-				if (flyControl.isCapturedByTongue() == Yep && !fly.isFinished)
+				if (flyControl.isCapturedByTongue() == true && !fly.isFinished)
 				{
 					captured = true;
 					fly.isFinished = true;
 					ResetFly(fly, true);
 				}
-				if (fly.hasStarted == Yep && !fly.isFinished && !captured)
+				if (fly.hasStarted == true && !fly.isFinished && !captured)
 				{
 					UpdateFacingDirection(fly);
 					// The timer grows by frame time multiplied by every speed factor and by the

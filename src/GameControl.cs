@@ -633,9 +633,8 @@ public class GameControl : MonoBehaviour {
 	
 	//Clicking Home in the EndGameMenu
 	public virtual void MainMenuButtonPressed() {
-		bool removeMeWhenReady = true;
 		// Home is ignored while the new-best text is still animating.
-		if(newBestText.IsActive() == removeMeWhenReady)
+		if(newBestText.IsActive() == true)
 			return;
 		
 		if (getState() != "mainmenu")
@@ -811,15 +810,13 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	public virtual void ConfirmQuit() {
-		bool removeMeWhenReady = true;
-		if(quitButtonActive == removeMeWhenReady) {
+		if(quitButtonActive == true) {
 			Application.Quit();
 		}
 	}
 	
 	public virtual void CancelQuit() {
-		bool removeMeWhenReady = true;
-		if(quitButtonActive == removeMeWhenReady) {
+		if(quitButtonActive == true) {
 			HideQuitButton();
 			gameState = 0;
 		}
@@ -827,8 +824,7 @@ public class GameControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update() {
-		bool removeMeWhenReady = true;
-		if(disableUI == removeMeWhenReady) {
+		if(disableUI == true) {
 			// While paused, Time.deltaTime is 0, so a fixed step of 0.033 seconds is used instead;
 			// without it the UI lock would never expire during a pause. At 0.5 seconds this takes
 			// about 16 frames.
@@ -1217,8 +1213,7 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	public virtual void CancelFreezeEffect() {
-		bool removeMeWhenReady = true;
-		if(doFreezeEffect == removeMeWhenReady) {
+		if(doFreezeEffect == true) {
 			// Moving the timer to the end makes the next ProcessFreezeEffect start the ramp back
 			// to normal speed.
 			freezeTimer = freezeDuration;
@@ -1314,8 +1309,7 @@ public class GameControl : MonoBehaviour {
 	/// dragged and pulled back, then a second countdown before the level timer restarts.
 	/// </summary>
 	public virtual void ProcessBonusLevel() {
-		bool removeMeWhenReady = true;
-		if(doStartBonusLevel == removeMeWhenReady) {
+		if(doStartBonusLevel == true) {
 			bonusLevelStartText.setActive(true);
 			bonusLevelStartText.setText("Bonus Level Go!");
 			
@@ -1348,7 +1342,7 @@ public class GameControl : MonoBehaviour {
 			if(tongueControl.index > 1)
 				hasBonusTongueBeenDragged = true;
 			
-			if(hasBonusTongueBeenDragged == removeMeWhenReady && tongueControl.index <= 1) {
+			if(hasBonusTongueBeenDragged == true && tongueControl.index <= 1) {
 				hasBonusTongueBeenDragged = false;
 				(bonusLevelManager.GetComponent("BonusLevelManager") as BonusLevelManager).EndBonusLevel();
 				bonusLevelManager.active = false;
@@ -1358,7 +1352,7 @@ public class GameControl : MonoBehaviour {
 				bonusLevelStartText.setText("Resuming...");
 			}
 			
-			if(doResumeLevel == removeMeWhenReady) {
+			if(doResumeLevel == true) {
 				resumeTimer += Time.deltaTime;
 				resumeTimerDisplay.setTime(resumeDuration - resumeTimer);
 				
@@ -1387,9 +1381,8 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void ProcessInput()
 	{
-		bool removeMeWhenReady = true;
 		// Escape pauses the game, except in the tutorial.
-		if(!playTutorial && Input.GetKeyDown(KeyCode.Escape) == removeMeWhenReady) {
+		if(!playTutorial && Input.GetKeyDown(KeyCode.Escape) == true) {
 			PauseGame();
 		}
 		
@@ -1400,13 +1393,12 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	public virtual void ProcessMouse() {
-		bool removeMeWhenReady = true;
-		if(bIsFrozen == removeMeWhenReady) {
+		if(bIsFrozen == true) {
 			ProcessFrozen();
 			return;
 		}
 		
-		if(Input.GetButtonDown("Fire1") == removeMeWhenReady)  {
+		if(Input.GetButtonDown("Fire1") == true)  {
 			bCanDragWithMouse = true;
 			FrogOneMoveTimer = 0;
 			prevMousePos = Vector3.zero;
@@ -1415,7 +1407,7 @@ public class GameControl : MonoBehaviour {
 				fingerTrail.emit = true;
 		}
 				
-		if(Input.GetButtonUp("Fire1") == removeMeWhenReady)  {
+		if(Input.GetButtonUp("Fire1") == true)  {
 					
 			bCanDragWithMouse = false;
 			RetractTongue();
@@ -1425,7 +1417,7 @@ public class GameControl : MonoBehaviour {
 			
 		}
 				
-		if(bCanDragWithMouse == removeMeWhenReady) {
+		if(bCanDragWithMouse == true) {
 			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			mousePos.z = 0;
 			
@@ -1445,7 +1437,7 @@ public class GameControl : MonoBehaviour {
 			prevMousePos = currMousePos;
 			
 			//Retract the tongues if it reaches max length
-			if(tongueControl.IsTongueLengthAtMaximum() == removeMeWhenReady) {
+			if(tongueControl.IsTongueLengthAtMaximum() == true) {
 				RetractTongue();
 				bCanDragWithMouse = false;
 			}	
@@ -1488,8 +1480,7 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	public virtual void ProcessTouch() {
-		bool removeMeWhenReady = true;
-		if(bIsFrozen == removeMeWhenReady) {
+		if(bIsFrozen == true) {
 			ProcessFrozen();
 			return;
 		}
@@ -1586,7 +1577,7 @@ public class GameControl : MonoBehaviour {
 							tongueSound = audioMan.PlayTongueOut();
 					}
 						
-					if(tongueControl.IsTongueLengthAtMaximum() == removeMeWhenReady) {
+					if(tongueControl.IsTongueLengthAtMaximum() == true) {
 						touchState = 0;
 						RetractTongue();
 						if( enableFingerTrail == true )
@@ -1654,9 +1645,8 @@ public class GameControl : MonoBehaviour {
 	}
 	public virtual bool isDraggingTongue() {
 		
-		bool removeMeWhenReady = true;
 		if(touchState == 2)
-			return removeMeWhenReady;
+			return true;
 		
 		return false;
 	}
@@ -1678,19 +1668,18 @@ public class GameControl : MonoBehaviour {
 	
 	//Freeze the game
 	public virtual void Freeze() {
-		bool removeMeWhenReady = true;
 		// Ignored while already frozen, so a second hit does not restart the frozen timer.
-		if(bIsFrozen == removeMeWhenReady) {
+		if(bIsFrozen == true) {
 			return; //Do nothing
 		} else {
 			
 			frogAnim.StopAllAnimations();
 			
-			bIsFrozen = removeMeWhenReady;
+			bIsFrozen = true;
 			frozenTimer = 0;
 			RetractTongue();
 			
-			flash.gameObject.active = removeMeWhenReady;
+			flash.gameObject.active = true;
 			flash.Flash();
 			frogBlack.DoFrozen();
 			
@@ -1710,12 +1699,11 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	public virtual void startGame() {
-		bool removeMeWhenReady = true;
-		ai.startGame(removeMeWhenReady);
+		ai.startGame(true);
 		StartCoroutine(setState("playgame"));
 		
 		levelEditor.battleList.Reset();
-		SetEnvironmentActive(removeMeWhenReady);
+		SetEnvironmentActive(true);
 		timePlayed = 0;
 		currentDifficulty = 0;
 		bonusBugCreated = false;
@@ -1826,7 +1814,6 @@ public class GameControl : MonoBehaviour {
 	/// Only "gameover" yields; every other case runs to its end in the calling frame.
 	/// </summary>
 	public virtual IEnumerator setState(string _state) {
-		bool removeMeWhenReady = true;
 		
 		switch(_state) 
 		{
@@ -1882,7 +1869,7 @@ public class GameControl : MonoBehaviour {
 				numBugsMissed = 0;
 				currentComboSpiders = 0;
 				
-				if(playTutorial == removeMeWhenReady) {
+				if(playTutorial == true) {
 					levelTimer.levelTimer = 10;
 					levelTimer.setActive(false);
 					
@@ -2000,10 +1987,10 @@ public class GameControl : MonoBehaviour {
 					&& sm.GetGameStat("FastFly") == 0 && sm.GetGameStat("StrongFly") > 0)
 					om.Add("EatOnlyBrownBugs", 1.0f);
 				
-				if(noMissedDrags == removeMeWhenReady)
+				if(noMissedDrags == true)
 					om.Add("NoMissedDrags", 1.0f);
 				
-				if(DidPlayUpsideDown() == removeMeWhenReady)
+				if(DidPlayUpsideDown() == true)
 					om.Add("PlayGameUpsideDown", 1.0f);
 				
 				// The missed-bug objectives add up: 15 misses meets all four, 35 meets only the 40
@@ -2023,7 +2010,7 @@ public class GameControl : MonoBehaviour {
 				
 				// Completed objectives are shown before the game over menu; otherwise the menu
 				// appears directly.
-				if( om.IsAnyObjectiveComplete() == removeMeWhenReady ) {
+				if( om.IsAnyObjectiveComplete() == true ) {
 					ShowObjectivesAtEndGame();
 					yield return new WaitForSeconds(1.0f);
 					
@@ -2050,7 +2037,7 @@ public class GameControl : MonoBehaviour {
 				gameState = 5;
 				Camera.main.transform.position = cameraPosSocialMenu;
 				ShowMainMenuButtons(false);
-				ShowSocialMenuButtons(removeMeWhenReady);
+				ShowSocialMenuButtons(true);
 				break;
 			case "extrasmenu": //Extras
 				gameState = 6;
@@ -2058,24 +2045,24 @@ public class GameControl : MonoBehaviour {
 				ShowHighScoresButtons(false);
 				ShowMainMenuButtons(false);
 				ShowStatsMenuButtons(false);
-				ShowExtrasMenuButtons(removeMeWhenReady);
+				ShowExtrasMenuButtons(true);
 				break;	
 			case "statsmenu": //Stats
 				gameState = 7;
 				Camera.main.transform.position = cameraPosStatsMenu;
 				ShowExtrasMenuButtons(false);
-				ShowStatsMenuButtons(removeMeWhenReady);
+				ShowStatsMenuButtons(true);
 				break;
 			case "helpmenu": //Help
 				gameState = 8;
 				Camera.main.transform.position = cameraPosHelpMenu;
 				ShowMainMenuButtons(false);
-				ShowHelpMenuButtons(removeMeWhenReady);
+				ShowHelpMenuButtons(true);
 				break;
 			case "editor": //Editor
 				gameState = 9;
 				ShowMainMenuButtons(false);
-				levelEditor.gameObject.active = removeMeWhenReady;
+				levelEditor.gameObject.active = true;
 				break;
 			case "makebet": //Betting
 				gameState = 10;
@@ -2084,7 +2071,7 @@ public class GameControl : MonoBehaviour {
 				break;
 			case "showwinnings": //ShowWinnings
 				gameState = 11;
-				mainMenuButton.active = removeMeWhenReady;
+				mainMenuButton.active = true;
 				break;	
 			case "shop": //Shop
 				gameState = 12;
@@ -2177,8 +2164,7 @@ public class GameControl : MonoBehaviour {
 	
 	//Clicking Play Again in the EndGameMenu
 	public virtual void RetryButtonPressed() {
-		bool removeMeWhenReady = true;
-		if(newBestText.IsActive() == removeMeWhenReady)
+		if(newBestText.IsActive() == true)
 			return;
 		
 		DisableUI(1.0f);
@@ -2225,7 +2211,6 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void PlayButtonPressed()
 	{
-		bool removeMeWhenReady = true;
 		
 		if (gameState == 16) return;
 		
@@ -2253,7 +2238,7 @@ public class GameControl : MonoBehaviour {
 			audioMan.Play(Music.InGame);
 			audioMan.StartCoroutine(audioMan.PlayFXDelayed(AudioFX.StartGameClapping, 1.0f, 1.0f));
 			HideMainMenu();
-			if(objectivesVisibleOnMainMenu == removeMeWhenReady)
+			if(objectivesVisibleOnMainMenu == true)
 				HideObjectivesOnMainMenu();
 		}
 	
@@ -2276,12 +2261,11 @@ public class GameControl : MonoBehaviour {
 	
 	//Show the credits Panel
 	public virtual void CreditsButtonPressed() {
-		bool removeMeWhenReady = true;
 		if (gameState == 16) return;
 		
 		if(getState() == "mainmenu") {
 			DisableUI(1.0f);
-			if(objectivesVisibleOnMainMenu == removeMeWhenReady)
+			if(objectivesVisibleOnMainMenu == true)
 				HideObjectivesOnMainMenu();
 			
 			HideMainMenuButtons();
@@ -2573,11 +2557,10 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void TurnOnMusic()
 	{
-		bool removeMeWhenReady = true;
 		if (gameState == 16) return;
 		
 		FlurryControl.LogEvent("MainMenu:MusicOn", false);
-		musicOnButton.active = removeMeWhenReady;
+		musicOnButton.active = true;
 		musicOffButton.active = false;
 		
 		audioMan.TurnOnMusic();
@@ -2586,13 +2569,12 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void TurnOffMusic()
 	{
-		bool removeMeWhenReady = true;
 		if (gameState == 16) return;
 		
 		FlurryControl.LogEvent("MainMenu:MusicOff", false);
 		
 		
-		musicOffButton.active = removeMeWhenReady;
+		musicOffButton.active = true;
 		musicOnButton.active = false;
 		
 		
@@ -2602,10 +2584,9 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void TurnOnSound()
 	{
-		bool removeMeWhenReady = true;
 		if (gameState == 16) return;
 		
-		soundOnButton.active = removeMeWhenReady;
+		soundOnButton.active = true;
 		soundOffButton.active = false;
 		
 		PlayerPrefs.SetInt("sound_on", 1);
@@ -2614,10 +2595,9 @@ public class GameControl : MonoBehaviour {
 	
 	public virtual void TurnOffSound()
 	{
-		bool removeMeWhenReady = true;
 		if (gameState == 16) return;
 		
-		soundOffButton.active = removeMeWhenReady;
+		soundOffButton.active = true;
 		soundOnButton.active = false;
 		
 		PlayerPrefs.SetInt("sound_on", 0);

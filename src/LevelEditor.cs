@@ -134,7 +134,6 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void QuickEditModeMenu()
 	{
-		bool isTrue = true;
 		// Editing controls stay hidden during play (9) and with editing off (0), so the tongue is
 		// only disabled while editing.
 		if (menuLevel != 9 && menuLevel != 0)
@@ -162,7 +161,7 @@ public class LevelEditor : MonoBehaviour
 		}
 		// ValidateLevel returns true when the level is INVALID, so the warning appears only for a
 		// broken level.
-		if (menuLevel == 0 && battleList.GetNumBlocks() > 0 && ValidateLevel() == isTrue)
+		if (menuLevel == 0 && battleList.GetNumBlocks() > 0 && ValidateLevel() == true)
 		{
 			DoInvalidLevelWarning();
 		}
@@ -269,7 +268,6 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void NormalEditModeMenu()
 	{
-		bool isTrue = true;
 		if (menuLevel != 9 && menuLevel != 0)
 		{
 			DoExitButton();
@@ -290,7 +288,7 @@ public class LevelEditor : MonoBehaviour
 				DoTestButton();
 			}
 		}
-		if (menuLevel == 0 && battleList.GetNumBlocks() > 0 && ValidateLevel() == isTrue)
+		if (menuLevel == 0 && battleList.GetNumBlocks() > 0 && ValidateLevel() == true)
 		{
 			DoInvalidLevelWarning();
 		}
@@ -416,7 +414,6 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void DoAutoFormationButton()
 	{
-		bool isTrue = true;
 		if (menuLevel == 7 && battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation).GetNumFlies() < 1)
 		{
 			return;
@@ -434,7 +431,7 @@ public class LevelEditor : MonoBehaviour
 			}
 			// The new formation is assumed to be appended last at every level, so the selection
 			// moves to the last block, sequence, squadron and formation.
-			if (AddFormationAuto() == isTrue)
+			if (AddFormationAuto() == true)
 			{
 				prevMenuLevel = menuLevel;
 				currBlock = battleList.GetNumBlocks() - 1;
@@ -1394,7 +1391,6 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void NewAddPathByPoint()
 	{
-		bool isTrue = true;
 		var formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 		if (Input.GetMouseButtonDown(0))
 		{
@@ -1409,7 +1405,7 @@ public class LevelEditor : MonoBehaviour
 				prevPoint = pos;
 			}
 		}
-		if (Input.GetMouseButtonDown(1) == isTrue)
+		if (Input.GetMouseButtonDown(1) == true)
 		{
 			var pos = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			pos.z = 0;
@@ -1418,11 +1414,11 @@ public class LevelEditor : MonoBehaviour
 			dragPointIndex = formation.FindClosestPoint(pos);
 			dragPoint = true;
 		}
-		if (Input.GetMouseButtonUp(1) == isTrue)
+		if (Input.GetMouseButtonUp(1) == true)
 		{
 			dragPoint = false;
 		}
-		if (dragPoint == isTrue)
+		if (dragPoint == true)
 		{
 			var pos = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			pos.z = 0;
@@ -1439,7 +1435,6 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void AddPath()
 	{
-		bool isTrue = true;
 		GUI.Button(ConvertRect(new Rect(140f, 150f, (float)(defButtonWidth * 3), (float)(defButtonHeight * 2))), "Touch and drag finger on screen to draw path, release finger to finish.", gui);
 		var formation = (Formation)null;
 		if (Input.touchCount > 0)
@@ -1452,7 +1447,7 @@ public class LevelEditor : MonoBehaviour
 			}
 			// An Ended touch counts only when this editor saw its Began, so a touch already in
 			// progress on entry draws nothing.
-			if (touch.phase == TouchPhase.Ended && touchStarted == isTrue)
+			if (touch.phase == TouchPhase.Ended && touchStarted == true)
 			{
 				touchStarted = false;
 				touchEnded = true;
@@ -1461,7 +1456,7 @@ public class LevelEditor : MonoBehaviour
 				menuLevel = 22;
 			}
 		}
-		if (touchStarted == isTrue && !touchEnded)
+		if (touchStarted == true && !touchEnded)
 		{
 			var touch = (Touch)Input.GetTouch(0);
 			var pos = (Vector3)Camera.main.ScreenToWorldPoint((Vector3)touch.position);

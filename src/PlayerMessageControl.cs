@@ -48,8 +48,7 @@ public class PlayerMessageControl : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool b = true;
-		if (CanDisplayMessage == b)
+		if (CanDisplayMessage == true)
 		{
 			DisplayTimer += Time.deltaTime;
 			// Alpha falls linearly from colAlpha toward zero over DisplayDuration; with colAlpha

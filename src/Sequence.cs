@@ -102,8 +102,7 @@ using UnityEngine;
 		/// </summary>
 		public virtual void Process()
 		{
-			bool bValue = true;
-			if (activeSquadron < squadronCount && squadrons[activeSquadron].isFinished() == bValue)
+			if (activeSquadron < squadronCount && squadrons[activeSquadron].isFinished() == true)
 			{
 				if (activeSquadron < squadronCount)		activeSquadron++;
 			}
@@ -202,14 +201,13 @@ using UnityEngine;
 		/// </summary>
 		public virtual bool 	AddFormation()
 		{		
-			bool bValue = true;
 
 			if (squadronCount == 0)
 			{
 				Squadron tempSquadron = (Squadron)Instantiate(tSquadron, Vector3.zero, Quaternion.identity);
 				AddSquadron(tempSquadron);
 			}
-			if (squadrons[squadronCount-1].IsFull() == bValue)
+			if (squadrons[squadronCount-1].IsFull() == true)
 			{
 				Squadron tempSquadron = (Squadron)Instantiate(tSquadron, Vector3.zero, Quaternion.identity);
 				AddSquadron(tempSquadron);			

@@ -87,10 +87,9 @@ using UnityEngine;
 	
 		public virtual void Process()
 		{		
-			bool bValue = true;
 			// This reapplies the stored speed on each Process call after a speed was set while
 			// empty, until a formation is there to take it.
-			if (bDelayedSquadronSpeedInit == bValue)
+			if (bDelayedSquadronSpeedInit == true)
 			{
 				bDelayedSquadronSpeedInit = false;
 				SetSquadronSpeed(squadronSpeed);
