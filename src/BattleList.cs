@@ -218,7 +218,7 @@ public class BattleList : MonoBehaviour
 	{
 		battleblocks = new BattleBlock[maxBattleBlocks];
 
-		tc = GameObject.Find("Tongue").GetComponent<TongueControl>() as TongueControl;
+		tc = GameObject.Find("Tongue").GetComponent<TongueControl>();
 		
 		pathList = new PathRecord[maxSquadPaths];
 		for(int i=0; i<pathList.Length; i++)

@@ -18,9 +18,9 @@ public class Blink : MonoBehaviour
 	public virtual void Start()
 	{
 		if (isOn == true) {
-			((Renderer)this.renderer).enabled = true;
+			this.renderer.enabled = true;
 		} else {
-			((Renderer)this.renderer).enabled = false;
+			this.renderer.enabled = false;
 		}
 	}
 	
@@ -33,13 +33,13 @@ public class Blink : MonoBehaviour
 			if (timer > onDuration) {
 				timer = 0;
 				isOn = false;
-				((Renderer)this.renderer).enabled = false;
+				this.renderer.enabled = false;
 			}
 		} else {
 			if (timer > offDuration) {
 				timer = 0;
 				isOn = true;
-				((Renderer)this.renderer).enabled = true;
+				this.renderer.enabled = true;
 			}
 		}
 	}

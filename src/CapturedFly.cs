@@ -40,7 +40,7 @@ public class CapturedFly {
 	/// </summary>
 	virtual public void setTargetPosition( object _target ) {
 		targetTonguePosition = (Vector3) _target;
-		capturedFly.position = (Vector3) targetTonguePosition;
+		capturedFly.position = targetTonguePosition;
 	}
 	
 	virtual public Transform getFly() {

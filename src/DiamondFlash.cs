@@ -27,7 +27,7 @@ public class DiamondFlash : MonoBehaviour
 	public virtual void Update()
 	{
 		// A hidden flash does nothing, so Explode has to enable the renderer to start one.
-		if (!((Renderer)this.renderer).enabled) {
+		if (!this.renderer.enabled) {
 			return;
 		}
 		if (!(doFlash)) {
@@ -36,7 +36,7 @@ public class DiamondFlash : MonoBehaviour
 				// hidden until the next Explode.
 				this.transform.position = new Vector3(-50, -50, 0);
 				this.transform.rotation = Quaternion.identity;
-				((Renderer)this.renderer).enabled = false;
+				this.renderer.enabled = false;
 				return;
 			} else {
 				// In debug mode an ended flash restarts at its own position and loops.
@@ -63,7 +63,7 @@ public class DiamondFlash : MonoBehaviour
 		// Rotate adds to the current rotation, so a rotation left from the last flash carries
 		// over.
 		this.transform.Rotate(new Vector3(0, 0, _rot));
-		((Renderer)this.renderer).enabled = true;
+		this.renderer.enabled = true;
 		this.transform.position = _pos;
 		float zPosCorrect;
 		// ZOffset pulls the flash towards the camera, in front of the thing it sits on.

@@ -16,7 +16,7 @@ public class DragTransform : MonoBehaviour
 	{
 		// The colour is read from the shared material, so OnMouseExit can put back the original
 		// tint.
-		originalColor = ((Renderer)this.renderer).sharedMaterial.color;
+		originalColor = this.renderer.sharedMaterial.color;
 	}
 	
 	public virtual void OnMouseEnter()

@@ -108,7 +108,7 @@ public class Flies : MonoBehaviour
 	public virtual bool CheckBoundsOK(int _i)
 	{
 		int result;
-		if (_i < 0 || _i > flies.Length || _i >= flyCount) result = (int)(0); else result = (int)(1);
+		if (_i < 0 || _i > flies.Length || _i >= flyCount) result = 0; else result = 1;
 		return result != 0;
 	}
 

@@ -180,7 +180,7 @@ public class FlightPath : MonoBehaviour
 	public virtual bool CheckBoundsOK(int _i)
 	{
 		int result;
-		if (_i < 0 || _i > points.Length || _i >= pointCount) result = (int)(0); else result = (int)(1);
+		if (_i < 0 || _i > points.Length || _i >= pointCount) result = 0; else result = 1;
 		return result != 0;
 	}
 
@@ -217,7 +217,7 @@ public class FlightPath : MonoBehaviour
 	public virtual int FindClosestPoint(Vector3 _location)
 	{
 		float min = 1000000f;
-		int closestPoint = (int)0;
+		int closestPoint = 0;
 		for (int i = 0; i < pointCount; i++)
 		{
 			float dist = Vector3.Distance(points[i].location, _location);
@@ -244,7 +244,7 @@ public class FlightPath : MonoBehaviour
 		pathPoints = new Vector3[pCount];
 		for (int i = 0; i < pathPoints.Length; i++)
 		{
-			pathPoints[i] = new Vector3(0f, (float)0, (float)0);
+			pathPoints[i] = new Vector3(0f, 0f, 0f);
 		}
 		for (int p = 0; p < pointCount; p += step)
 		{

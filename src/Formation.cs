@@ -113,7 +113,7 @@ public class Formation : MonoBehaviour
 	{
 		for (int i = 0; i < flies.GetFlyCount(); i++)
 		{
-			pathFly fly = flies.GetFly(i) as pathFly;
+			pathFly fly = flies.GetFly(i);
 			fly.fly = ai.Spawn(fly.flyType);
 			fly.currentPositionSpeed = 1 / Vector3.Distance(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint((fly.currentPosition + 1)));
 			UpdateFacingDirection(fly);
@@ -129,7 +129,7 @@ public class Formation : MonoBehaviour
 		if (flies.GetFlyCount() > 0)
 		{
 			currentFly = 0;
-			currentDelayDuration = (flies.GetFly(currentFly) as pathFly).startDelay;
+			currentDelayDuration = flies.GetFly(currentFly).startDelay;
 			currentDelayTimer = 0;
 			bIsFinished = false;
 		}
@@ -145,8 +145,8 @@ public class Formation : MonoBehaviour
 		bInit = false;
 		for (int i = 0; i < flies.GetFlyCount(); i++)
 		{
-			pathFly fly = flies.GetFly(i) as pathFly;
-			fly.currentPosition = (int)0;
+			pathFly fly = flies.GetFly(i);
+			fly.currentPosition = 0;
 			fly.hasStarted = false;
 			fly.currentPositionTimer = 0;
 			fly.isFinished = false;
@@ -231,7 +231,7 @@ public class Formation : MonoBehaviour
 					currentFly++;
 					if (currentFly < flies.GetFlyCount())
 					{
-						currentDelayDuration = (flies.GetFly(currentFly) as pathFly).startDelay;
+						currentDelayDuration = flies.GetFly(currentFly).startDelay;
 						currentDelayTimer = 0;
 					}
 					else
@@ -252,11 +252,11 @@ public class Formation : MonoBehaviour
 	{
 		for (int i = 0; i < flies.GetFlyCount(); i++)
 		{
-			pathFly fly = flies.GetFly(i) as pathFly;
+			pathFly fly = flies.GetFly(i);
 			if (fly.fly != null)
 			{
 				bool captured = false;
-				FlyControl flyControl = (FlyControl)fly.fly.GetComponent(typeof(FlyControl)) as FlyControl;
+				FlyControl flyControl = (FlyControl)fly.fly.GetComponent(typeof(FlyControl));
 				if (flyControl.isCapturedByTongue() == true && !fly.isFinished)
 				{
 					captured = true;
@@ -286,8 +286,8 @@ public class Formation : MonoBehaviour
 					// carried over.
 					if (!(fly.currentPositionTimer < fly.currentPositionDuration))
 					{
-						fly.currentPositionTimer = (int)0;
-						fly.pauseTimer = (int)0;
+						fly.currentPositionTimer = 0;
+						fly.pauseTimer = 0;
 						fly.currentPosition = fly.currentPosition + 1;
 						// The speed is recomputed only while a next segment exists. On the last
 						// point the old value stays until the end branch retires the fly.
@@ -307,7 +307,7 @@ public class Formation : MonoBehaviour
 	{
 		if (fly.currentPosition < flightPath.GetLength() - 1)
 		{
-			FlyControl flyControl = (FlyControl)fly.fly.GetComponent(typeof(FlyControl)) as FlyControl;
+			FlyControl flyControl = (FlyControl)fly.fly.GetComponent(typeof(FlyControl));
 			if (!((flightPath.GetPoint(fly.currentPosition) - flightPath.GetPoint((fly.currentPosition + 1))).x > 0)) flyControl.setDirection(true); else flyControl.setDirection(false);
 		}
 	}
@@ -343,7 +343,7 @@ public class Formation : MonoBehaviour
 			_fly.fly.SendMessage("FadeOut");
 		}
 		_fly.isFinished = true;
-		_fly.currentPosition = (int)0;
+		_fly.currentPosition = 0;
 		_fly.hasStarted = false;
 		_fly.currentPositionTimer = 0;
 		_fly.fly = null;
@@ -400,7 +400,7 @@ public class Formation : MonoBehaviour
 
 	public virtual void UpdatePosition(Vector3 _point)
 	{
-		flightPath.FindAndUpdatePoint(_point, (float)0, true);
+		flightPath.FindAndUpdatePoint(_point, 0, true);
 	}
 
 	public virtual void AddTimeToPoint(Vector3 _location, float _time)

@@ -24,7 +24,7 @@ public class FramesPerSecond : MonoBehaviour
 	public virtual void Start()
 	{
 		// Without a GUIText the script disables itself, so Update never runs.
-		if (!(bool)this.guiText) {
+		if (!this.guiText) {
 			MonoBehaviour.print("FramesPerSecond needs a GUIText component!");
 			enabled = false;
 			return;

@@ -183,7 +183,7 @@ public class GameSaveLoad : MonoBehaviour {
 							for(int b=0; b<numFlies; b++)						
 							{
 								String type = null;
-								type = (String)myData._iUser.myData.Shift() as String;
+								type = (String)myData._iUser.myData.Shift();
 								float delay = float.Parse((string)myData._iUser.myData.Shift());
 								
 								levelEdit.AddLoadedFly(i, j, k, l, type, delay);

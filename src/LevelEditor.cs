@@ -400,9 +400,9 @@ public class LevelEditor : MonoBehaviour
 	public void DoTestButton()
 	{
 		var formation = (Formation)null;
-		if (GUI.Button(ConvertRect(new Rect(0f, 800f, (float)defButtonWidth, (float)defButtonHeight)), "TEST", gui))
+		if (GUI.Button(ConvertRect(new Rect(0f, 800f, defButtonWidth, defButtonHeight)), "TEST", gui))
 		{
-			formation = ((Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation));
+			formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 			formation.ResetFormation();
 			formation.SetProcess(true);
 		}
@@ -422,7 +422,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			return;
 		}
-		if (GUI.Button(ConvertRect(new Rect(440f, 880f, 200f, (float)defButtonHeight)), "Add New Formation", guiRed))
+		if (GUI.Button(ConvertRect(new Rect(440f, 880f, 200f, defButtonHeight)), "Add New Formation", guiRed))
 		{
 			// Hides the current formation's path only when a hierarchy exists to index into.
 			if (battleList.GetNumBlocks() > 0)
@@ -450,8 +450,8 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void DoAdjustSpeedAndDelays()
 	{
-		var formation = ((Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation));
-		if (formation.GetNumPoints() > 0 && GUI.Button(ConvertRect(new Rect(400f, 630f, (float)defButtonWidth, (float)defButtonHeight)), "Add Delay Point", gui))
+		var formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+		if (formation.GetNumPoints() > 0 && GUI.Button(ConvertRect(new Rect(400f, 630f, defButtonWidth, defButtonHeight)), "Add Delay Point", gui))
 		{
 			prevMenuLevel = menuLevel;
 			// The next touch on level 10 picks the point. hasSelectedPoint=false arms that pick.
@@ -465,7 +465,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoExitButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(150f, 880f, (float)defButtonWidth, (float)defButtonHeight)), "Exit Editor", gui))
+		if (GUI.Button(ConvertRect(new Rect(150f, 880f, defButtonWidth, defButtonHeight)), "Exit Editor", gui))
 		{
 			prevMenuLevel = menuLevel;
 			menuLevel = 21;
@@ -484,7 +484,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoPlayButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(0f, 880f, (float)defButtonWidth, (float)defButtonHeight)), "PLAY", gui))
+		if (GUI.Button(ConvertRect(new Rect(0f, 880f, defButtonWidth, defButtonHeight)), "PLAY", gui))
 		{
 			// finishPlaying returns the editor to this level when play ends or Stop is pressed.
 			prevMenuLevel = menuLevel;
@@ -522,13 +522,13 @@ public class LevelEditor : MonoBehaviour
 			}
 			// Buttons step 130 layout units per slot, for example slot 4 at x=520 before
 			// ConvertRect.
-			if (GUI.Button(ConvertRect(new Rect((float)(slot * 130), 300f, (float)defButtonWidth, (float)defButtonHeight)), slotName, gui))
+			if (GUI.Button(ConvertRect(new Rect(slot * 130, 300f, defButtonWidth, defButtonHeight)), slotName, gui))
 			{
 				saveFile = slot;
 				menuLevel = 19;
 			}
 		}
-		if (GUI.Button(ConvertRect(new Rect(260f, 400f, (float)defButtonWidth, (float)defButtonHeight)), "CANCEL", gui))
+		if (GUI.Button(ConvertRect(new Rect(260f, 400f, defButtonWidth, defButtonHeight)), "CANCEL", gui))
 		{
 			menuLevel = prevMenuLevel;
 		}
@@ -548,13 +548,13 @@ public class LevelEditor : MonoBehaviour
 			{
 				slotName = "Slot " + slot;
 			}
-			if (GUI.Button(ConvertRect(new Rect((float)(slot * 130), 300f, (float)defButtonWidth, (float)defButtonHeight)), slotName, gui))
+			if (GUI.Button(ConvertRect(new Rect(slot * 130, 300f, defButtonWidth, defButtonHeight)), slotName, gui))
 			{
 				saveFile = slot;
 				menuLevel = 20;
 			}
 		}
-		if (GUI.Button(ConvertRect(new Rect(260f, 400f, (float)defButtonWidth, (float)defButtonHeight)), "CANCEL", gui))
+		if (GUI.Button(ConvertRect(new Rect(260f, 400f, defButtonWidth, defButtonHeight)), "CANCEL", gui))
 		{
 			menuLevel = prevMenuLevel;
 		}
@@ -563,13 +563,13 @@ public class LevelEditor : MonoBehaviour
 	public void ConfirmSave()
 	{
 		GUI.Button(ConvertRect(new Rect(175f, 200f, 300f, 60f)), "SAVE DATA?", gui);
-		if (GUI.Button(ConvertRect(new Rect(175f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "YES", gui))
+		if (GUI.Button(ConvertRect(new Rect(175f, 300f, defButtonWidth, defButtonHeight)), "YES", gui))
 		{
 			// The slot index was stored by DoSelectSave; this screen only confirms it.
 			gameSaveLoad.SaveLevelData(saveFile);
 			menuLevel = prevMenuLevel;
 		}
-		if (GUI.Button(ConvertRect(new Rect(350f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "NO", gui))
+		if (GUI.Button(ConvertRect(new Rect(350f, 300f, defButtonWidth, defButtonHeight)), "NO", gui))
 		{
 			menuLevel = prevMenuLevel;
 		}
@@ -578,7 +578,7 @@ public class LevelEditor : MonoBehaviour
 	public void ConfirmQuit()
 	{
 		GUI.Button(ConvertRect(new Rect(175f, 200f, 300f, 60f)), "Quit Editor?", gui);
-		if (GUI.Button(ConvertRect(new Rect(175f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "YES", gui))
+		if (GUI.Button(ConvertRect(new Rect(175f, 300f, defButtonWidth, defButtonHeight)), "YES", gui))
 		{
 			// The menu level is restored before GameControl leaves the editor, so re-entering
 			// resumes on the previous screen.
@@ -586,7 +586,7 @@ public class LevelEditor : MonoBehaviour
 			battleList.ShowPaths(false);
 			gameControl.ResetToMenu();
 		}
-		if (GUI.Button(ConvertRect(new Rect(350f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "NO", gui))
+		if (GUI.Button(ConvertRect(new Rect(350f, 300f, defButtonWidth, defButtonHeight)), "NO", gui))
 		{
 			menuLevel = prevMenuLevel;
 		}
@@ -595,16 +595,16 @@ public class LevelEditor : MonoBehaviour
 	public void ConfirmPath()
 	{
 		// Fetched up front because NO discards this formation's freshly drawn path.
-		var formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+		var formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 		GUI.Button(ConvertRect(new Rect(175f, 200f, 300f, 60f)), "Confirm this Path?", gui);
-		if (GUI.Button(ConvertRect(new Rect(175f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "YES", gui))
+		if (GUI.Button(ConvertRect(new Rect(175f, 300f, defButtonWidth, defButtonHeight)), "YES", gui))
 		{
 			// YES keeps the points and moves on to adding flies. Both answers clear the on-screen
 			// marker trail.
 			menuLevel = 7;
 			pathVisual.RemoveAllPoints();
 		}
-		if (GUI.Button(ConvertRect(new Rect(350f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "NO", gui))
+		if (GUI.Button(ConvertRect(new Rect(350f, 300f, defButtonWidth, defButtonHeight)), "NO", gui))
 		{
 			menuLevel = 6;
 			// NO erases the path and reopens drawing with an empty path.
@@ -618,7 +618,7 @@ public class LevelEditor : MonoBehaviour
 		if (gameSaveLoad.FileExists(saveFile))
 		{
 			GUI.Button(ConvertRect(new Rect(175f, 200f, 300f, 60f)), "LOAD DATA?", gui);
-			if (GUI.Button(ConvertRect(new Rect(175f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "YES", gui))
+			if (GUI.Button(ConvertRect(new Rect(175f, 300f, defButtonWidth, defButtonHeight)), "YES", gui))
 			{
 				// Existing blocks are removed first so the loaded level replaces the current one
 				// instead of being added to it.
@@ -629,7 +629,7 @@ public class LevelEditor : MonoBehaviour
 				battleList.ShowPaths(false);
 				menuLevel = battleList.GetBlock(currBlock)?.GetSequence(currSequence)?.GetSquadron(currSquadron)?.GetFormation(currFormation) != null ? prevMenuLevel : 1;
 			}
-			if (GUI.Button(ConvertRect(new Rect(350f, 300f, (float)defButtonWidth, (float)defButtonHeight)), "NO", gui))
+			if (GUI.Button(ConvertRect(new Rect(350f, 300f, defButtonWidth, defButtonHeight)), "NO", gui))
 			{
 				menuLevel = prevMenuLevel;
 			}
@@ -637,7 +637,7 @@ public class LevelEditor : MonoBehaviour
 		else
 		{
 			GUI.Button(ConvertRect(new Rect(175f, 200f, 300f, 60f)), "No data has been saved in this slot", gui);
-			if (GUI.Button(ConvertRect(new Rect(280f, 400f, (float)defButtonWidth, (float)defButtonHeight)), "OK", gui))
+			if (GUI.Button(ConvertRect(new Rect(280f, 400f, defButtonWidth, defButtonHeight)), "OK", gui))
 			{
 				menuLevel = prevMenuLevel;
 			}
@@ -646,7 +646,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoLoadButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(440f, 10f, 80f, (float)defButtonHeight)), "Load", gui))
+		if (GUI.Button(ConvertRect(new Rect(440f, 10f, 80f, defButtonHeight)), "Load", gui))
 		{
 			Click();
 			prevMenuLevel = menuLevel;
@@ -656,7 +656,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoSaveButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(540f, 10f, 80f, (float)defButtonHeight)), "Save", gui))
+		if (GUI.Button(ConvertRect(new Rect(540f, 10f, 80f, defButtonHeight)), "Save", gui))
 		{
 			Click();
 			prevMenuLevel = menuLevel;
@@ -666,7 +666,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoQuitButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(500f, 90f, (float)defButtonWidth, (float)defButtonHeight)), "Quit", gui))
+		if (GUI.Button(ConvertRect(new Rect(500f, 90f, defButtonWidth, defButtonHeight)), "Quit", gui))
 		{
 			Click();
 			prevMenuLevel = menuLevel;
@@ -728,7 +728,7 @@ public class LevelEditor : MonoBehaviour
 		}
 		for (int blockIndex = 0; blockIndex < battleList.GetNumBlocks(); blockIndex++)
 		{
-			var block = (BattleBlock)battleList.GetBlock(blockIndex);
+			var block = battleList.GetBlock(blockIndex);
 			if (block.GetNumSequences() == 0)
 			{
 				invalidLevel = true;
@@ -736,7 +736,7 @@ public class LevelEditor : MonoBehaviour
 			}
 			for (int seqIndex = 0; seqIndex < battleList.GetBlock(blockIndex).GetNumSequences(); seqIndex++)
 			{
-				var sequence = (Sequence)battleList.GetBlock(blockIndex).GetSequence(seqIndex);
+				var sequence = battleList.GetBlock(blockIndex).GetSequence(seqIndex);
 				if (sequence.GetNumSquadrons() == 0)
 				{
 					invalidLevel = true;
@@ -744,7 +744,7 @@ public class LevelEditor : MonoBehaviour
 				}
 				for (int squadIndex = 0; squadIndex < battleList.GetBlock(blockIndex).GetSequence(seqIndex).GetNumSquadrons(); squadIndex++)
 				{
-					var squad = (Squadron)battleList.GetBlock(blockIndex).GetSequence(seqIndex).GetSquadron(squadIndex);
+					var squad = battleList.GetBlock(blockIndex).GetSequence(seqIndex).GetSquadron(squadIndex);
 					if (squad.GetNumFormations() == 0)
 					{
 						invalidLevel = true;
@@ -752,7 +752,7 @@ public class LevelEditor : MonoBehaviour
 					}
 					for (int formIndex = 0; formIndex < battleList.GetBlock(blockIndex).GetSequence(seqIndex).GetSquadron(squadIndex).GetNumFormations(); formIndex++)
 					{
-						var formation = (Formation)battleList.GetBlock(blockIndex).GetSequence(seqIndex).GetSquadron(squadIndex).GetFormation(formIndex);
+						var formation = battleList.GetBlock(blockIndex).GetSequence(seqIndex).GetSquadron(squadIndex).GetFormation(formIndex);
 						// A formation needs at least one path point AND at least one fly; either
 						// count at zero fails.
 						if (formation.GetNumPoints() == 0 || formation.GetNumFlies() == 0)
@@ -779,7 +779,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoBackButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(520f, 800f, (float)defButtonWidth, (float)defButtonHeight)), "Back", gui))
+		if (GUI.Button(ConvertRect(new Rect(520f, 800f, defButtonWidth, defButtonHeight)), "Back", gui))
 		{
 			Click();
 			// Going back from the edit-formation screen shows every formation path in the squadron
@@ -826,7 +826,7 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void DoEditButton()
 	{
-		if (GUI.Button(ConvertRect(new Rect(550f, 560f, (float)defButtonWidth, (float)defButtonHeight)), "EDIT", gui))
+		if (GUI.Button(ConvertRect(new Rect(550f, 560f, defButtonWidth, defButtonHeight)), "EDIT", gui))
 		{
 			Click();
 			if (menuLevel > 0)
@@ -867,7 +867,7 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public bool DoPlay()
 	{
-		if (GUI.Button(ConvertRect(new Rect(0f, 880f, (float)defButtonWidth, (float)defButtonHeight)), "STOP", gui))
+		if (GUI.Button(ConvertRect(new Rect(0f, 880f, defButtonWidth, defButtonHeight)), "STOP", gui))
 		{
 			finishPlaying();
 		}
@@ -927,24 +927,24 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoBattleBlockMenu()
 	{
-		GUI.Label(ConvertRect(new Rect(10f, 10f, (float)defButtonWidth, 20f)), "BattleListMenu", gui);
+		GUI.Label(ConvertRect(new Rect(10f, 10f, defButtonWidth, 20f)), "BattleListMenu", gui);
 		// The Create button is offered only below the list's own capacity limit.
 		if (battleList.GetNumBlocks() < battleList.GetMaxBlocks())
 		{
 			Click();
-			if (GUI.Button(ConvertRect(new Rect(10f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Create Block", gui))
+			if (GUI.Button(ConvertRect(new Rect(10f, 30f, defButtonWidth, defButtonHeight)), "Create Block", gui))
 			{
 				AddBlock();
 			}
 		}
-		var numBlocks = (int)battleList.GetNumBlocks();
+		var numBlocks = battleList.GetNumBlocks();
 		// Grid of 4 per row in two rows. Blocks with index 8 and above exist but get no button
 		// here.
 		for (int i = 0; i < numBlocks; i++)
 		{
 			if (i < 4)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), (float)(40 + defButtonHeight), (float)defButtonWidth, (float)defButtonHeight)), "Block " + i + "\n Sequences: " + battleList.GetBlock(i).GetNumSequences(), gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 40 + defButtonHeight, defButtonWidth, defButtonHeight)), "Block " + i + "\n Sequences: " + battleList.GetBlock(i).GetNumSequences(), gui))
 				{
 					Click();
 					currBlock = i;
@@ -957,7 +957,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 8)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 4) * defButtonWidth), (float)(260 + defButtonHeight), (float)defButtonWidth, (float)defButtonHeight)), "Block " + i + "\n Sequences: " + battleList.GetBlock(i).GetNumSequences(), gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 4) * defButtonWidth, 260 + defButtonHeight, defButtonWidth, defButtonHeight)), "Block " + i + "\n Sequences: " + battleList.GetBlock(i).GetNumSequences(), gui))
 					{
 						Click();
 						currBlock = i;
@@ -973,7 +973,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			if (i < 4)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), 250f, (float)defButtonWidth, 40f)), "Delete", gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 250f, defButtonWidth, 40f)), "Delete", gui))
 				{
 					Click();
 					battleList.RemoveBlock(i);
@@ -983,7 +983,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 8)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 4) * defButtonWidth), 450f, (float)defButtonWidth, 40f)), "Delete ", gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 4) * defButtonWidth, 450f, defButtonWidth, 40f)), "Delete ", gui))
 					{
 						Click();
 						battleList.RemoveBlock(i);
@@ -1003,12 +1003,12 @@ public class LevelEditor : MonoBehaviour
 	{
 		GUI.Label(ConvertRect(new Rect(10f, 10f, 200f, 20f)), "BattleBlockMenu", gui);
 		// The short-circuit leaves the Create button undrawn once the maximum is reached.
-		if (battleList.GetBlock(currBlock).GetNumSequences() < battleList.GetBlock(currBlock).GetMaxSequences() && GUI.Button(ConvertRect(new Rect(10f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Create Sequence", gui))
+		if (battleList.GetBlock(currBlock).GetNumSequences() < battleList.GetBlock(currBlock).GetMaxSequences() && GUI.Button(ConvertRect(new Rect(10f, 30f, defButtonWidth, defButtonHeight)), "Create Sequence", gui))
 		{
 			Click();
 			AddSequence(currBlock);
 		}
-		if (GUI.Button(ConvertRect(new Rect(130f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Test Block", gui))
+		if (GUI.Button(ConvertRect(new Rect(130f, 30f, defButtonWidth, defButtonHeight)), "Test Block", gui))
 		{
 			Click();
 			battleList.GetBlock(currBlock).Reset();
@@ -1017,13 +1017,13 @@ public class LevelEditor : MonoBehaviour
 			testBlock = true;
 			testSequence = false;
 		}
-		var numSequences = (int)battleList.GetBlock(currBlock).GetNumSequences();
+		var numSequences = battleList.GetBlock(currBlock).GetNumSequences();
 		// Sequences, squadrons and formations use 5 per row and show at most 10.
 		for (int i = 0; i < numSequences; i++)
 		{
 			if (i < 5)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), (float)(40 + defButtonHeight), (float)defButtonWidth, (float)defButtonHeight)), "Sequence " + i + "\n Squadrons: " + battleList.GetBlock(currBlock).GetSequence(i).GetNumSquadrons(), gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 40 + defButtonHeight, defButtonWidth, defButtonHeight)), "Sequence " + i + "\n Squadrons: " + battleList.GetBlock(currBlock).GetSequence(i).GetNumSquadrons(), gui))
 				{
 					Click();
 					currSequence = i;
@@ -1036,7 +1036,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 10)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 5) * defButtonWidth), (float)(260 + defButtonHeight), (float)defButtonWidth, (float)defButtonHeight)), "Sequence " + i + "\n Squadrons: " + battleList.GetBlock(currBlock).GetSequence(i).GetNumSquadrons(), gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 5) * defButtonWidth, 260 + defButtonHeight, defButtonWidth, defButtonHeight)), "Sequence " + i + "\n Squadrons: " + battleList.GetBlock(currBlock).GetSequence(i).GetNumSquadrons(), gui))
 					{
 						Click();
 						currSequence = i;
@@ -1051,7 +1051,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			if (i < 5)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), 250f, (float)defButtonWidth, 40f)), "Delete", gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 250f, defButtonWidth, 40f)), "Delete", gui))
 				{
 					Click();
 					battleList.GetBlock(currBlock).RemoveSequence(i);
@@ -1061,7 +1061,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 10)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 5) * defButtonWidth), 450f, (float)defButtonWidth, 40f)), "Delete ", gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 5) * defButtonWidth, 450f, defButtonWidth, 40f)), "Delete ", gui))
 					{
 						Click();
 						battleList.GetBlock(currBlock).RemoveSequence(i);
@@ -1091,12 +1091,12 @@ public class LevelEditor : MonoBehaviour
 		if (battleList.GetBlock(currBlock).GetSequence(currSequence).GetNumSquadrons() < battleList.GetBlock(currBlock).GetSequence(currSequence).GetMaxSquadrons())
 		{
 			Click();
-			if (GUI.Button(ConvertRect(new Rect(10f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Create Squadron", gui))
+			if (GUI.Button(ConvertRect(new Rect(10f, 30f, defButtonWidth, defButtonHeight)), "Create Squadron", gui))
 			{
 				AddSquadron(currBlock, currSequence);
 			}
 		}
-		if (GUI.Button(ConvertRect(new Rect(130f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Test Sequence", gui))
+		if (GUI.Button(ConvertRect(new Rect(130f, 30f, defButtonWidth, defButtonHeight)), "Test Sequence", gui))
 		{
 			Click();
 			battleList.GetBlock(currBlock).GetSequence(currSequence).Reset();
@@ -1105,19 +1105,19 @@ public class LevelEditor : MonoBehaviour
 			testSequence = true;
 			testBlock = false;
 		}
-		var numSquadrons = (int)battleList.GetBlock(currBlock).GetSequence(currSequence).GetNumSquadrons();
+		var numSquadrons = battleList.GetBlock(currBlock).GetSequence(currSequence).GetNumSquadrons();
 		for (int i = 0; i < numSquadrons; i++)
 		{
 			if (i < 5)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), (float)(40 + defButtonHeight), (float)defButtonWidth, 60f)), "Squadron " + i + "\n Formations: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(i).GetNumFormations(), gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 40 + defButtonHeight, defButtonWidth, 60f)), "Squadron " + i + "\n Formations: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(i).GetNumFormations(), gui))
 				{
 					Click();
 					currSquadron = i;
 					menuLevel = 4;
 					battleList.ShowPaths(false);
 					// Opening a squadron shows all of its formation paths.
-					var posIndex = (int)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations();
+					var posIndex = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations();
 					for (int j = 0; j < posIndex; j++)
 					{
 						battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(j).ShowDrawPath(true);
@@ -1128,13 +1128,13 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 10)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 5) * defButtonWidth), (float)(260 + defButtonHeight), (float)defButtonWidth, 60f)), "Squadron " + i + "\n Formations: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(i).GetNumFormations(), gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 5) * defButtonWidth, 260 + defButtonHeight, defButtonWidth, 60f)), "Squadron " + i + "\n Formations: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(i).GetNumFormations(), gui))
 					{
 						Click();
 						currSquadron = i;
 						menuLevel = 4;
 						battleList.ShowPaths(false);
-						int posIndex = (int)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations();
+						int posIndex = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations();
 						for (int j = 0; j < posIndex; j++)
 						{
 							battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(j).ShowDrawPath(true);
@@ -1147,7 +1147,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			if (i < 5)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), 250f, (float)defButtonWidth, 40f)), "Delete", gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 250f, defButtonWidth, 40f)), "Delete", gui))
 				{
 					Click();
 					battleList.GetBlock(currBlock).GetSequence(currSequence).RemoveSquadron(i);
@@ -1157,7 +1157,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 10)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 5) * defButtonWidth), 450f, (float)defButtonWidth, 40f)), "Delete ", gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 5) * defButtonWidth, 450f, defButtonWidth, 40f)), "Delete ", gui))
 					{
 						Click();
 						battleList.GetBlock(currBlock).GetSequence(currSequence).RemoveSquadron(i);
@@ -1199,16 +1199,16 @@ public class LevelEditor : MonoBehaviour
 
 	public void DoFormationMenu()
 	{
-		var numFormations = (int)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations();
+		var numFormations = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations();
 		GUI.Label(ConvertRect(new Rect(10f, 10f, 150f, 20f)), "Squadron Menu", gui);
-		if (battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations() < battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetMaxFormations() && GUI.Button(ConvertRect(new Rect(10f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Create Formation", gui))
+		if (battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetNumFormations() < battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetMaxFormations() && GUI.Button(ConvertRect(new Rect(10f, 30f, defButtonWidth, defButtonHeight)), "Create Formation", gui))
 		{
 			Click();
 			AddFormation(currBlock, currSequence, currSquadron);
 		}
 		if (numFormations > 0)
 		{
-			if (GUI.Button(ConvertRect(new Rect(130f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Test Squadron", gui))
+			if (GUI.Button(ConvertRect(new Rect(130f, 30f, defButtonWidth, defButtonHeight)), "Test Squadron", gui))
 			{
 				Click();
 				// Every formation is reset before any is started, so the squadron's formations
@@ -1222,7 +1222,7 @@ public class LevelEditor : MonoBehaviour
 					battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).SetProcess(true);
 				}
 			}
-			var squadron = (Squadron)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron);
+			var squadron = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron);
 			// Squadron speed range is 0 to 10, half of the formation slider's range.
 			squadron.SetSquadronSpeed(GUI.HorizontalSlider(ConvertRect(new Rect(110f, 750f, 300f, 100f)), squadron.GetSquadronSpeed(), 0f, 10f, sliderStyle, thumbStyle));
 			GUI.Button(ConvertRect(new Rect(130f, 700f, 200f, 50f)), "Squad Speed = " + squadron.GetSquadronSpeed(), gui);
@@ -1231,7 +1231,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			if (i < 5)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), (float)(40 + defButtonHeight), (float)defButtonWidth, 60f)), "Formation " + i + "\nNum Flies: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetNumFlies() + "\nSpeed:" + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetSpeed(), gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 40 + defButtonHeight, defButtonWidth, 60f)), "Formation " + i + "\nNum Flies: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetNumFlies() + "\nSpeed:" + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetSpeed(), gui))
 				{
 					Click();
 					currFormation = i;
@@ -1248,7 +1248,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 10)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 5) * defButtonWidth), (float)(260 + defButtonHeight), (float)defButtonWidth, 60f)), "Formation " + i + "\nNum Flies: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetNumFlies() + "\nSpeed:" + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetSpeed(), gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 5) * defButtonWidth, 260 + defButtonHeight, defButtonWidth, 60f)), "Formation " + i + "\nNum Flies: " + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetNumFlies() + "\nSpeed:" + battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(i).GetSpeed(), gui))
 					{
 						Click();
 						currFormation = i;
@@ -1266,7 +1266,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			if (i < 5)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(10 + i * defButtonWidth), 250f, (float)defButtonWidth, 40f)), "Delete", gui))
+				if (GUI.Button(ConvertRect(new Rect(10 + i * defButtonWidth, 250f, defButtonWidth, 40f)), "Delete", gui))
 				{
 					Click();
 					battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).RemoveFormation(i);
@@ -1276,7 +1276,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 10)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(10 + (i - 5) * defButtonWidth), 450f, (float)defButtonWidth, 40f)), "Delete ", gui))
+					if (GUI.Button(ConvertRect(new Rect(10 + (i - 5) * defButtonWidth, 450f, defButtonWidth, 40f)), "Delete ", gui))
 					{
 						Click();
 						battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).RemoveFormation(i);
@@ -1289,8 +1289,8 @@ public class LevelEditor : MonoBehaviour
 	public void DoEditFormation()
 	{
 		GUI.Label(ConvertRect(new Rect(10f, 10f, 200f, 20f)), "EditFormationMenu", gui);
-		var formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
-		if (GUI.Button(ConvertRect(new Rect(10f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Draw Path\n(Erases Old Path)", gui))
+		var formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+		if (GUI.Button(ConvertRect(new Rect(10f, 30f, defButtonWidth, defButtonHeight)), "Draw Path\n(Erases Old Path)", gui))
 		{
 			Click();
 			// The old path and its markers are cleared before entering draw mode, so new points are
@@ -1300,18 +1300,18 @@ public class LevelEditor : MonoBehaviour
 			prevPoint = Vector3.zero;
 			menuLevel = 6;
 		}
-		if (GUI.Button(ConvertRect(new Rect(135f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "Edit Flies\nNumFlies:" + formation.GetNumFlies(), gui))
+		if (GUI.Button(ConvertRect(new Rect(135f, 30f, defButtonWidth, defButtonHeight)), "Edit Flies\nNumFlies:" + formation.GetNumFlies(), gui))
 		{
 			Click();
 			menuLevel = 7;
 		}
-		if (GUI.Button(ConvertRect(new Rect(260f, 30f, (float)defButtonWidth, (float)defButtonHeight)), "TEST PATH/S", gui))
+		if (GUI.Button(ConvertRect(new Rect(260f, 30f, defButtonWidth, defButtonHeight)), "TEST PATH/S", gui))
 		{
 			Click();
 			formation.ResetFormation();
 			formation.SetProcess(true);
 		}
-		if (formation.GetNumPoints() > 0 && GUI.Button(ConvertRect(new Rect(400f, 630f, (float)defButtonWidth, (float)defButtonHeight)), "Add Delay Point", gui))
+		if (formation.GetNumPoints() > 0 && GUI.Button(ConvertRect(new Rect(400f, 630f, defButtonWidth, defButtonHeight)), "Add Delay Point", gui))
 		{
 			prevMenuLevel = menuLevel;
 			hasSelectedPoint = false;
@@ -1328,17 +1328,17 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void DoEditPoint()
 	{
-		var formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+		var formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 		if (!hasSelectedPoint)
 		{
 			if (Input.touchCount > 0)
 			{
-				var touch = (Touch)Input.GetTouch(0);
+				var touch = Input.GetTouch(0);
 				// Touch y is measured from the bottom of the screen, so touches in the bottom 100
 				// pixels are ignored for picking.
 				if (!(touch.position.y <= 100))
 				{
-					var touchPos = (Vector3)Camera.main.ScreenToWorldPoint((Vector3)touch.position);
+					var touchPos = Camera.main.ScreenToWorldPoint((Vector3)touch.position);
 					// z is flattened so distance to the path points is measured in the 2D play
 					// plane.
 					touchPos.z = 0;
@@ -1356,11 +1356,11 @@ public class LevelEditor : MonoBehaviour
 			formation.SetPointDelayTime(currPoint, delayTime);
 			GUI.Button(ConvertRect(new Rect(10f, 500f, 200f, 50f)), "Point Delay Time:" + formation.GetPointDelayTime(currPoint), gui);
 		}
-		if (GUI.Button(ConvertRect(new Rect(500f, 560f, (float)defButtonWidth, (float)defButtonHeight)), "Done", gui))
+		if (GUI.Button(ConvertRect(new Rect(500f, 560f, defButtonWidth, defButtonHeight)), "Done", gui))
 		{
 			menuLevel = prevMenuLevel;
 		}
-		if (GUI.Button(ConvertRect(new Rect(350f, 560f, (float)defButtonWidth, (float)defButtonHeight)), "Reset All", gui))
+		if (GUI.Button(ConvertRect(new Rect(350f, 560f, defButtonWidth, defButtonHeight)), "Reset All", gui))
 		{
 			// Clears the delay on every point of this formation, not only the selected one.
 			formation.SetAllDelayTimes(0);
@@ -1380,7 +1380,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void AddPoint(int _block, int _seq, int _squad, int _form, Vector3 _point, float _posDelay)
 	{
-		var formation = (Formation)battleList.GetBlock(_block).GetSequence(_seq).GetSquadron(_squad).GetFormation(_form);
+		var formation = battleList.GetBlock(_block).GetSequence(_seq).GetSquadron(_squad).GetFormation(_form);
 		formation.AddPoint(_point, _posDelay);
 	}
 
@@ -1391,10 +1391,10 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void NewAddPathByPoint()
 	{
-		var formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+		var formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 		if (Input.GetMouseButtonDown(0))
 		{
-			var pos = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			var pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			pos.z = 0;
 			// A click within minDist (0.1) of the last added point is dropped, which prevents
 			// duplicate points.
@@ -1407,7 +1407,7 @@ public class LevelEditor : MonoBehaviour
 		}
 		if (Input.GetMouseButtonDown(1) == true)
 		{
-			var pos = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			var pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			pos.z = 0;
 			// The nearest point is chosen once on press and keeps being dragged until the button
 			// is released.
@@ -1420,7 +1420,7 @@ public class LevelEditor : MonoBehaviour
 		}
 		if (dragPoint == true)
 		{
-			var pos = (Vector3)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			var pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			pos.z = 0;
 			formation.UpdatePointPosition(dragPointIndex, pos);
 			pathVisual.UpdatePoint(dragPointIndex, pos);
@@ -1435,11 +1435,11 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void AddPath()
 	{
-		GUI.Button(ConvertRect(new Rect(140f, 150f, (float)(defButtonWidth * 3), (float)(defButtonHeight * 2))), "Touch and drag finger on screen to draw path, release finger to finish.", gui);
+		GUI.Button(ConvertRect(new Rect(140f, 150f, defButtonWidth * 3, defButtonHeight * 2)), "Touch and drag finger on screen to draw path, release finger to finish.", gui);
 		var formation = (Formation)null;
 		if (Input.touchCount > 0)
 		{
-			var touch = (Touch)Input.GetTouch(0);
+			var touch = Input.GetTouch(0);
 			if (touch.phase == TouchPhase.Began)
 			{
 				touchStarted = true;
@@ -1451,21 +1451,21 @@ public class LevelEditor : MonoBehaviour
 			{
 				touchStarted = false;
 				touchEnded = true;
-				formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+				formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 				formation.SmoothPath();
 				menuLevel = 22;
 			}
 		}
 		if (touchStarted == true && !touchEnded)
 		{
-			var touch = (Touch)Input.GetTouch(0);
-			var pos = (Vector3)Camera.main.ScreenToWorldPoint((Vector3)touch.position);
+			var touch = Input.GetTouch(0);
+			var pos = Camera.main.ScreenToWorldPoint((Vector3)touch.position);
 			pos.z = 0;
 			// A touch sample is added only when it is more than minDist from the previous one,
 			// which thins out dense finger samples.
 			if (!(Vector3.Distance(pos, prevPoint) <= minDist))
 			{
-				formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+				formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 				formation.AddPoint(pos, 0);
 				prevPoint = pos;
 			}
@@ -1477,7 +1477,7 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void AddLoadedFly(int _block, int _seq, int _squad, int _form, string _flyType, float _delay)
 	{
-		var formation = (Formation)battleList.GetBlock(_block).GetSequence(_seq).GetSquadron(_squad).GetFormation(_form);
+		var formation = battleList.GetBlock(_block).GetSequence(_seq).GetSquadron(_squad).GetFormation(_form);
 		if (_flyType == "NormalFly")
 		{
 			formation.AddFly("normal", _delay);
@@ -1518,7 +1518,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void EditFly()
 	{
-		var formation = (Formation)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
+		var formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
 		GUI.Button(ConvertRect(new Rect(10f, 10f, 200f, 60f)), "Select Fly to Add", gui);
 		if (GUI.Button(ConvertRect(new Rect(10f, 100f, 100f, 60f)), "Normal", gui))
 		{
@@ -1562,7 +1562,7 @@ public class LevelEditor : MonoBehaviour
 			Click();
 			formation.AddFly("fish", 1f);
 		}
-		var flies = (Flies)formation.GetFlies();
+		var flies = formation.GetFlies();
 		if (flies.GetFlyCount() > 0)
 		{
 			GUI.Button(ConvertRect(new Rect(120f, 190f, 400f, 50f)), "Flies in this formation. Select Fly to edit start delay.", gui);
@@ -1571,7 +1571,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 8)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)(i * 80), 250f, 80f, 60f)), flies.GetFly(i).flyType + "\nDelay: " + flies.GetFly(i).startDelay, gui))
+					if (GUI.Button(ConvertRect(new Rect(i * 80, 250f, 80f, 60f)), flies.GetFly(i).flyType + "\nDelay: " + flies.GetFly(i).startDelay, gui))
 					{
 						currFly = i;
 						prevMenuLevel = menuLevel;
@@ -1582,7 +1582,7 @@ public class LevelEditor : MonoBehaviour
 				{
 					if (i < 16)
 					{
-						if (GUI.Button(ConvertRect(new Rect((float)((i - 8) * 80), 400f, 80f, 60f)), flies.GetFly(i).flyType + "\nDelay: " + flies.GetFly(i).startDelay, gui))
+						if (GUI.Button(ConvertRect(new Rect((i - 8) * 80, 400f, 80f, 60f)), flies.GetFly(i).flyType + "\nDelay: " + flies.GetFly(i).startDelay, gui))
 						{
 							currFly = i;
 							prevMenuLevel = menuLevel;
@@ -1596,7 +1596,7 @@ public class LevelEditor : MonoBehaviour
 		{
 			if (i < 8)
 			{
-				if (GUI.Button(ConvertRect(new Rect((float)(i * 80), 350f, 80f, 40f)), "Delete", gui))
+				if (GUI.Button(ConvertRect(new Rect(i * 80, 350f, 80f, 40f)), "Delete", gui))
 				{
 					Click();
 					formation.RemoveFly(i);
@@ -1606,7 +1606,7 @@ public class LevelEditor : MonoBehaviour
 			{
 				if (i < 16)
 				{
-					if (GUI.Button(ConvertRect(new Rect((float)((i - 8) * 80), 500f, 80f, 40f)), "Delete ", gui))
+					if (GUI.Button(ConvertRect(new Rect((i - 8) * 80, 500f, 80f, 40f)), "Delete ", gui))
 					{
 						Click();
 						formation.RemoveFly(i);
@@ -1619,7 +1619,7 @@ public class LevelEditor : MonoBehaviour
 	public void EditFlyStartDelay()
 	{
 		// Edits the fly chosen on level 7. Start delay range is 0 to 5 seconds.
-		var fly = (pathFly)battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation).GetFlies().GetFly(currFly);
+		var fly = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation).GetFlies().GetFly(currFly);
 		GUI.Button(ConvertRect(new Rect(200f, 200f, 200f, 40f)), " Adjust Fly Starting Delay Time ", gui);
 		// The slider rect is used without ConvertRect, unlike the labels around it.
 		fly.SetStartDelay(GUI.HorizontalSlider(new Rect(180f, 250f, 300f, 100f), fly.GetStartDelay(), 0f, 5f, sliderStyle, thumbStyle));

@@ -24,7 +24,7 @@ public class ProgressBarControl : MonoBehaviour
 	public virtual void Update()
 	{
 		// Ratio of the current score to the points required for the next bonus level.
-		var ratio = (float)fc.GetScore() / (float)gc.PointsForNextBonusLevel();
+		var ratio = (float)fc.GetScore() / gc.PointsForNextBonusLevel();
 		// Width of the bar for the current progress.
 		var w = progressBarWidth * ratio;
 		var r = base.guiTexture.pixelInset;

@@ -122,18 +122,18 @@ public class SfxBugCatch : MonoBehaviour
 			for( int i = 0; i < fragmentList.Length; ++ i ) {
 				
 				// Start position
-				float px = ( float ) transform.position.x + fragMoveOffsets[ i ].x * ( float ) radius; 
+				float px = transform.position.x + fragMoveOffsets[ i ].x * radius; 
 				Vector3 p = fragmentList[ i ].transform.position;
-				p.x = ( float ) px;
+				p.x = px;
 				fragmentList[ i ].transform.position = p;
-				float py = ( float ) transform.position.y + fragMoveOffsets[ i ].y * ( float ) radius;
+				float py = transform.position.y + fragMoveOffsets[ i ].y * radius;
 				p = fragmentList[ i ].transform.position;
-				p.y = ( float ) py;
+				p.y = py;
 				fragmentList[ i ].transform.position = p;
 				
-				float a = ( float ) currentAlpha;
+				float a = currentAlpha;
 				Color c = fragSprites[ i ].color;
-				c.a = ( float ) a;
+				c.a = a;
 				fragSprites[ i ].color = c;
 			}
 		}
@@ -222,19 +222,19 @@ public class SfxBugCatch : MonoBehaviour
 		for( int i = 0; i < fragmentList.Length; ++ i ) {
 			
 			// Update x and y positions
-			float px = ( float ) fragmentList[ i ].transform.position.x + ( fragMoveOffsets[ i ].x * moveSpeed * Time.deltaTime ); 
+			float px = fragmentList[ i ].transform.position.x + ( fragMoveOffsets[ i ].x * moveSpeed * Time.deltaTime ); 
 			Vector3 p = fragmentList[ i ].transform.position;
-			p.x = ( float ) px;
+			p.x = px;
 			fragmentList[ i ].transform.position = p;
-			float py = ( float ) fragmentList[ i ].transform.position.y + ( fragMoveOffsets[ i ].y * moveSpeed * Time.deltaTime );
+			float py = fragmentList[ i ].transform.position.y + ( fragMoveOffsets[ i ].y * moveSpeed * Time.deltaTime );
 			p = fragmentList[ i ].transform.position;
-			p.y = ( float ) py;
+			p.y = py;
 			fragmentList[ i ].transform.position = p;
 			
 			// Update alpha
-			float a =		( float ) currentAlpha;
+			float a =		currentAlpha;
 			Color c =		fragSprites[ i ].color;
-			c.a =			( float ) a;
+			c.a =			a;
 			fragSprites[ i ].color =	c;
 		}
 	}

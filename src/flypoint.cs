@@ -14,7 +14,7 @@ public class flypoint : object
 
 	public flypoint()
 	{
-		location = new Vector3(0f, (float)0, (float)0);
+		location = new Vector3(0f, 0f, 0f);
 	}
 
 	/// <summary>
@@ -38,7 +38,7 @@ public class flypoint : object
 
 	public virtual void clearPoint()
 	{
-		location = new Vector3(0f, (float)0, (float)0);
+		location = new Vector3(0f, 0f, 0f);
 		timeAtLocation = 0;
 	}
 
