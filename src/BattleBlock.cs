@@ -91,8 +91,7 @@ public class BattleBlock : MonoBehaviour
     /// </summary>
     public virtual void Process ()
 {
-        var finished = true;
-        if ((activeSequence < sequenceCount && sequences[activeSequence].isFinished() == finished))
+        if (activeSequence < sequenceCount && sequences[activeSequence].isFinished() == true)
         {
             ++activeSequence;
         }
@@ -220,8 +219,6 @@ public class BattleBlock : MonoBehaviour
     
     public virtual bool AddFormation ()
 {
-        // Holds true so the check below reads "last sequence is full".
-        var lastFull = true;
         if (sequenceCount == 0)
         {
             var firstSequence = (Sequence)Instantiate(tSequence, Vector3.zero, Quaternion.identity);
@@ -229,7 +226,7 @@ public class BattleBlock : MonoBehaviour
         }
         // Once the newest sequence fills, a fresh copy of tSequence is appended, so formations
         // always go into the last sequence.
-        if (sequences[sequenceCount - 1].IsFull() == lastFull)
+        if (sequences[sequenceCount - 1].IsFull() == true)
         {
             var nextSequence = (Sequence)Instantiate(tSequence, Vector3.zero, Quaternion.identity);
             AddSequence(nextSequence);

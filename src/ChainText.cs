@@ -27,40 +27,28 @@ public class ChainText : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		float alpha;
-		Color color;
-		alpha = 0;
-		color = myText.topColor;
-		color.a = alpha;
+		Color color = myText.topColor;
+		color.a = 0;
 		myText.topColor = color;
-		alpha = 0;
 		color = myText.botColor;
-		color.a = alpha;
+		color.a = 0;
 		myText.botColor = color;
-		alpha = 0;
 		color = myText.outlineColor;
-		color.a = alpha;
+		color.a = 0;
 		myText.outlineColor = color;
 	}
 	
 	public virtual void Update()
 	{
-		bool removeThis;
-		float alpha;
-		Color color;
-		removeThis = true;
-		if (doFadeOut == removeThis) {
-			alpha = myText.topColor.a - Time.deltaTime * fadeSpeed;
-			color = myText.topColor;
-			color.a = alpha;
+		if (doFadeOut == true) {
+			Color color = myText.topColor;
+			color.a = color.a - Time.deltaTime * fadeSpeed;
 			myText.topColor = color;
-			alpha = myText.botColor.a - Time.deltaTime * fadeSpeed;
 			color = myText.botColor;
-			color.a = alpha;
+			color.a = color.a - Time.deltaTime * fadeSpeed;
 			myText.botColor = color;
-			alpha = myText.outlineColor.a - Time.deltaTime * fadeSpeed;
 			color = myText.outlineColor;
-			color.a = alpha;
+			color.a = color.a - Time.deltaTime * fadeSpeed;
 			myText.outlineColor = color;
 			// The loop stops on the top colour only; the other colours are assumed to fade at the
 			// same rate.
@@ -81,19 +69,14 @@ public class ChainText : MonoBehaviour
 	public virtual void SetText(string _text)
 	{
 		myText.text = _text;
-		float alpha;
-		Color color;
-		alpha = 1;
-		color = myText.topColor;
-		color.a = alpha;
+		Color color = myText.topColor;
+		color.a = 1;
 		myText.topColor = color;
-		alpha = 1;
 		color = myText.botColor;
-		color.a = alpha;
+		color.a = 1;
 		myText.botColor = color;
-		alpha = 1;
 		color = myText.outlineColor;
-		color.a = alpha;
+		color.a = 1;
 		myText.outlineColor = color;
 		doFadeOut = false;
 	}

@@ -44,9 +44,8 @@ public class Combo : MonoBehaviour
 	public virtual void ItweenExpand(Vector3 _pos)
 	{
 		this.transform.position = _pos;
-		float zPos = -3;
 		Vector3 pos = this.transform.position;
-		pos.z = zPos;
+		pos.z = -3;
 		this.transform.position = pos;
 		// Scaling acts on scaleHolder while moving acts on this object, so the two tweens don't
 		// fight.

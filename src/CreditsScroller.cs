@@ -25,11 +25,11 @@ public class CreditsScroller : MonoBehaviour
 	public virtual void Update()
 	{
 		if (basicScroll) {
-			Vector3 localPos = this.transform.transform.localPosition;
-			localPos.y = this.transform.transform.localPosition.y + scrollSpeed * Time.deltaTime;
-			this.transform.transform.localPosition = localPos;
+			Vector3 localPos = this.transform.localPosition;
+			localPos.y = this.transform.localPosition.y + scrollSpeed * Time.deltaTime;
+			this.transform.localPosition = localPos;
 			// Moving past wrapPosition snaps back to the local origin, so the credits loop.
-			if (this.transform.transform.localPosition.y > wrapPosition) {
+			if (this.transform.localPosition.y > wrapPosition) {
 				ResetPosition();
 			}
 		}

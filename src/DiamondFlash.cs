@@ -30,8 +30,8 @@ public class DiamondFlash : MonoBehaviour
 		if (!this.renderer.enabled) {
 			return;
 		}
-		if (!(doFlash)) {
-			if (!(debug)) {
+		if (!doFlash) {
+			if (!debug) {
 				// When a flash ends, the sprite is parked offscreen, its rotation reset and it is
 				// hidden until the next Explode.
 				this.transform.position = new Vector3(-50, -50, 0);
@@ -44,13 +44,9 @@ public class DiamondFlash : MonoBehaviour
 			}
 		}
 		fadeTimer += Time.deltaTime;
-		float t;
-		t = fadeTimer / fadeDuration;
-		float alpha;
-		Color color;
-		alpha = Mathf.Lerp(alphaStart, alphaEnd, t);
-		color = sprite.color;
-		color.a = alpha;
+		float t = fadeTimer / fadeDuration;
+		Color color = sprite.color;
+		color.a = Mathf.Lerp(alphaStart, alphaEnd, t);
 		sprite.color = color;
 		// Mathf.Lerp clamps t, so alpha settles at alphaEnd once the fade is over.
 		if (t >= 1) {
@@ -65,17 +61,12 @@ public class DiamondFlash : MonoBehaviour
 		this.transform.Rotate(new Vector3(0, 0, _rot));
 		this.renderer.enabled = true;
 		this.transform.position = _pos;
-		float zPosCorrect;
-		// ZOffset pulls the flash towards the camera, in front of the thing it sits on.
-		zPosCorrect = this.transform.position.z + ZOffset;
 		Vector3 pos = this.transform.position;
-		pos.z = zPosCorrect;
+		// ZOffset pulls the flash towards the camera, in front of the thing it sits on.
+		pos.z = pos.z + ZOffset;
 		this.transform.position = pos;
-		float alpha;
-		Color color;
-		alpha = alphaStart;
-		color = sprite.color;
-		color.a = alpha;
+		Color color = sprite.color;
+		color.a = alphaStart;
 		sprite.color = color;
 		doFlash = true;
 		fadeTimer = 0;

@@ -19,9 +19,8 @@ public class FreezeImage : MonoBehaviour {
 		sprite = GetComponent(typeof(exSprite)) as exSprite;
 		
 		//hide:
-		float shownAlpha = 0;
 		Color tempColor = sprite.color;
-		tempColor.a = shownAlpha;
+		tempColor.a = 0;
 		sprite.color = tempColor;
     }
     
@@ -39,9 +38,8 @@ public class FreezeImage : MonoBehaviour {
 			// Clamps an overshoot back to exactly 1 and ends the fade.
 			if(sprite.color.a >=1)
 			{
-				float hiddenAlpha = 1f;
 				showColor = sprite.color;
-				showColor.a = hiddenAlpha;
+				showColor.a = 1f;
 				sprite.color = showColor;
 				doShow=false;
 			}
@@ -58,9 +56,8 @@ public class FreezeImage : MonoBehaviour {
 			// again.
 			if(sprite.color.a<=0)
 			{
-				hiddenAlpha = 0;
 				hideColor = sprite.color;
-				hideColor.a = hiddenAlpha;
+				hideColor.a = 0;
 				sprite.color = hideColor;
 				doHide=false;
 				renderer.enabled=false;

@@ -131,17 +131,13 @@ public class GUITimeControl : MonoBehaviour
 
     public virtual string getFormattedTime(int _timePlayedInSeconds)
     {
-        string result = default(string);
-        int mins = default(int);
-        int secs = default(int);
-        string strMins = default(string);
-        string strSecs = default(string);
+        string strMins;
+        string strSecs;
         // Minutes wrap every hour; 3725 seconds shows as 02:05, dropping the hour.
-        mins = _timePlayedInSeconds / 60 % 60;
-        secs = _timePlayedInSeconds % 60 % 60;
+        int mins = _timePlayedInSeconds / 60 % 60;
+        int secs = _timePlayedInSeconds % 60 % 60;
         if (mins < 10) strMins = (("0" + mins) + ":"); else strMins = ((string.Empty + mins) + ":");
         if (secs < 10) strSecs = ("0" + secs); else strSecs = (string.Empty + secs);
-        result = (strMins + strSecs);
-        return result;
+        return strMins + strSecs;
     }
 }

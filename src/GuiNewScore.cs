@@ -45,9 +45,8 @@ public class GuiNewScore : MonoBehaviour
 	public void ItweenExpand (Vector3 _pos)
 	{
 		transform.position = _pos;
-		float tempF = -3.0f;
 		Vector3 tempPos = transform.position;
-		tempPos.z = tempF;
+		tempPos.z = -3.0f;
 		transform.position = tempPos;
 		// The scale and move tweens share time and easetype so the growth and the rise finish
 		// together; only the move carries oncomplete, so ItweenRetract runs once.
@@ -66,9 +65,8 @@ public class GuiNewScore : MonoBehaviour
 	public void Finish()
 	{
 		// Parking at x = 60 hides the pop-up without disabling it, ready for the next DoScore.
-		float tempF = 60.0f;
 		Vector3 tempPos = transform.position;
-		tempPos.x = tempF;
+		tempPos.x = 60.0f;
 		transform.position = tempPos;
 		isActive = false;
 	}

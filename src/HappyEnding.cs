@@ -32,9 +32,8 @@ public class HappyEnding : MonoBehaviour
 	{
 		transform.position = _pos;
 		// Fixed z of -9.5 places this in front of the lower-z pop-ups such as the -3 score.
-		float tempF = -9.5f;
 		Vector3 tempPos = transform.position;
-		tempPos.z = tempF;
+		tempPos.z = -9.5f;
 		transform.position = tempPos;
 		iTween.ScaleTo(scaleHolder, iTween.Hash("scale",new Vector3(scaleTo, scaleTo, scaleTo),"time",time,"easetype", easetype));
 		iTween.MoveBy(gameObject, iTween.Hash("y", moveBy,"time",time, "easetype", easetype, "oncomplete", "ItweenRetract"));
@@ -48,9 +47,8 @@ public class HappyEnding : MonoBehaviour
 	
 	public void Finish()
 	{
-		float tempF = 60.0f;
 		Vector3 tempPos = transform.position;
-		tempPos.x = tempF;
+		tempPos.x = 60.0f;
 		transform.position = tempPos;
 		isActive = false;
 	}

@@ -106,7 +106,7 @@ public class LevelEditor : MonoBehaviour
 
 	public void ShowSwitchModeButton()
 	{
-		var displayType = (string)null;
+		string displayType = null;
 		if (editorMode == EditMode.Quick)
 		{
 			displayType = "Mode: QUICK";
@@ -399,7 +399,7 @@ public class LevelEditor : MonoBehaviour
 	/// </summary>
 	public void DoTestButton()
 	{
-		var formation = (Formation)null;
+		Formation formation = null;
 		if (GUI.Button(ConvertRect(new Rect(0f, 800f, defButtonWidth, defButtonHeight)), "TEST", gui))
 		{
 			formation = battleList.GetBlock(currBlock).GetSequence(currSequence).GetSquadron(currSquadron).GetFormation(currFormation);
@@ -511,7 +511,7 @@ public class LevelEditor : MonoBehaviour
 		GUI.Button(ConvertRect(new Rect(80f, 200f, 500f, 60f)), "Select Save Slot", gui);
 		for (int slot = 0; slot < saveSlots; slot++)
 		{
-			var slotName = (string)null;
+			string slotName = null;
 			if (slot == 0)
 			{
 				slotName = "GameData";
@@ -539,7 +539,7 @@ public class LevelEditor : MonoBehaviour
 		GUI.Button(ConvertRect(new Rect(80f, 200f, 500f, 60f)), "Select Load Slot", gui);
 		for (int slot = 0; slot < saveSlots; slot++)
 		{
-			var slotName = (string)null;
+			string slotName = null;
 			if (slot == 0)
 			{
 				slotName = "GameData";
@@ -1352,7 +1352,7 @@ public class LevelEditor : MonoBehaviour
 		}
 		else
 		{
-			var delayTime = (float)GUI.HorizontalSlider(ConvertRect(new Rect(10f, 550f, 300f, 100f)), formation.GetPointDelayTime(currPoint), 0f, 5f, sliderStyle, thumbStyle);
+			var delayTime = GUI.HorizontalSlider(ConvertRect(new Rect(10f, 550f, 300f, 100f)), formation.GetPointDelayTime(currPoint), 0f, 5f, sliderStyle, thumbStyle);
 			formation.SetPointDelayTime(currPoint, delayTime);
 			GUI.Button(ConvertRect(new Rect(10f, 500f, 200f, 50f)), "Point Delay Time:" + formation.GetPointDelayTime(currPoint), gui);
 		}
@@ -1436,7 +1436,7 @@ public class LevelEditor : MonoBehaviour
 	public void AddPath()
 	{
 		GUI.Button(ConvertRect(new Rect(140f, 150f, defButtonWidth * 3, defButtonHeight * 2)), "Touch and drag finger on screen to draw path, release finger to finish.", gui);
-		var formation = (Formation)null;
+		Formation formation = null;
 		if (Input.touchCount > 0)
 		{
 			var touch = Input.GetTouch(0);

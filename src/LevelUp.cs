@@ -37,9 +37,8 @@ public class LevelUp : MonoBehaviour
 		// Always starts from the origin at z = 1, so MoveBy rises from y = 0 regardless of where
 		// the last run ended.
 		transform.position = new Vector3(0.0f,0.0f,0.0f);
-		float tempF = 1.0f;
 		Vector3 tempPos = transform.position;
-		tempPos.z = tempF;
+		tempPos.z = 1.0f;
 		transform.position = tempPos;
 		iTween.ScaleTo(scaleHolder, iTween.Hash("scale",new Vector3(scaleTo, scaleTo, scaleTo),"time",time,"easetype", easetype));
 		iTween.MoveBy(gameObject, iTween.Hash("y", moveBy,"time",time, "easetype", easetype, "oncomplete", "ItweenRetract"));
@@ -53,9 +52,8 @@ public class LevelUp : MonoBehaviour
 
 	public void Finish()
 	{
-		float tempF = 60.0f;
 		Vector3 tempPos = transform.position;
-		tempPos.x = tempF;
+		tempPos.x = 60.0f;
 		transform.position = tempPos;
 		isActive = false;
 	}

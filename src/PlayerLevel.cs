@@ -54,16 +54,14 @@ public class PlayerLevel
     /// </summary>
     public virtual void LoadLevel()
     {
-        bool b = false;
         if ( PlayerPrefs.GetInt("player_level_" + levelName + "_is_complete" , 0 ) == 0)
         {
-            b = false;
+            completed = false;
         } 
         else
         {
-            b= true;
+            completed = true;
         }
-        completed = b;
         currentStars = PlayerPrefs.GetInt("player_level_" + levelName + "_current_stars" , 0 );
     }
     

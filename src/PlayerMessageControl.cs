@@ -39,11 +39,11 @@ public class PlayerMessageControl : MonoBehaviour
 	{
 		// Screens wider than 480 pixels get the big font.
 		if (Screen.currentResolution.width > 480)
-			base.guiText.font = fontBig;
+			guiText.font = fontBig;
 		else
-			base.guiText.font = fontSmall;
-		base.guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha);
-		base.guiText.enabled = false;
+			guiText.font = fontSmall;
+		guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha);
+		guiText.enabled = false;
 	}
 
 	public virtual void Update()
@@ -54,13 +54,13 @@ public class PlayerMessageControl : MonoBehaviour
 			// Alpha falls linearly from colAlpha toward zero over DisplayDuration; with colAlpha
 			// 0.8 and half the duration gone, alpha is 0.4.
 			if (bFade)
-				base.guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha - colAlpha * (DisplayTimer * (1 / DisplayDuration)));
+				guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha - colAlpha * (DisplayTimer * (1 / DisplayDuration)));
 			// The message hides once the timer passes the duration, and the timer resets for the
 			// next message.
 			if (!(DisplayTimer <= DisplayDuration))
 			{
 				DisplayTimer = 0;
-				base.guiText.enabled = false;
+				guiText.enabled = false;
 				CanDisplayMessage = false;
 			}
 		}
@@ -80,21 +80,19 @@ public class PlayerMessageControl : MonoBehaviour
 		}
 		// The transform holds viewport fractions, so pixels are divided by the screen size; y is
 		// flipped because input counts from the top.
-		float xRatio = displayPos.x / Screen.width;
-		Vector3 position = base.transform.position;
-		position.x = xRatio;
-		base.transform.position = position;
-		float yRatio = 1 - displayPos.y / Screen.height;
-		position = base.transform.position;
-		position.y = yRatio;
-		base.transform.position = position;
+		Vector3 position = transform.position;
+		position.x = displayPos.x / Screen.width;
+		transform.position = position;
+		position = transform.position;
+		position.y = 1 - displayPos.y / Screen.height;
+		transform.position = position;
 		bFade = _fade;
-		base.guiText.enabled = true;
-		base.guiText.text = ((_message is string) ? ((string)_message) : ((string)RuntimeServices.Coerce(_message, typeof(string))));
+		guiText.enabled = true;
+		guiText.text = ((_message is string) ? ((string)_message) : ((string)RuntimeServices.Coerce(_message, typeof(string))));
 		DisplayDuration = RuntimeServices.UnboxSingle(_duration);
 		CanDisplayMessage = true;
 		// Restores full alpha, since a previous fade may have left the text transparent.
-		base.guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha);
+		guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha);
 		DisplayTimer = 0;
 	}
 

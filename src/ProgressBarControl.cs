@@ -26,19 +26,16 @@ public class ProgressBarControl : MonoBehaviour
 		// Ratio of the current score to the points required for the next bonus level.
 		var ratio = (float)fc.GetScore() / gc.PointsForNextBonusLevel();
 		// Width of the bar for the current progress.
-		var w = progressBarWidth * ratio;
-		var r = base.guiTexture.pixelInset;
-		r.width = w;
-		base.guiTexture.pixelInset = r;
+		var r = guiTexture.pixelInset;
+		r.width = progressBarWidth * ratio;
+		guiTexture.pixelInset = r;
 		// Shift the bar colour from red towards green as progress grows.
-		var co = 1f - (1f * ratio);
-		var c = base.guiTexture.color;
-		c.r = co;
-		base.guiTexture.color = c;
-		co = 1f * ratio;
-		c = base.guiTexture.color;
-		c.g = co;
-		base.guiTexture.color = c;
+		var c = guiTexture.color;
+		c.r = 1f - ratio;
+		guiTexture.color = c;
+		c = guiTexture.color;
+		c.g = ratio;
+		guiTexture.color = c;
 	}
 
 	public virtual void Main()

@@ -18,14 +18,12 @@ public class PurpleFireFlyControl : MonoBehaviour
 		
 		gc =		GameObject.Find( "GameControl" ).GetComponent( typeof( GameControl ) ) as GameControl;
 		
-		float px =				UnityEngine.Random.Range( -14.0f, 14.0f );
 		Vector3 p =				transform.position;
-		p.x =					px;
+		p.x =					UnityEngine.Random.Range( -14.0f, 14.0f );
 		transform.position =	p;
 		
-		float py =				UnityEngine.Random.Range( -20.0f, 25.0f );
 		p =						transform.position;
-		p.y =					py;
+		p.y =					UnityEngine.Random.Range( -20.0f, 25.0f );
 		transform.position  =	p;
 		
 		Move();

@@ -131,9 +131,8 @@ public class SfxBugCatch : MonoBehaviour
 				p.y = py;
 				fragmentList[ i ].transform.position = p;
 				
-				float a = currentAlpha;
 				Color c = fragSprites[ i ].color;
-				c.a = a;
+				c.a = currentAlpha;
 				fragSprites[ i ].color = c;
 			}
 		}
@@ -232,9 +231,8 @@ public class SfxBugCatch : MonoBehaviour
 			fragmentList[ i ].transform.position = p;
 			
 			// Update alpha
-			float a =		currentAlpha;
 			Color c =		fragSprites[ i ].color;
-			c.a =			a;
+			c.a =			currentAlpha;
 			fragSprites[ i ].color =	c;
 		}
 	}

@@ -338,8 +338,7 @@ public class leveldata : MonoBehaviour
     }
     public virtual void loadLevels()
     {
-        int totalNumLevels = default(int);
-        totalNumLevels = PlayerPrefs.GetInt(this.strNumLevels, 0);
+        int totalNumLevels = PlayerPrefs.GetInt(this.strNumLevels, 0);
 
         // Loading is skipped if numLevels is zero, but the loop count comes from the stored count,
         // which may be different.
