@@ -49,8 +49,4 @@ public class AchievementEarned : MonoBehaviour
 	{
 		doPause = true;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

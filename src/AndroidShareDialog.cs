@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class AndroidShareDialog : MonoBehaviour
 {
-	public AndroidShareDialog()
-	{
-	}
-	
 	public virtual void AndroidShare()
 	{
 		// On other platforms the Java class can't be reached, so the call only logs and returns.
@@ -16,9 +12,5 @@ public class AndroidShareDialog : MonoBehaviour
 		}
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.coconutislandstudio.UnityIntents.OpenShareDialog"))
 			jc.CallStatic("openShare");
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -43,8 +43,4 @@ public class Blink : MonoBehaviour
 			}
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

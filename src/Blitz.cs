@@ -59,8 +59,4 @@ public class Blitz : MonoBehaviour
 		pos.x = 60;
 		this.transform.parent.position = pos;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

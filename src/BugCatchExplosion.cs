@@ -37,8 +37,4 @@ public class BugCatchExplosion : MonoBehaviour
 	{
 		Destroy(this.gameObject);
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

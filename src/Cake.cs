@@ -156,8 +156,4 @@ public class Cake : MonoBehaviour
 	public virtual void FadeOut()
 	{
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

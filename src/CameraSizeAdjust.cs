@@ -16,8 +16,4 @@ public class CameraSizeAdjust : MonoBehaviour
 		// gives size 30.
 		this.camera.orthographicSize = normalScreenWidth / Screen.width * Screen.height / 2F;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -80,8 +80,4 @@ public class ChainText : MonoBehaviour
 		myText.outlineColor = color;
 		doFadeOut = false;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

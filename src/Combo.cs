@@ -110,8 +110,4 @@ public class Combo : MonoBehaviour
 		}
 		ItweenExpand(_position);
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -39,8 +39,4 @@ public class CreditsScroller : MonoBehaviour
 	{
 		basicScroll = _scroll;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

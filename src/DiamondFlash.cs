@@ -71,8 +71,4 @@ public class DiamondFlash : MonoBehaviour
 		doFlash = true;
 		fadeTimer = 0;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -43,8 +43,4 @@ public class DragTransform : MonoBehaviour
 			yield return null;
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

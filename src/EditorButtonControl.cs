@@ -45,8 +45,4 @@ public class EditorButtonControl : MonoBehaviour
 		}
 		return _rect;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

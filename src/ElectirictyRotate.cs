@@ -33,7 +33,6 @@ public class ElectirictyRotate : MonoBehaviour
 		iTween.RotateBy(this.gameObject, iTween.Hash("y", angle, "time", 0, "islocal", true, "oncomplete", "Delay"));
 	}
 	
-	[System.Diagnostics.DebuggerHidden()]
 	public virtual IEnumerator Delay()
 	{
 		yield return new WaitForSeconds(Random.Range(minDelay, maxDelay));
@@ -45,9 +44,5 @@ public class ElectirictyRotate : MonoBehaviour
 		// Stopping first keeps two tweens from running together after the object is re-enabled.
 		iTween.Stop(this.gameObject);
 		UpdateAngle();
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

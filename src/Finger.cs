@@ -6,10 +6,6 @@ public class Finger : MonoBehaviour
 	public bool paused;
 	public Vector3 startLocation;
 	
-	public Finger()
-	{
-	}
-	
 	public virtual void Start()
 	{
 		// The tween only runs while the finger is visible on a camera.
@@ -29,9 +25,5 @@ public class Finger : MonoBehaviour
 	public virtual void OnBecameVisible()
 	{
 		iTween.Resume(this.gameObject);
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

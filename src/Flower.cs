@@ -30,7 +30,6 @@ public class Flower : MonoBehaviour
 		StopEmit();
 	}
 	
-	[System.Diagnostics.DebuggerHidden()]
 	public virtual IEnumerator Emit()
 	{
 		yield return new WaitForSeconds(emitterDelay);
@@ -40,9 +39,5 @@ public class Flower : MonoBehaviour
 	public virtual void StopEmit()
 	{
 		((ParticleEmitter)this.GetComponentInChildren(typeof(ParticleEmitter))).emit = false;
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

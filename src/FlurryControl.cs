@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class FlurryControl : MonoBehaviour
 {
-	public FlurryControl()
-	{
-	}
-	
 	public virtual void Start()
 	{
 	}
@@ -15,10 +11,6 @@ public class FlurryControl : MonoBehaviour
 	/// This has no body, so logged events go nowhere.
 	/// </summary>
 	public static void LogEvent(string _name, bool _timed)
-	{
-	}
-	
-	public virtual void Main()
 	{
 	}
 }

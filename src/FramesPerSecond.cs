@@ -33,7 +33,6 @@ public class FramesPerSecond : MonoBehaviour
 		StartCoroutine(WaitBeforeCanUpdate());
 	}
 	
-	[System.Diagnostics.DebuggerHidden()]
 	public virtual IEnumerator WaitBeforeCanUpdate()
 	{
 		// Min and max are ignored for the first 7 seconds, so start-up stalls are left out.
@@ -69,9 +68,5 @@ public class FramesPerSecond : MonoBehaviour
 	public virtual float GetFrameRate()
 	{
 		return framerate;
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

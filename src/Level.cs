@@ -23,7 +23,6 @@ public float nextPurchaseTime;
 public float purchaseTimer;
 public AIDirector ai;
 public FrogControl frog;
-public Level() {}
 /// <summary>
 /// Arguments are boxed values converted to float or int. Counts size the position arrays, so each
 /// position list must hold no more than its count.

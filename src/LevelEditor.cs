@@ -1674,8 +1674,4 @@ public class LevelEditor : MonoBehaviour
 		}
 		return _rect;
 	}
-
-	public void Main()
-	{
-	}
 }

@@ -95,8 +95,4 @@ public class PlayerMessageControl : MonoBehaviour
 		guiText.material.color = new Color(colRed, colGreen, colBlue, colAlpha);
 		DisplayTimer = 0;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -1,5 +1,4 @@
 [System.Serializable] public class ProfileManager : UnityEngine.MonoBehaviour {
-public ProfileManager() {}
 public virtual void Start() {}
 /// <summary>
 /// Coins live only in PlayerPrefs; every call reads or writes storage, with 0 when nothing was

@@ -37,8 +37,4 @@ public class ProgressBarControl : MonoBehaviour
 		c.g = ratio;
 		guiTexture.color = c;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

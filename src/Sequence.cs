@@ -218,6 +218,4 @@ using UnityEngine;
 			return false;
 		}
 	
-	public virtual void Main () { }
-	
 	}

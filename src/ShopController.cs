@@ -1,5 +1,4 @@
 [System.Serializable] public class ShopController : UnityEngine.MonoBehaviour {
-public ShopController() {}
 /// <summary>
 /// Empty per-frame hook with no effect.
 /// </summary>

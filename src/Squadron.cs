@@ -216,7 +216,5 @@ using UnityEngine;
 			return false;
 		}
 	
-		
-	public virtual void Main () { }
 	
 	}

@@ -4,7 +4,6 @@ public string description;
 public float currentGameValue;
 public float bestGameValue;
 public float lifeTimeValue;
-public Statistic() {}
 /// <summary>
 /// The best game value follows the running game total, so it rises while a game is in progress, not
 /// only at its end. Example: best 10, game adds 4 then 8, best becomes 12.

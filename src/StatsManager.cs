@@ -9,7 +9,6 @@ public UnityEngine.Vector3 statStartPos;
 public UnityEngine.Vector3 statSpacing;
 public bool debugMode;
 public StatType currentDisplayMode;
-public StatsManager() {}
 public virtual void Start() { this.statsDisplay = new UnityScript.Lang.Array(); this.ValidateStats(); this.LoadStats(); }
 public virtual void Update() { if (this.debugMode && this.showStats) this.DisplayStats(this.currentDisplayMode); }
 /// <summary>
