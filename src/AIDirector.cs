@@ -1084,13 +1084,12 @@ public class AIDirector : MonoBehaviour {
 			// t is i / numWaves, so the last wave stops one step short of the "last" values. With
 			// 10 waves, wave 9 uses t = 0.9: good = 1 + (0.3 - 1) * 0.9 = 0.37, and flies = 20 +
 			// (40 - 20) * 0.9 = 38.
-			float tmp = Mathf.Lerp(_firstWaveGoodPercent, _lastWaveGoodPercent, i / _numWaves);
-			waveData[(int) i].x = tmp;
+			float goodPercent = Mathf.Lerp(_firstWaveGoodPercent, _lastWaveGoodPercent, i / _numWaves);
+			waveData[(int) i].x = goodPercent;
 			// y is the bad share, so x + y is always 1.
-			waveData[(int) i].y = 1 - tmp;
+			waveData[(int) i].y = 1 - goodPercent;
 			
-			float tmp2 = Mathf.Lerp(_firstWaveTotalFlies, _lastWaveTotalFlies, i / _numWaves);
-			waveData[(int) i].z = tmp2;
+			waveData[(int) i].z = Mathf.Lerp(_firstWaveTotalFlies, _lastWaveTotalFlies, i / _numWaves);
 		}
 		
 		purchaseTimer = 0;
@@ -1136,10 +1135,10 @@ public class AIDirector : MonoBehaviour {
 			}
 
 			
-			float tmp = currentWaveNum / numWaves;
+			float waveProgress = currentWaveNum / numWaves;
 			// Speed moves from formationFlightSpeedMin (9) at wave 0 toward
 			// formationFlightSpeedMax (5) as waves advance. At wave 5 of 10 it is 7.
-			formationFlightSpeed = Mathf.Lerp(formationFlightSpeedMin, formationFlightSpeedMax, tmp);
+			formationFlightSpeed = Mathf.Lerp(formationFlightSpeedMin, formationFlightSpeedMax, waveProgress);
 			
 
 			currentFormation+=1;

@@ -268,13 +268,13 @@ public class BattleList : MonoBehaviour
 	}
 	public bool isFinished()
 	{
-		bool flag = true;
+		bool finished = true;
 		for(int i=0; i<battleblockCount; i++)
 		{
 			if(battleblocks[i].isFinished()==false)
-				flag = false;
+				finished = false;
 		}
-		return flag;
+		return finished;
 	}
 	public void Process()
 	{
@@ -1038,9 +1038,9 @@ public class BattleList : MonoBehaviour
 		tutorialDescription.active = true;
 		tutorialTips.active = true;
 		
-		// Ten entries must cover every TutorialState value used as an index.
+		// One entry for every TutorialState value used as an index.
 		if(tutStateCompleted == null)
-			tutStateCompleted = new bool[10];
+			tutStateCompleted = new bool[(int)TutorialState.MAX];
 		
 		for(int i=0; i<tutStateCompleted.Length; i++)
 			tutStateCompleted[i] = false;
@@ -1961,17 +1961,17 @@ public class BattleList : MonoBehaviour
 	
 	public bool PathNotUsed(int _BB, int _SEQ, int _SQUAD, int _FORM)
 	{
-		bool flag = true;
+		bool notUsed = true;
 		
 		for(int i=0; i<numPaths; i++)
 		{
 			if( pathList[i].BB == _BB && pathList[i].SEQ == _SEQ && pathList[i].SQUAD == _SQUAD && pathList[i].FORM == _FORM )
 			{
-				flag = false;
+				notUsed = false;
 				break;
 			}
 		}
-		return flag;
+		return notUsed;
 	}	
 	
 	public FlightPath GetSpecificPath(int _pathNum)
@@ -1990,13 +1990,13 @@ public class BattleList : MonoBehaviour
 	public FlightPath GetRandomPath(int _side) //0=left,1=right,2=straight,3=straightleft,4=strightright
 	{
 		int ctrGiveUp = 0;
-		bool flag = false;
+		bool found = false;
 		
 		// Picks a random block, sequence, squadron and formation up to 20 times. It needs a path
 		// not yet used in this squad that matches currentSide. Side codes are 0 = left, 1 = right,
 		// 2 = straight, 3 = straight and left, 4 = straight and right. Any other value never
 		// matches.
-		while(!flag && ctrGiveUp < 20)
+		while(!found && ctrGiveUp < 20)
 		{
 			ctrGiveUp++;
 			if(GetNumBlocks() > 0)
@@ -2017,7 +2017,7 @@ public class BattleList : MonoBehaviour
 								{
 									if(PathStartsOnLeft(BB, SEQ, SQUAD, FORM) == true)
 									{
-										flag = true;
+										found = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
 									}
 								}
@@ -2025,7 +2025,7 @@ public class BattleList : MonoBehaviour
 								{
 									if(PathStartsOnRight(BB, SEQ, SQUAD, FORM) == true)
 									{
-										flag = true;
+										found = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
 									}
 								}
@@ -2033,7 +2033,7 @@ public class BattleList : MonoBehaviour
 								{
 									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == true)
 									{
-										flag = true;
+										found = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
 									}
 								}
@@ -2041,7 +2041,7 @@ public class BattleList : MonoBehaviour
 								{
 									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == true && PathStartsOnLeft(BB, SEQ, SQUAD, FORM) == true)
 									{
-										flag = true;
+										found = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
 									}
 								}
@@ -2049,7 +2049,7 @@ public class BattleList : MonoBehaviour
 								{
 									if(PathIsStraight(BB, SEQ, SQUAD, FORM) == true && PathStartsOnRight(BB, SEQ, SQUAD, FORM) == true)
 									{
-										flag = true;
+										found = true;
 										AddPath(BB, SEQ, SQUAD, FORM);
 									}
 								}
@@ -2075,11 +2075,11 @@ public class BattleList : MonoBehaviour
 		if(isProcessingRandom == false)
 		{
 			int ctrGiveUp = 0;
-			bool flag = false;
+			bool found = false;
 			
 			// Only checks that a nonempty squadron exists. After 10 failed tries the game is sent
 			// to the game-over state.
-			while(!flag && ctrGiveUp < 10)
+			while(!found && ctrGiveUp < 10)
 			{
 				ctrGiveUp++;
 				if(GetNumBlocks() > 0)
@@ -2093,13 +2093,13 @@ public class BattleList : MonoBehaviour
 							SQUAD = Random.Range(0, battleblocks[BB].GetSequence(SEQ).GetNumSquadrons());
 							if(battleblocks[BB].GetSequence(SEQ).GetSquadron(SQUAD).GetNumFormations() > 0)
 							{
-								flag = true;
+								found = true;
 							}
 						}
 					}
 				}
 			}
-			if (!flag) //give up and kill the game - send home
+			if (!found) //give up and kill the game - send home
 			{
 				
 				gc.StartCoroutine(gc.setState("gameover"));
@@ -2326,12 +2326,12 @@ public class BattleList : MonoBehaviour
 	
 	public bool CheckBoundsOK(int _i) // checks of element is valid with the array bounds
 	{
-		bool flag = true;
+		bool inBounds = true;
 		// Valid indices are 0 to battleblockCount-1. When the count is 0, every index is rejected.
 		if(_i < 0 || _i> battleblockCount-1)
-			flag = false;
+			inBounds = false;
 			
-		return flag;
+		return inBounds;
 	}
 	
 	public void AddBattleBlock(BattleBlock _battleblock)
@@ -2347,11 +2347,11 @@ public class BattleList : MonoBehaviour
 	
 	public bool IsFull()
 	{
-		bool flag = false;
+		bool full = false;
 		// Full means every block slot is used and the last block reports full.
 		if(battleblockCount == maxBattleBlocks && battleblocks[battleblockCount-1].IsFull())
-			flag = true;
-		return flag;
+			full = true;
+		return full;
 	}
 	
 	

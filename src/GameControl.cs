@@ -519,9 +519,9 @@ public class GameControl : MonoBehaviour {
 		else
 			TurnOffMusic();
 		
-		// Seven pool slots are created; Freeze gets one effect and Bad gets two, so overlapping
+		// One pool slot per SFX kind; Freeze gets one effect and Bad gets two, so overlapping
 		// catches of those kinds reuse or skip effects.
-		SFXArray = new FXPool[7];
+		SFXArray = new FXPool[(int)SFX.MAX_SFX];
 		
 		PopulateFXArray( SFX.Pink, fxArraySize );
 		PopulateFXArray( SFX.Green, fxArraySize );
