@@ -1376,13 +1376,13 @@ public class AIDirector : MonoBehaviour {
 		
 		GameObject[] bugs = GameObject.FindGameObjectsWithTag("Bug");
 		foreach (GameObject go in bugs)
-				if ((go.active == true)) go.SetActiveRecursively(false);
+				if (go.active == true) go.SetActiveRecursively(false);
 			
 			
 	
 			GameObject[] flies = GameObject.FindGameObjectsWithTag("Fly");
 			foreach (GameObject go in flies)
-				if ((go.active == true)) go.SetActiveRecursively(false);
+				if (go.active == true) go.SetActiveRecursively(false);
 	}
 
 
@@ -1652,13 +1652,13 @@ public class AIDirector : MonoBehaviour {
 		
 		GameObject[] gmbugs = GameObject.FindGameObjectsWithTag("Bug");
 			foreach (GameObject go in gmbugs)
-				if ((go.active == true)) bugs+=1;
+				if (go.active == true) bugs+=1;
 			
 			
 	
 			GameObject[] gmflies = GameObject.FindGameObjectsWithTag("Fly");
 			foreach (GameObject go in gmflies)
-				if ((go.active == true)) flies+=1;
+				if (go.active == true) flies+=1;
 				
 				return bugs + flies;
 	}

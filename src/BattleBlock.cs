@@ -135,7 +135,7 @@ public class BattleBlock : MonoBehaviour
     
     public virtual void RemoveSequence ( int _i )
 {
-        if ((CheckBoundsOK(_i) && sequenceCount > 0))
+        if (CheckBoundsOK(_i) && sequenceCount > 0)
         {
             Destroy(sequences[_i].gameObject);
             sequences[_i] = null;
@@ -174,7 +174,7 @@ public class BattleBlock : MonoBehaviour
         int inBounds;
         // Valid indices are 0 to sequenceCount - 1; with a count of 0 every index is out of
         // bounds.
-        if ((_i < 0 || _i > sequenceCount - 1))
+        if (_i < 0 || _i > sequenceCount - 1)
         {
             inBounds = 0;
         }

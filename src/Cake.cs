@@ -147,7 +147,7 @@ public class Cake : MonoBehaviour
 	{
 		bool outOfBound;
 		outOfBound = false;
-		if (((this.transform.position.x < -25 || this.transform.position.x > 25)) || ((this.transform.position.y > 35 || this.transform.position.y < -35))) {
+		if ((this.transform.position.x < -25 || this.transform.position.x > 25) || (this.transform.position.y > 35 || this.transform.position.y < -35)) {
 			outOfBound = true;
 		}
 		return outOfBound;
