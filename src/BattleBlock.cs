@@ -150,7 +150,7 @@ public class BattleBlock : MonoBehaviour
     /// </summary>
     public virtual void ShiftLeft ( int _i )
 {
-        while ((_i < sequenceCount))
+        while (_i < sequenceCount)
         {
             if (_i < sequenceCount - 1)
             {
@@ -202,19 +202,9 @@ public class BattleBlock : MonoBehaviour
     
     public virtual bool IsFull ()
 {
-        int full;
         // Full only when every slot is used and the last sequence is itself full; the last slot is
         // checked only once the count equals maxSequences.
-        if (!(sequenceCount == maxSequences && sequences[sequenceCount - 1].IsFull()))
-        {
-            full = 0;
-        }
-        else
-        {
-            full = 1;
-        }
-        
-        return full != 0;
+        return sequenceCount == maxSequences && sequences[sequenceCount - 1].IsFull();
     }
     
     public virtual bool AddFormation ()

@@ -84,7 +84,7 @@ public class Flies : MonoBehaviour
 	{
 		for (; _i < flyCount; _i++)
 		{
-			if (_i < flyCount - 1) flies[_i] = flies[(_i + 1)]; else flies[_i] = null;
+			if (_i < flyCount - 1) flies[_i] = flies[_i + 1]; else flies[_i] = null;
 		}
 	}
 
@@ -107,9 +107,7 @@ public class Flies : MonoBehaviour
 	/// </summary>
 	public virtual bool CheckBoundsOK(int _i)
 	{
-		int result;
-		if (_i < 0 || _i > flies.Length || _i >= flyCount) result = 0; else result = 1;
-		return result != 0;
+		return !(_i < 0 || _i > flies.Length || _i >= flyCount);
 	}
 
 	public virtual void OnDestroy()

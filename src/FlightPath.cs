@@ -105,11 +105,11 @@ public class FlightPath : MonoBehaviour
 		{
 			for (i = _centralPoint - 1; i >= 0; i--)
 			{
-				dist = Vector3.Distance(points[i].location, points[(i + 1)].location);
+				dist = Vector3.Distance(points[i].location, points[i + 1].location);
 				if (!(dist <= maxDistBetweenPoints))
 				{
 					mod = dist - maxDistBetweenPoints;
-					move = points[i].location - points[(i + 1)].location;
+					move = points[i].location - points[i + 1].location;
 					move = Vector3.ClampMagnitude(move, mod);
 					points[i].location = points[i].location - move;
 				}
@@ -119,11 +119,11 @@ public class FlightPath : MonoBehaviour
 		{
 			for (i = _centralPoint + 1; i < pointCount; i++)
 			{
-				dist = Vector3.Distance(points[i].location, points[(i - 1)].location);
+				dist = Vector3.Distance(points[i].location, points[i - 1].location);
 				if (!(dist <= maxDistBetweenPoints))
 				{
 					mod = dist - maxDistBetweenPoints;
-					move = points[i].location - points[(i - 1)].location;
+					move = points[i].location - points[i - 1].location;
 					move = Vector3.ClampMagnitude(move, mod);
 					points[i].location = points[i].location - move;
 				}
@@ -173,15 +173,13 @@ public class FlightPath : MonoBehaviour
 	{
 		for (; _i < pointCount; _i++)
 		{
-			if (_i < pointCount - 1) points[_i] = points[(_i + 1)]; else points[_i] = null;
+			if (_i < pointCount - 1) points[_i] = points[_i + 1]; else points[_i] = null;
 		}
 	}
 
 	public virtual bool CheckBoundsOK(int _i)
 	{
-		int result;
-		if (_i < 0 || _i > points.Length || _i >= pointCount) result = 0; else result = 1;
-		return result != 0;
+		return !(_i < 0 || _i > points.Length || _i >= pointCount);
 	}
 
 	public virtual void ClearAll()
@@ -240,8 +238,7 @@ public class FlightPath : MonoBehaviour
 		int step = 1;
 		int pCount = pointCount / step;
 		int slots = 0;
-		Vector3[] pathPoints;
-		pathPoints = new Vector3[pCount];
+		Vector3[] pathPoints = new Vector3[pCount];
 		for (int i = 0; i < pathPoints.Length; i++)
 		{
 			pathPoints[i] = new Vector3(0f, 0f, 0f);
@@ -254,16 +251,14 @@ public class FlightPath : MonoBehaviour
 				slots++;
 			}
 		}
-		BezierPath LInterpFitter;
-		List<Vector3> newpoints;
-		LInterpFitter = new BezierPath();
-		LInterpFitter.SamplePoints(pathPoints, minSqr, maxSqr, interpScale);
-		newpoints = LInterpFitter.GetDrawingPoints2();
+		BezierPath fitter = new BezierPath();
+		fitter.SamplePoints(pathPoints, minSqr, maxSqr, interpScale);
+		List<Vector3> newpoints = fitter.GetDrawingPoints2();
 		newpoints.Reverse();
 		ClearAll();
-		for (int i2 = 0; i2 < newpoints.Count; i2++)
+		for (int i = 0; i < newpoints.Count; i++)
 		{
-			AddPoint(newpoints[i2], 0f);
+			AddPoint(newpoints[i], 0f);
 		}
 	}
 

@@ -115,7 +115,7 @@ public class Formation : MonoBehaviour
 		{
 			pathFly fly = flies.GetFly(i);
 			fly.fly = ai.Spawn(fly.flyType);
-			fly.currentPositionSpeed = 1 / Vector3.Distance(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint((fly.currentPosition + 1)));
+			fly.currentPositionSpeed = 1 / Vector3.Distance(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint(fly.currentPosition + 1));
 			UpdateFacingDirection(fly);
 			if (tutorialMode == true) fly.fly.SendMessage("EnableTutorialMode");
 		}
@@ -274,7 +274,7 @@ public class Formation : MonoBehaviour
 					// counted as missed.
 					if (fly.currentPosition < flightPath.GetLength() - 1)
 					{
-						fly.fly.transform.position = Vector3.Lerp(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint((fly.currentPosition + 1)), fly.currentPositionTimer);
+						fly.fly.transform.position = Vector3.Lerp(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint(fly.currentPosition + 1), fly.currentPositionTimer);
 					}
 					else
 					{
@@ -291,7 +291,7 @@ public class Formation : MonoBehaviour
 						fly.currentPosition = fly.currentPosition + 1;
 						// The speed is recomputed only while a next segment exists. On the last
 						// point the old value stays until the end branch retires the fly.
-						if (fly.currentPosition < flightPath.GetLength() - 1) fly.currentPositionSpeed = 1 / Vector3.Distance(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint((fly.currentPosition + 1)));
+						if (fly.currentPosition < flightPath.GetLength() - 1) fly.currentPositionSpeed = 1 / Vector3.Distance(flightPath.GetPoint(fly.currentPosition), flightPath.GetPoint(fly.currentPosition + 1));
 						UpdateFacingDirection(fly);
 					}
 				}
@@ -308,7 +308,7 @@ public class Formation : MonoBehaviour
 		if (fly.currentPosition < flightPath.GetLength() - 1)
 		{
 			FlyControl flyControl = (FlyControl)fly.fly.GetComponent(typeof(FlyControl));
-			if (!((flightPath.GetPoint(fly.currentPosition) - flightPath.GetPoint((fly.currentPosition + 1))).x > 0)) flyControl.setDirection(true); else flyControl.setDirection(false);
+			if (!((flightPath.GetPoint(fly.currentPosition) - flightPath.GetPoint(fly.currentPosition + 1)).x > 0)) flyControl.setDirection(true); else flyControl.setDirection(false);
 		}
 	}
 
