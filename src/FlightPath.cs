@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 
 /// <summary>
