@@ -9,7 +9,7 @@ public class DragTransform : MonoBehaviour
     
 	public DragTransform()
 	{
-		mouseOverColor = (Color.blue);
+		mouseOverColor = Color.blue;
 	}
 	
 	public virtual void Start()

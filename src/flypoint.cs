@@ -6,7 +6,7 @@ using Boo.Lang.Runtime;
 /// A path point: a position plus how long to wait there.
 /// </summary>
 [System.Serializable]
-public class flypoint : object
+public class flypoint
 {
 
 	public Vector3 location;

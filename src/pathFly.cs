@@ -7,7 +7,7 @@ using System;
 /// timer that runs from 0 up to currentPositionDuration across that segment.
 /// </summary>
 [System.Serializable]
-public class pathFly : object
+public class pathFly
 {
 
 	public GameObject fly;
