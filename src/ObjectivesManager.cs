@@ -512,7 +512,7 @@ public class ObjectivesManager : MonoBehaviour
             _obj.GetComponentsInChildren<exSpriteFont>()[1].text = Objectives[activeObjectives[_index]].GetFormattedProgress();
         }
         else {
-            _obj.GetComponentsInChildren<exSpriteFont>()[1].text = string.Empty; ;
+            _obj.GetComponentsInChildren<exSpriteFont>()[1].text = string.Empty;
         }
     }
 

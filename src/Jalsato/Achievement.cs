@@ -161,10 +161,10 @@ namespace Jalsato
         static Achievement[] DeserializeList (string json)
         {
             // The payload must be a JSON array of objects; a null array throws when Count is read.
-            ArrayList tmp = (ArrayList)MiniJSON.JsonDecode (json);
-            Achievement[] achievements = new Achievement[tmp.Count];
+            ArrayList list = (ArrayList)MiniJSON.JsonDecode (json);
+            Achievement[] achievements = new Achievement[list.Count];
             int index = 0;
-            foreach (var it in tmp) {
+            foreach (var it in list) {
                 Hashtable table = (Hashtable)it;
                 achievements [index] = Achievement.ConvertFromHashtable (table);
                 index++;

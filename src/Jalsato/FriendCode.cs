@@ -54,11 +54,11 @@ namespace Jalsato
 					string id = receiver.AddCallback((json) => {
 						if (onSuccess != null) {
 							// The array is copied into a string array; a payload that is not an
-							// array leaves tmp null and Count throws.
-							ArrayList tmp = MiniJSON.JsonDecode(json) as ArrayList;
-							string[] ids = new string[tmp.Count];
-							for (int i = 0; i < tmp.Count; i++) {
-								ids[i] = (string)tmp[i];
+							// array leaves list null and Count throws.
+							ArrayList list = MiniJSON.JsonDecode(json) as ArrayList;
+							string[] ids = new string[list.Count];
+							for (int i = 0; i < list.Count; i++) {
+								ids[i] = (string)list[i];
 							}
 							onSuccess(ids);
 						}
@@ -83,8 +83,8 @@ namespace Jalsato
 						if (onSuccess != null) {
 							// The "as" cast yields null, not an exception, when the payload is not
 							// a JSON string.
-							string ownnerId = MiniJSON.JsonDecode(json) as string;
-							onSuccess(ownnerId);
+							string ownerId = MiniJSON.JsonDecode(json) as string;
+							onSuccess(ownerId);
 						}
 					}, (json) => {
 						if (onFailure != null) {
