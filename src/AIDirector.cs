@@ -262,79 +262,65 @@ public class AIDirector : MonoBehaviour {
 	public virtual void ClearPools()
 	{
 		
-		GameObject fly = null;
-		
 		// Objects are destroyed before the lists are cleared. Clearing first would leave the
 		// instances alive in the scene with no reference to them.
-		foreach (GameObject fly_loopVariable in normalFlyPool)
+		foreach (GameObject fly in normalFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in normalFlyTwoPool)
+		foreach (GameObject fly in normalFlyTwoPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in normalFlyThreePool)
+		foreach (GameObject fly in normalFlyThreePool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in fastFlyPool)
+		foreach (GameObject fly in fastFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in freezeFlyPool)
+		foreach (GameObject fly in freezeFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in splitFlyPool)
+		foreach (GameObject fly in splitFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in babySplitFlyPool)
+		foreach (GameObject fly in babySplitFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in powerupFlyPool)
+		foreach (GameObject fly in powerupFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in shieldFlyPool)
+		foreach (GameObject fly in shieldFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in normalFishPool)
+		foreach (GameObject fly in normalFishPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in underwaterFlyPool)
+		foreach (GameObject fly in underwaterFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
-		foreach (GameObject fly_loopVariable in badFlyPool)
+		foreach (GameObject fly in badFlyPool)
 		{
-			fly = fly_loopVariable;
 			Destroy(fly);
 		}
 		
@@ -709,17 +695,14 @@ public class AIDirector : MonoBehaviour {
 		else
 		{
 			
-			GameObject fly;
 			FlyControl flyControl;
 
 
 
 			if(_flyType == "NormalFly")
 			{
-				foreach(GameObject fly_loopVariable in normalFlyPool)
+				foreach(GameObject fly in normalFlyPool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
@@ -738,10 +721,8 @@ public class AIDirector : MonoBehaviour {
 
 			if(_flyType == "NormalFlyTwo")
 			{
-				foreach(GameObject fly_loopVariable in normalFlyTwoPool)
+				foreach(GameObject fly in normalFlyTwoPool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
@@ -758,10 +739,8 @@ public class AIDirector : MonoBehaviour {
 			
 			if(_flyType == "NormalFlyThree")
 			{
-				foreach(GameObject fly_loopVariable in normalFlyThreePool)
+				foreach(GameObject fly in normalFlyThreePool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
@@ -780,10 +759,8 @@ public class AIDirector : MonoBehaviour {
 
 			if(_flyType == "FastFly")
 			{
-				foreach(GameObject fly_loopVariable in fastFlyPool)
+				foreach(GameObject fly in fastFlyPool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
@@ -803,11 +780,9 @@ public class AIDirector : MonoBehaviour {
 			if(_flyType == "FreezeFly")
 			{
 
-				foreach(GameObject fly_loopVariable in freezeFlyPool)
+				foreach(GameObject fly in freezeFlyPool)
 				{
 
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 					
@@ -829,11 +804,9 @@ public class AIDirector : MonoBehaviour {
 			if(_flyType == "SplitFly")
 			{
 				
-				foreach(GameObject fly_loopVariable in splitFlyPool)
+				foreach(GameObject fly in splitFlyPool)
 				{
 					
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
@@ -856,11 +829,9 @@ public class AIDirector : MonoBehaviour {
 			if(_flyType == "BabySplitFly")
 			{
 				
-				foreach(GameObject fly_loopVariable in babySplitFlyPool)
+				foreach(GameObject fly in babySplitFlyPool)
 				{
 					
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
@@ -885,10 +856,8 @@ public class AIDirector : MonoBehaviour {
 			if(_flyType == "PowerupFly")
 			{
 
-				foreach(GameObject fly_loopVariable in powerupFlyPool)
+				foreach(GameObject fly in powerupFlyPool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 					
@@ -907,10 +876,8 @@ public class AIDirector : MonoBehaviour {
 			if(_flyType == "ShieldFly")
 			{
 
-				foreach(GameObject fly_loopVariable in shieldFlyPool)
+				foreach(GameObject fly in shieldFlyPool)
 				{ 
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 					
@@ -931,10 +898,8 @@ public class AIDirector : MonoBehaviour {
 			
 			if(_flyType == "NormalFish")
 			{
-				foreach(GameObject fly_loopVariable in normalFishPool)
+				foreach(GameObject fly in normalFishPool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 					
@@ -955,10 +920,8 @@ public class AIDirector : MonoBehaviour {
 			
 			if(_flyType == "UnderwaterFly")
 			{
-				foreach(GameObject fly_loopVariable in underwaterFlyPool)
+				foreach(GameObject fly in underwaterFlyPool)
 				{
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 					
@@ -980,11 +943,9 @@ public class AIDirector : MonoBehaviour {
 			if(_flyType == "BadFly")
 			{
 				
-				foreach(GameObject fly_loopVariable in badFlyPool)
+				foreach(GameObject fly in badFlyPool)
 				{
 					
-					
-					fly = fly_loopVariable;
 					
 					flyControl = (FlyControl)fly.GetComponent(typeof(FlyControl));
 	
